@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class PopHandNewItemStrategy : MainPanelShopItemStrategy
+{
+	private void OnEnable()
+	{
+		this.checkRMBSize();
+	}
+}

@@ -1,0 +1,33 @@
+public class DailyBoxData
+{
+	private DailyBoxFree curDailyBoxFree;
+	public DailyBoxFree CurDailyBoxFree
+	{
+		get
+		{
+			if(curDailyBoxFree == null)
+			{
+				curDailyBoxFree = new DailyBoxFree();
+			}
+			return curDailyBoxFree;
+		}
+	}
+
+	private DailyBoxStar curDailyBoxStar;
+	public DailyBoxStar CurDailyBoxStar
+	{
+		get
+		{
+			if(curDailyBoxStar == null)
+			{
+				curDailyBoxStar = new DailyBoxStar();
+			}
+			return curDailyBoxStar;
+		}
+	}
+
+	private DailyBoxData()
+	{
+
+	}
+}

@@ -1,0 +1,35 @@
+using System;
+
+public class DailyBoxStar : DailyBoxBase
+{
+	public DailyBoxStar() : base (BOX_TYPE.STAR)
+	{
+
+	}
+
+	public override void Init(DateTime _curTime, TreatureBox _treasureBox, BoxTimerFactory _boxTimerFactory)
+	{
+		base.Init(_curTime, _treasureBox, _boxTimerFactory);
+		if(!LocalInfoLogic.m_pIns.HasKey("StarBox_LastTime"))
+		{
+            LocalInfoLogic.m_pIns.SetString("StarBox_LastTime", _curTime.AddMinutes(-MinutesInterval).ToString());
+		}
+		LastClickTime = DateTime.Parse(LocalInfoLogic.m_pIns.GetString("StarBox_LastTime", DateTime.Now.ToString()));
+		EndTime = LastClickTime.AddMinutes(MinutesInterval * CacheNum);
+		CurBoxState = DAILY_BOX_STATE.TIMING;
+		boxTimerReset(1);
+	}
+
+	public override void AcceptOnce(DateTime _curTime)
+	{
+		base.AcceptOnce(_curTime);
+
+		LocalInfoLogic.m_pIns.SetString("StarBox_LastTime", LastClickTime.ToString());
+		EndTime = LastClickTime.AddMinutes(MinutesInterval * CacheNum);
+	}
+
+	public bool CouldGetStar()
+	{
+		return CurBoxState != DAILY_BOX_STATE.TIMING;
+	}
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public enum BlockID
+{
+    TRIGGER_ENTER_PORTAL,
+    TRIGGER_ENTER_SEA,
+    TRIGGER_ENTER_LAND,
+    TRIGGER_ENTER_SNOW,
+    TRIGGER_ENTER_BEACH,
+}

@@ -1,0 +1,5 @@
+public enum BounceArrowType
+{
+    Old,
+    RectBounce,
+}

@@ -1,0 +1,5 @@
+public enum BounceEffectType
+{
+    Normal,
+    Cloud,
+}

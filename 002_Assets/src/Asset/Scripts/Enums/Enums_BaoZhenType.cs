@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public enum BaoZhenType
+{
+    None,
+    BaiduBear,
+    HelloKitty,
+    Candy,
+    Panda,
+}

@@ -1,0 +1,6 @@
+public enum CK_BookLevel
+{
+    A,
+    B,
+    C
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+
+public class AllHeroPackageSuccessTip : RedeemGiftFailedTip
+{
+    public override void Invoke_CloseRedeemFailedPanel()
+    {
+        popPackageLogic.Invoke_CloseSuccessBuyAllHeroPop();
+    }
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class CheckEnv : MonoBehaviour
+{
+    public CheckEnv()
+    {
+    }
+}

@@ -1,0 +1,8 @@
+public class Gem : CurrencyTypeValuePair
+{
+    public Gem(int _currencyValue)
+        : base(CURRENCY_TYPE.GEM, _currencyValue)
+    {
+
+    }
+}

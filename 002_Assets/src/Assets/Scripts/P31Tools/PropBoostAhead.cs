@@ -1,0 +1,7 @@
+public class PropBoostAhead : PropBase
+{
+	public PropBoostAhead()
+		: base(PROP_TYPE.BOOST_AHEAD)
+	{
+	}
+}

@@ -1,0 +1,7 @@
+public class PropDoubleSoul : PropBase
+{
+	public PropDoubleSoul()
+		: base(PROP_TYPE.DOUBLE_SOUL)
+	{
+	}
+}

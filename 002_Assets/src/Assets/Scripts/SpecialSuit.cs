@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class SpecialSuit : MonoBehaviour
+{
+    public Renderer SuitRender;
+}

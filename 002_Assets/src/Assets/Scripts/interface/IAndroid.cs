@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public interface IAndroid
+{
+	AndroidJavaClass Agent
+	{
+		get;
+	}
+
+	AndroidJavaObject Content
+	{
+		get;
+	}
+}

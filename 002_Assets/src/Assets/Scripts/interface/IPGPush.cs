@@ -1,0 +1,4 @@
+public interface IPGPush
+{
+	void SetPushInfo( string _str );
+}

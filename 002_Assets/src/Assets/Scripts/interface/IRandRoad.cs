@@ -1,0 +1,4 @@
+public interface IRandRoad
+{
+	RoadHardLevel GetRoadHardLevel(int _roadNum);
+}

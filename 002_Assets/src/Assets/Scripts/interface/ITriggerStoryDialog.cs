@@ -1,0 +1,4 @@
+public interface ITriggerStoryDialog
+{
+	void StoryDialogLogic(int _index = -1);
+}

@@ -1,0 +1,9 @@
+using UnityEngine.SocialPlatforms;
+
+public enum MOBILE_TYPE
+{
+	YD,
+	LT,
+	DX,
+
+}

@@ -1,0 +1,17 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using LitJson;
+using ZoneOption;
+
+public class ActivityItemManager : ItemManager<ActivityItem>
+{
+    private ActivityItemManager()
+    {
+    }
+
+    public override void Init(JsonData _json, Action<IList<ActivityItem>> _callback = null)
+    {
+        base.Init(_json, _callback);
+    }
+}

@@ -1,0 +1,21 @@
+public enum CK_FoodType
+{
+	[EnumDesc("肉食")]
+	Meat=1,
+	[EnumDesc("蔬菜")]
+	Vagetable=2,
+	[EnumDesc("汤羹")]
+	Soup=3,
+	[EnumDesc("面点")]
+	Pastry=4,
+	[EnumDesc("甜点")]
+	Sweeat=5,
+	[EnumDesc("小吃")]
+	Snack=6,
+	[EnumDesc("所有")]
+	All=7,
+	[EnumDesc("自动")]
+	Auto=8,
+	[EnumDesc("无")]
+	None=9,
+}

@@ -1,0 +1,6 @@
+public enum CK_MatLevel
+{
+	A = 0,
+	B,
+	C,
+}

@@ -1,0 +1,15 @@
+using UnityEngine;
+
+public enum CK_PanLevel
+{
+	Level1 = 1,
+	Level2,
+	Level3,
+	Level4,
+	Level5,
+	Level6,
+	Level7,
+	Level8,
+	Level9,
+	Level10,
+}

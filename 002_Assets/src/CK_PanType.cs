@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public enum CK_PanType
+{
+	Normal = 1,
+	Good,
+	Best,
+}

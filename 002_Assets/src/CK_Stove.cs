@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public enum CK_Stove
+{
+	None = 0,
+	One,
+	Two,
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+using DG.Tweening;
+using DG.Tweening.Core;
+using DG.Tweening.Plugins.Options;
+
+public class CharacterXiaoMing : CharacterBase {
+   
+}

@@ -1,0 +1,5 @@
+public enum CURRENCY_TYPE
+{
+	GOLD = 0,
+	GEM
+}

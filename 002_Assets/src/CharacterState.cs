@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public enum CharacterState
+{
+    Running =1,
+
+    Jumping,
+
+    Attacking,
+
+    Injuring,
+
+    Dead,
+}

@@ -1,0 +1,8 @@
+public enum FLOAT_GIFT_TYPE
+{
+	VIP,
+	PLAYBOY,
+	CLOWN,
+	MARS,
+	MAGIC
+}

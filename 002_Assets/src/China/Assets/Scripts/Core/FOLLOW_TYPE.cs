@@ -1,0 +1,7 @@
+public enum FOLLOW_TYPE
+{
+	NONE,
+	AUTO,
+	CONTROL,
+	JUMP_ONLY
+}

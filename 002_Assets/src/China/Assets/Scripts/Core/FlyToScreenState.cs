@@ -1,0 +1,7 @@
+public enum FlyToScreenState
+{
+	NONE,
+	FLY,
+	PAUSE,
+	DOWN
+}

@@ -1,0 +1,61 @@
+using UnityEngine;
+
+public enum FUNNY_RANK_THEME
+{
+	[EnumDesc("数字")]
+	COLLECT_NUM = 1,
+	[EnumDesc("苹果")]
+	COLLECT_APPLE,
+	[EnumDesc("香蕉")]
+	COLLECT_BANARA,
+	[EnumDesc("梨子")]
+	COLLECT_PEAR,
+	[EnumDesc("樱桃")]
+	COLLECT_CHERRY,
+	[EnumDesc("西瓜")]
+	COLLECT_WATERMELON,
+	[EnumDesc("黄色星星")]
+	COLLECT_YELLOWSTAR,
+	[EnumDesc("彩色星星")]
+	COLLECT_RAINBOWSTAR,
+	[EnumDesc("金币")]
+	COLLECT_COIN,
+	[EnumDesc("小萝卜")]
+	COLLECT_RED_BAG,
+	[EnumDesc("踢飞怪物")]
+	ATTACK_MONSTER,
+	[EnumDesc("答题")]
+	ANSWER_QUESTION,
+	PK_CHAMPION,
+	DEFEAT_NPC_SON,
+	DEFEAT_NPC_DAD,
+	DEFEAT_NPC_MUM,
+	DEFEAT_NPC_XIAOMING,
+	DEFEAT_NPC_SUGAR,
+	DEFEAT_NPC_MEIXIAN,
+	DEFEAT_NPC_IRONMAN,
+	DEFEAT_NPC_PANDA,
+	TRIGGER_ACCE,
+	TRIGGER_DECE,
+	TRIGGER_BOUNCE,
+	TRIGGER_DEBOUNCE,
+	TRIGGER_MUD,
+	TRIGGER_ACT_JUMP,
+	TRIGGER_ACT_ATK,
+	TRIGGER_ACT_LSLIDER,
+	TRIGGER_ACT_RSLIDER,
+	[EnumDesc("蔬菜")]
+	COLLECT_VEGET,
+	[EnumDesc("肉类")]
+	COLLECT_MEAT,
+	[EnumDesc("鸡蛋")]
+	COLLECT_EGG,
+	[EnumDesc("牛奶")]
+	COLLECT_MILK,
+	[EnumDesc("鸡腿")]
+	COLLECT_CHICKEN,
+	[EnumDesc("水果")]
+	COLLECT_FRUIT,
+	[EnumDesc("鱼")]
+	COLLECT_FISH
+}

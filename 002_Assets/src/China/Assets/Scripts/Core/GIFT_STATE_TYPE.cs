@@ -1,0 +1,7 @@
+public enum GIFT_STATE_TYPE
+{
+	X,
+	A,
+	B,
+	C
+}

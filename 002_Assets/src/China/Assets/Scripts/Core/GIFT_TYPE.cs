@@ -1,0 +1,7 @@
+public enum GIFT_TYPE
+{
+	GIFT_TYPE_1,
+	GIFT_TYPE_2,
+	GIFT_TYPE_3,
+	GIFT_TYPE_4
+}

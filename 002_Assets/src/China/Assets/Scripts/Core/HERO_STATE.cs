@@ -1,0 +1,6 @@
+public enum HERO_STATE : uint
+{
+	UNLOCK,
+	ACTIVE,
+	EQUIP
+}

@@ -1,0 +1,6 @@
+public interface ISerialize
+{
+	T DeserializeObject<T>(string _srcValue);
+
+	string SerializeObject(object _obj);
+}

@@ -1,0 +1,5 @@
+public enum LANGUAGE_TYPE
+{
+	ENGLISH,
+	CHINESE
+}

@@ -1,0 +1,8 @@
+public enum LEVEL_AWARD_TYPE
+{
+	Rank,
+	PK,
+	ParentChild,
+	BearBox,
+	RewardBox
+}

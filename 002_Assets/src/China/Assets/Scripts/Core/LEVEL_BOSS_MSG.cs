@@ -1,0 +1,5 @@
+public enum LEVEL_BOSS_MSG
+{
+	LEVEL_BOSS_DIE,
+	LEVEL_BOSS_APPEAR_END
+}

@@ -1,0 +1,6 @@
+public enum LanTernOptionItems
+{
+	NewClothes,
+	Gift,
+	Entity
+}

@@ -1,0 +1,6 @@
+public enum LevelBossType
+{
+	None,
+	Normal,
+	FightAngry
+}

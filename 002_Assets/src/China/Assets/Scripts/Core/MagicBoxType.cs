@@ -1,0 +1,6 @@
+public enum MagicBoxType
+{
+	MBScore = 1,
+	MBCoin,
+	MBHurt
+}

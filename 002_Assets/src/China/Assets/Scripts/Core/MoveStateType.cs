@@ -1,0 +1,6 @@
+public enum MoveStateType
+{
+	None,
+	MoveStateRunning,
+	MoveStateNone
+}

@@ -1,0 +1,7 @@
+public enum OptionItem
+{
+	Prop = 0,
+	Gold,
+	Candy,
+	Package
+}

@@ -1,0 +1,5 @@
+public enum OrnamentID
+{
+	ORNAMENT_01 = 1,
+	ORNAMENT_02
+}

@@ -1,0 +1,4 @@
+public interface IClassInit<T>
+{
+	T Init(string _param);
+}

@@ -1,0 +1,7 @@
+public interface IPGCollectConfig
+{
+	string Url
+	{
+		get;
+	}
+}

@@ -1,0 +1,5 @@
+public enum CoinState
+{
+	Coin_Wait = 1,
+	Coin_Sorb,
+}

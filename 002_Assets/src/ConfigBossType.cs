@@ -1,0 +1,7 @@
+public enum ConfigBossType
+{
+	A = 1,
+	B,
+	C,
+	D
+}

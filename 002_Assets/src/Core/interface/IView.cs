@@ -1,0 +1,8 @@
+public interface IView<T>
+{
+	T Model
+	{
+		get;
+		set;
+	}
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public enum DB_ENV
+{
+	PRD = 0,
+	DEV = 1,
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public enum DEATH_APPEAR_STATUS
+{
+	FAR_AWAY = 0,
+	NEED_APPEAR,
+	APPEARING,
+	RUNNING_AWAY,
+}

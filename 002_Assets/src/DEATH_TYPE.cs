@@ -1,0 +1,6 @@
+public enum DEATH_TYPE
+{
+	BURN = 0,
+	MONSTER,
+	BLOCK
+};

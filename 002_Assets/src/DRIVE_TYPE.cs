@@ -1,0 +1,6 @@
+public enum DRIVE_TYPE
+{
+	NONE = 0,
+	ONCE,
+	TIMES,
+}

@@ -1,0 +1,5 @@
+public enum DropGemState
+{
+	Gem_Wait = 1,
+	Gem_Sorb,
+}

@@ -1,0 +1,5 @@
+public enum DropItemState
+{
+	Item_Wait = 1,
+	Item_Sorb,
+}

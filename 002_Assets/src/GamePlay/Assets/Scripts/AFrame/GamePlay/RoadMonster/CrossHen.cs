@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class CrossHen : RoadMonsterTypeBase
+{
+    void OnEnable()
+    {
+        Init(MonsterAIType.CORSSROAD);
+    }
+}

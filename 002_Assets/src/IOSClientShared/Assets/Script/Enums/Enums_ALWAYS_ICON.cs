@@ -1,0 +1,6 @@
+public enum ALWAYS_ICON : uint
+{
+    BACKARROW,
+    MAINMENU,
+    PAUSE,
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+
+public enum AnswerState
+{
+    BEFORE = 1,
+    START = 2,
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+using GameLogicCenter;
+
+/// <summary>
+/// 正常的弯道
+/// </summary>
+public class RoadCurveNormal : RoadCurveBase
+{
+}

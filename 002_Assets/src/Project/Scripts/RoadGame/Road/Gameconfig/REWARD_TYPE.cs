@@ -1,0 +1,6 @@
+public enum REWARD_TYPE
+{
+    HitReward = 0,
+    SmallReward = 1,
+    DeathReward = 2,
+}

@@ -1,0 +1,25 @@
+using UnityEngine;
+
+public class SkillBehaviorJumpParam : SkillBehaviorParamBase
+{
+    public float JumpSpeed;
+    public float JumpAcc;
+    public override void Parse(string str)
+    {
+        if(str == null)
+        {
+            return;
+        }
+
+        base.Parse(str);
+        string[] ary = str.Split(';');
+        JumpSpeed = float.Parse(ary[0]);
+        JumpAcc = float.Parse(ary[1]);
+    }
+
+    public override void ProvideParamStr()
+    {
+        base.ProvideParamStr();
+        _param = JumpSpeed.ToString() + ";" + JumpAcc.ToString();
+    }
+}

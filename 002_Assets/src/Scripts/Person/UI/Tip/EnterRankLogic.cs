@@ -1,0 +1,48 @@
+using LitJson;
+
+/// <summary>
+/// 进入排行榜逻辑
+/// </summary>
+public class EnterRankLogic : IRank
+{
+	public virtual void EnterRankLstPanel(PANEL_NAME _pushPanel, bool _needMask = false)
+	{
+		PopPackageLogic.m_pIns.ShowRequestCacheAnim(true, _needMask);
+		UILogic.m_pIns.PushPanel(_pushPanel);
+		UILogic.m_pIns.BringIn(PANEL_NAME.RANKLST_PANEL);
+		Singleton<ServerLogic>.Instance.GetRankLstInfo(UserAccount.Instance.UID, new System.Action<string>(getRankLstSuccess), new System.Action<string>(getRankLstFail));
+		RankPanel.m_pIns.PreSet();
+	}
+
+	/// <summary>
+	/// 获取排行榜列表成功
+	/// </summary>
+	/// <param name="_rankJson">Rank json.</param>
+	protected virtual void getRankLstSuccess(string _rankJson)
+	{
+		PopPackageLogic.m_pIns.ShowRequestCacheAnim(false);
+		//如果大奖赛活动正在进行
+		if (Singleton<ClientRankLogic>.Instance.BInActivity)
+		{
+			JsonData rankJD = LitJson.JsonMapper.ToObject(_rankJson.Split('|')[1]);
+			Singleton<ClientRankLogic>.Instance.UpdateCurRankLst(rankJD);
+			RankPanel.m_pIns.Invoke_ShowCurRankLst();
+		}
+		else
+		{
+			//显示上一期榜单
+			RankPanel.m_pIns.Invoke_ShowLastRankLst();
+		}
+	}
+
+	/// <summary>
+	/// 获取排行榜列表失败
+	/// </summary>
+	/// <param name="_param">Error string.</param>
+	protected virtual void getRankLstFail(string _param)
+	{
+		PopPackageLogic.m_pIns.ShowRequestCacheAnim(false);
+		//1.弹出网络请求失败提示
+		PopPackageLogic.m_pIns.ShowRequestFail("网络请求失败，请稍后重试！");
+	}
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public enum MonsterAIType
+{
+	STAND = 1,
+	WALK,
+	CORSSROAD	//戗岔
+	,WALKBACK,
+}
