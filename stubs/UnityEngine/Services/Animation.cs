@@ -1,0 +1,102 @@
+// Stand-in for Unity's legacy Animation, AnimationState, AnimationClip, AnimationEvent and WrapMode (UnityEngine): which clip plays and its settings; nothing is animated.
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+	public enum WrapMode { Default = 0, Once = 1, Loop = 2, PingPong = 4, ClampForever = 8 }
+
+	public class AnimationEvent
+	{
+		public float time;
+		public string functionName;
+	}
+
+	public class AnimationClip : Object
+	{
+		public float length { get; set; }
+		public List<AnimationEvent> events { get; } = new List<AnimationEvent>();
+		public void AddEvent(AnimationEvent evt) { events.Add(evt); }
+	}
+
+	public class TrackedReference { }
+
+	// A state plays from the time Play/CrossFade started it; a non-looping state ends once its clip length (at its speed) has passed.
+	public class AnimationState : TrackedReference
+	{
+		internal bool playing;
+		internal float startTime;
+		public string name { get; internal set; }
+		public AnimationClip clip { get; internal set; }
+		public float speed { get; set; } = 1f;
+		public WrapMode wrapMode { get; set; }
+		public float length => clip != null ? clip.length : 0f;
+		public float time { get { return playing ? (Time.time - startTime) * speed : 0f; } set { startTime = Time.time - (speed != 0f ? value / speed : 0f); } }
+		public bool isPlaying
+		{
+			get
+			{
+				if (!playing) return false;
+				if (wrapMode == WrapMode.Loop || wrapMode == WrapMode.PingPong || wrapMode == WrapMode.ClampForever || speed == 0f) return true;
+				return (Time.time - startTime) * System.Math.Abs(speed) < length;
+			}
+		}
+	}
+
+	// Clips that a missing prefab would have held come up on first use by name (blank clips of length 0).
+	public class Animation : Behaviour
+	{
+		readonly List<AnimationState> states = new List<AnimationState>();
+		AnimationClip defaultClip;
+
+		public AnimationClip clip
+		{
+			get { if (defaultClip == null) defaultClip = new AnimationClip { name = gameObject != null ? gameObject.name : "" }; return defaultClip; }
+			set { defaultClip = value; }
+		}
+
+		public AnimationState this[string name]
+		{
+			get
+			{
+				AnimationState s = Find(name);
+				if (s == null) { AddClip(new AnimationClip { name = name }, name); s = Find(name); }
+				return s;
+			}
+		}
+
+		AnimationState Find(string name)
+		{
+			foreach (AnimationState s in states) if (s.name == name) return s;
+			return null;
+		}
+
+		public void AddClip(AnimationClip clip, string newName)
+		{
+			AnimationState s = Find(newName);
+			if (s == null) { s = new AnimationState { name = newName }; states.Add(s); }
+			s.clip = clip;
+		}
+
+		public AnimationClip GetClip(string name) { AnimationState s = Find(name); return s != null ? s.clip : null; }
+		public int GetClipCount() => states.Count;
+
+		public string playingClipName { get { foreach (AnimationState s in states) if (s.isPlaying) return s.name; return null; } }
+		public bool isPlaying { get { foreach (AnimationState s in states) if (s.isPlaying) return true; return false; } }
+		public bool IsPlaying(string name) { AnimationState s = Find(name); return s != null && s.isPlaying; }
+
+		public bool Play() { AnimationClip c = clip; if (Find(c.name) == null) AddClip(c, c.name); return Play(c.name); }
+		public bool Play(string animation)
+		{
+			AnimationState target = this[animation];
+			foreach (AnimationState s in states) s.playing = false;
+			target.playing = true;
+			target.startTime = Time.time;
+			return true;
+		}
+
+		public void CrossFade(string animation) { Play(animation); }
+		public void CrossFade(string animation, float fadeLength) { Play(animation); }
+		public void Stop() { foreach (AnimationState s in states) s.playing = false; }
+		public void Rewind() { foreach (AnimationState s in states) s.startTime = Time.time; }
+	}
+}
