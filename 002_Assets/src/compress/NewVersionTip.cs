@@ -1,6 +1,4 @@
 using UnityEngine;
-using P31RestKit;
-using MyCommonTools;
 using LitJson;
 
 public class NewVersionTip : MonoBehaviour

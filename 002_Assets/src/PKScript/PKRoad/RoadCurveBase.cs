@@ -1,5 +1,4 @@
 using UnityEngine;
-using GameLogicCenter;
 
 /// <summary>
 /// 路面的弯道

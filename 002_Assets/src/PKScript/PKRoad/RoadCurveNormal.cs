@@ -1,5 +1,4 @@
 using UnityEngine;
-using GameLogicCenter;
 
 /// <summary>
 /// 正常的弯道

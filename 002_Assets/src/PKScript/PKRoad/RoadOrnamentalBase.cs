@@ -1,5 +1,4 @@
 using UnityEngine;
-using GameLogicCenter;
 
 /// <summary>
 /// Road ornamental base.

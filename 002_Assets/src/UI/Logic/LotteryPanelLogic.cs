@@ -1,8 +1,5 @@
 using UnityEngine;
 using DG.Tweening;
-using RedDotEnum;
-using AdvertisingEnum;
-using UnityEngine.UI;
 
 
 /*

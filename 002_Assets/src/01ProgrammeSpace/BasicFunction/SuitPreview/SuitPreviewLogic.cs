@@ -1,8 +1,5 @@
 using UnityEngine;
 using GameLogicNew;
-using LogicResource;
-using SuitSkill;
-using GameAudio;
 public class SuitPreviewLogic : MonoBehaviour {
     public static SuitPreviewLogic m_pIns = null;
 

@@ -1,6 +1,5 @@
 using UnityEngine;
 using GameLogicNew;
-using SuitSkill;
 
 public class SuitSkillLogic : MonoBehaviour
 {

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using LevelMode;
 
 
 public class Coin : MonoBehaviour

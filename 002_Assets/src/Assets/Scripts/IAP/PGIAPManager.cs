@@ -4,7 +4,6 @@ using System.Collections.Generic;
 
 using Prime31;
 
-using Kernel.Core;
 
 public class PGIAPManager : PGIAPManagerBase
 {

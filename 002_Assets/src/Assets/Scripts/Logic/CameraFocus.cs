@@ -479,7 +479,7 @@ public class CameraFocus : MonoBehaviour
         {
             m_State = state;
         }
-        else if (state == CameraState.FIX && RoleControl.m_pIns.FlyToScreen != FlyScreenType.NONE)
+        else if (state == CameraState.FIX && RoleControl.m_pIns.FlyToScreen != FlyToScreenState.NONE)
         {
             m_State = state;
         }

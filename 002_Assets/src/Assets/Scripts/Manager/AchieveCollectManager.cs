@@ -1,4 +1,3 @@
-using DataTable;
 using GameLogicNew.ItemLogic;
 using GameLogicNew.RoleLogicNew;
 using System;

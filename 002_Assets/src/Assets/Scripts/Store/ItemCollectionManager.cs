@@ -55,11 +55,11 @@ public class ItemCollectionManager
 
         if (Singleton<GameModeControl>.Instance.IsInPKMode())
         {
-            if (PKLogic.m_pIns.PKProgressInfoObj.CurThemeID == (int)ThemeType.Fruit)
+            if (PKLogic.m_pIns.PKProgressInfoObj.CurThemeID == (int)PKThemeType.GROPE)
             {
                 MainPanelLogic.m_pIns.UpdatePlayerScore(StudyItemTool.GetCollectedFruitNum(GameRunningData.m_pIns.CollectionManager.RunningCollectionMap));
             }
-            else if (PKLogic.m_pIns.PKProgressInfoObj.CurThemeID == (int)ThemeType.Number)
+            else if (PKLogic.m_pIns.PKProgressInfoObj.CurThemeID == (int)PKThemeType.COUNTTING)
             {
                 MainPanelLogic.m_pIns.UpdatePlayerScore(StudyItemTool.GetCollectedNumerNum(GameRunningData.m_pIns.CollectionManager.RunningCollectionMap));
             }

@@ -103,7 +103,7 @@ public partial class ServerControl : MonoBehaviour
         checkNetwork();
 
         //创建WWW对象
-        WWW wwwPost = new WWW(_url);
+        WWW wwwPost = new WWW(ServerLogic.Redirect(_url));
 
         //计算最终等待结果的时间
         float stop = Time.time + waitTime;

@@ -110,7 +110,7 @@ public class RoleRunLogic : MonoBehaviour
 		CurHeroType = _curHeroType;
 	}
 
-	public StatisticsInfoBase CurStatisticsInfo
+	public CurStatistics CurStatisticsInfo
 	{
 		get;
 		private set;

@@ -2,6 +2,7 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 using GameLogicNew;
+using ItemLogic = GameLogicNew.ItemLogic;
 using NewSlotGameAnalytics;
 
 public class PowerupLogic

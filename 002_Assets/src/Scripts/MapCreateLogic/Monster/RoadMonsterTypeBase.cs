@@ -1,6 +1,5 @@
 using UnityEngine;
 using DG.Tweening;
-using LevelMode;
 using System.Collections.Generic;
 
 public abstract class RoadMonsterTypeBase : MonoBehaviour

@@ -1,5 +1,4 @@
 using GameLogicNew;
-using P31RestKit;
 using UnityEngine;
 
 /// <summary>

@@ -1,5 +1,4 @@
 using System;
-using Enum_Types;
 using UnityEngine;
 
 /// <summary>

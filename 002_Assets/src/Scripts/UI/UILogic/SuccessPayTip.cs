@@ -1,4 +1,3 @@
-using DeviceInfo;
 using UnityEngine;
 
 public class SuccessPayTip : MonoBehaviour

@@ -1,4 +1,3 @@
-using Enum_Types;
 using UnityEngine;
 using Object = UnityEngine.Object;
 

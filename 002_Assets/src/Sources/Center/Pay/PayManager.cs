@@ -1,12 +1,8 @@
 using System;
 using System.Collections.Generic;
-using Baidu;
 using DG.Tweening;
-using VallaRo.LL2;
 using UnityEngine;
 using GameLogicNew.RoleLogicNew.RoleController;
-using P31RestKit;
-using Tortenix;
 using GameLogicNew;
 
 public class PayManager : MonoBehaviour

@@ -1019,7 +1019,7 @@ public class UILogic : MonoBehaviour
             }
 
             if (Singleton<GameModeControl>.Instance.IsInLevelMode()
-                && CurPanelName == PANEL_NAME.MAIN_PANEL && Singleton<LevelFinishLogic>.Instance.RoleWinFlag != LevelWinFlag.None)
+                && CurPanelName == PANEL_NAME.MAIN_PANEL && Singleton<LevelFinishLogic>.Instance.RoleWinFlag != LEVEL_FINISH_STATE.INIT)
             {
                 return;
             }

@@ -1,8 +1,6 @@
 using System;
-using CSharpDataStruct;
 using GameLogicNew.RoleLogicNew;
 using LitJson;
-using P31RestKit;
 using UnityEngine;
 
 

@@ -2,9 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using LitJson;
-using P31RestKit;
 using UnityEngine;
-using CSharpDataStruct;
 
 
 public class FunnyRankItemManager : ItemManager<FunnyRankItem>

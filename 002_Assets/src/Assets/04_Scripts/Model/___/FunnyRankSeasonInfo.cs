@@ -1,8 +1,6 @@
 using System;
-using P31RestKit;
 using UnityEngine;
 using LitJson;
-using CSharpDataStruct;
 
 public class FunnyRankSeasonInfo : RankSeasonInfo
 {

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using GameLogicCenter;
 namespace GameLogicNew.RoleLogicNew
 {
     public class HeroType

@@ -4,7 +4,6 @@ using System.Xml.Linq;
 using LitJson;
 using UnityEngine;
 using System.Linq;
-using Priveza;
 
 public class CookConfigData:ICookConfigData
 {

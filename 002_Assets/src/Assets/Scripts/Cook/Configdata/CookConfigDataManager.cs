@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using LitJson;
 using UnityEngine;
-using Priveza;
 using Random = UnityEngine.Random;
 
 public class CookConfigDataManager:ICookConfigData

@@ -78,7 +78,7 @@ public class DayilyLoginLogic:MonoBehaviour
         thisLoginDate = new DateTime();
 
         //后台返回的时间
-        if(DBEnvV.DB_RELEASE == Singleton<ProjectDataManager>.Instance.DBEnv)
+        if(DB_ENV.PRD == Singleton<ProjectDataManager>.Instance.DBEnv)
         {
             DateTime.TryParse( strs[0], out thisLoginDate );
         }

@@ -70,7 +70,7 @@ public class ServerTime : MonoBehaviour
 
     public IEnumerator RequestServerTime()
     {
-        WWW wwwPost = new WWW(Url);
+        WWW wwwPost = new WWW(ServerLogic.Redirect(Url));
 
         float stop = Time.time + waitTime;
 

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Elvevex;
 
 public class WCookLevel : BaseWin 
 {

@@ -1,4 +1,3 @@
-using UnityEngine.EventSystems;
 
 public enum BILLING_TYPE
 { 

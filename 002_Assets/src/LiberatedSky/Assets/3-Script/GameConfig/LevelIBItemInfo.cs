@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using UtlityTools.Utlity;
 
 /// <summary>
 /// 关卡内道具道具

@@ -1349,7 +1349,7 @@ public class CharacterPanelLogic : BaseWin {
         bool availablePlayboy = false;
         bool availableClown = false;
         //对应角色未解锁 且 有对应礼包
-        if (Singleton<RoleGiftManager>.Instance.EnablePlayboyGift != RoleGiftType.NONE && GameRunningData.m_pIns.LoadedHeroInfoMap[RoleLogicNew.HeroType.ZhuangZhuang].RoleRunningInfoObj.HeroState == HERO_STATE.LOCKED)
+        if (Singleton<RoleGiftManager>.Instance.EnablePlayboyGift != GIFT_STATE_TYPE.X && GameRunningData.m_pIns.LoadedHeroInfoMap[RoleLogicNew.HeroType.ZhuangZhuang].RoleRunningInfoObj.HeroState == HERO_STATE.LOCKED)
         {
             availablePlayboy = true;
             //优先考虑显示当前角色对应的
@@ -1359,7 +1359,7 @@ public class CharacterPanelLogic : BaseWin {
                 return;
             }
         }
-        if (Singleton<RoleGiftManager>.Instance.EnableClownGift != RoleGiftType.NONE && GameRunningData.m_pIns.LoadedHeroInfoMap[RoleLogicNew.HeroType.ShuaZi].RoleRunningInfoObj.HeroState == HERO_STATE.LOCKED)
+        if (Singleton<RoleGiftManager>.Instance.EnableClownGift != GIFT_STATE_TYPE.X && GameRunningData.m_pIns.LoadedHeroInfoMap[RoleLogicNew.HeroType.ShuaZi].RoleRunningInfoObj.HeroState == HERO_STATE.LOCKED)
         {
             availableClown = true;
             if (PreSeeRoleType == RoleLogicNew.HeroType.ShuaZi)
@@ -1368,7 +1368,7 @@ public class CharacterPanelLogic : BaseWin {
                 return;
             }
         }
-        if (Singleton<RoleGiftManager>.Instance.EnableMarsGift != RoleGiftType.NONE && GameRunningData.m_pIns.LoadedHeroInfoMap[RoleLogicNew.HeroType.TTFather].RoleRunningInfoObj.HeroState == HERO_STATE.LOCKED)
+        if (Singleton<RoleGiftManager>.Instance.EnableMarsGift != GIFT_STATE_TYPE.X && GameRunningData.m_pIns.LoadedHeroInfoMap[RoleLogicNew.HeroType.TTFather].RoleRunningInfoObj.HeroState == HERO_STATE.LOCKED)
         {
             showTTFatherView = true;
             if (PreSeeRoleType == RoleLogicNew.HeroType.TTFather)
@@ -1377,7 +1377,7 @@ public class CharacterPanelLogic : BaseWin {
                 return;
             }
         }
-        if (Singleton<RoleGiftManager>.Instance.EnableMagicGift != RoleGiftType.NONE && GameRunningData.m_pIns.LoadedHeroInfoMap[RoleLogicNew.HeroType.TTMother].RoleRunningInfoObj.HeroState == HERO_STATE.LOCKED)
+        if (Singleton<RoleGiftManager>.Instance.EnableMagicGift != GIFT_STATE_TYPE.X && GameRunningData.m_pIns.LoadedHeroInfoMap[RoleLogicNew.HeroType.TTMother].RoleRunningInfoObj.HeroState == HERO_STATE.LOCKED)
         {
             showTTMotherView = true;
             if (PreSeeRoleType == RoleLogicNew.HeroType.TTMother)

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using DG.Tweening;
 using GameLogicNew;
 using UnityEngine;
-using MyDebug;
+using static MyDebug;
 
 public class FinishPanelLogic : BaseWin
 {

@@ -1,7 +1,4 @@
 using UnityEngine;
-using PvpChallenge.Logic;
-using RestSDK;
-using P31;
 
 using GameLogicNew;
 

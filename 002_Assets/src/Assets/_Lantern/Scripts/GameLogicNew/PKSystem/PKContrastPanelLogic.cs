@@ -49,9 +49,9 @@ public class PKContrastPanelLogic : BaseWin
         }
         else
         {
-            if (iScore == nScore && PKRunningLogic.m_pIns.ThemeID != (int)RACETYPE.CloseBall)
+            if (iScore == nScore && PKRunningLogic.m_pIns.ThemeID != (int)PKThemeType.LENGTH)
             {
-                _result = Singleton<GameRunningInfo>.Instance.Map[(int)RACETYPE.CloseBall](_curNPC);
+                _result = Singleton<GameRunningInfo>.Instance.Map[(int)PKThemeType.LENGTH](_curNPC);
                 _calcTie = true;
                 iScore = _result.Key;
                 nScore = _result.Value;

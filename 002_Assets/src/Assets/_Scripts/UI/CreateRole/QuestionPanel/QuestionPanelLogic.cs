@@ -1,23 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using Assets.Scripts.Common;
-using Assets.Scripts.Common.Data;
-using Assets.Scripts.Common.MonoScripts;
-using Assets.Scripts.Common.Util;
-using Assets.Scripts.GameCommon.Data;
-using Assets.Scripts.GameCommon.Logic;
-using Assets.Scripts.GameLogic;
-using Assets.Scripts.GameLogic.RoleLogicNew;
-using Assets.Scripts.GameLogic.RoleLogicNew.HeroData.RoleData;
-using Assets.Scripts.UI.CommonControl;
-using Assets.Scripts.UI.FunnyRankList;
-using Assets.Scripts.UI.MiddleDownPanel.PowerupsPanel;
-using Assets.Scripts.UI.MiddleDownPanel.QuestionPanel;
-using Assets.Scripts.UI.Tip;
-using Assets.Scripts.UI.Tip.Package;
-using Assets.Scripts.UI.Tip.Package.AchieveTask;
-using Proto.Protobuf;
 using UnityEngine;
 
 public class QuestionPanelLogic : BaseWin

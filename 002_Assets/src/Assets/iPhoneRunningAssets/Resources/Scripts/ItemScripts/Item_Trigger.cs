@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections.Generic;
 
 using GameLogicNew.ItemLogic;
-using Null;
 
 public class Item_Trigger : MonoBehaviour
 {

@@ -1,4 +1,3 @@
-using SelveDor;
 using UnityEngine;
 
 public class IronFaceDiscountTip : MonoBehaviour {	

@@ -1,8 +1,6 @@
 using UnityEngine;
 using System;
-using GameProcessing;
 using GameLogicNew;
-using GameTalkingDataForUnity;
 
 public class KeNanPackageTip : MonoBehaviour {
 

@@ -1,4 +1,3 @@
-using GameProcessing;
 using UnityEngine;
 
 public class LevelTimeUpTip : MonoBehaviour {

@@ -1,4 +1,3 @@
-using SelveDor;
 using UnityEngine;
 using System;
 
