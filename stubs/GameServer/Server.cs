@@ -115,13 +115,15 @@ namespace GameServer
 		static readonly string[] First = { "快乐", "勇敢", "可爱", "聪明", "飞翔", "闪电", "阳光", "彩虹" }, Second = { "兔兔", "小熊", "小猫", "厨神", "跑者", "星星", "萝卜", "团子" };
 		static readonly string[] BadWords = { "笨蛋", "坏蛋", "傻瓜" };
 		const int EntityCount = 10, WheelEntityCount = 3;
+		// Redeem codes (code -> ChipType:count list); each user may redeem a code once.
+		static readonly Dictionary<string, string> GiftCodes = new Dictionary<string, string> { ["TUTU2016"] = "1:5000;2:50", ["TUTURUN"] = "2:20" };
 
 		readonly DateTime epoch;
 		readonly Dictionary<string, User> users = new Dictionary<string, User>();
 		readonly Board rank = new Board(), funny = new Board { Funny = true };
 		readonly List<Mail> mails = new List<Mail>();
 		readonly Dictionary<string, int> stock = new Dictionary<string, int>();
-		readonly HashSet<string> exchanged = new HashSet<string>();
+		readonly HashSet<string> exchanged = new HashSet<string>(), redeemed = new HashSet<string>();
 		readonly Random rnd = new Random();
 		int nextMail = 1;
 
@@ -166,6 +168,10 @@ namespace GameServer
 				case "ExchangeEntity": return Exchange(uid, Num(a, "season"), Num(a, "type"), Num(a, "count"));
 				case "PKLottery": return Lottery(uid, Num(a, "ticket"), Num(a, "season"));
 				case "GetActivityInfo": return Ok(Activity());
+				case "RedeemGift":
+					string award, code = Arg(a, "cdkey").ToUpperInvariant();
+					if (!GiftCodes.TryGetValue(code, out award)) return Fail(-102);
+					return redeemed.Add(uid + "|" + code) ? Ok(new JObject { ["award"] = award }) : Fail(-103);
 			}
 			return Fail(-404);
 		}

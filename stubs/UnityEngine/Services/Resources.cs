@@ -1,7 +1,6 @@
 // Stand-in for Unity's Resources, TextAsset and ScriptableObject (UnityEngine): text files under 002_Assets/Resources load as TextAsset; anything else is a blank placeholder of the asked type.
 using System;
 using System.Collections.Generic;
-using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -35,7 +34,7 @@ namespace UnityEngine
 		}
 	}
 
-	// Placeholders are named after the last path segment; a ScriptableObject's serialized fields are filled from a flat <path>.asset file when there is one.
+	// Placeholders are named after the last path segment; a ScriptableObject comes up blank, with its class defaults.
 	public static class Resources
 	{
 		static string root;
@@ -170,8 +169,6 @@ namespace UnityEngine
 			{
 				asset = ScriptableObject.CreateInstance(type);
 				asset.name = name;
-				string file = FindFile(path, new[] { ".asset" });
-				if (file != null) FillFields(asset, File.ReadAllLines(file));
 			}
 			else
 			{
@@ -180,31 +177,6 @@ namespace UnityEngine
 			}
 			PlaceholderCreated?.Invoke(asset);
 			return asset;
-		}
-
-		// Flat "field: value" lines, as in Unity's own .asset files; serialized fields of simple types are set, other lines ignored.
-		static void FillFields(Object target, string[] lines)
-		{
-			foreach (string line in lines)
-			{
-				int c = line.IndexOf(':');
-				if (c <= 0) continue;
-				string key = line.Substring(0, c).Trim(), val = line.Substring(c + 1).Trim();
-				if (val.Length >= 2 && (val[0] == '"' || val[0] == '\'') && val[val.Length - 1] == val[0]) val = val.Substring(1, val.Length - 2);
-				for (Type t = target.GetType(); t != null && t != typeof(ScriptableObject); t = t.BaseType)
-				{
-					FieldInfo f = t.GetField(key, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-					if (f == null || !(f.IsPublic || f.IsDefined(typeof(SerializeField), true))) continue;
-					Type ft = f.FieldType;
-					object v = null;
-					if (ft == typeof(string)) v = val;
-					else if (ft == typeof(bool)) v = val == "1" || val.Equals("true", StringComparison.OrdinalIgnoreCase);
-					else if (ft.IsEnum) v = char.IsDigit(val.FirstOrDefault()) || val.StartsWith("-") ? Enum.ToObject(ft, long.Parse(val, CultureInfo.InvariantCulture)) : Enum.Parse(ft, val, true);
-					else if (ft.IsPrimitive || ft == typeof(decimal)) v = Convert.ChangeType(val, ft, CultureInfo.InvariantCulture);
-					if (v != null) f.SetValue(target, v);
-					break;
-				}
-			}
 		}
 	}
 }
