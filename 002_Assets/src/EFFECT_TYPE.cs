@@ -98,4 +98,5 @@ public enum EFFECT_TYPE
 	
 	//死亡动画相关
 	LEVELFINISH = 75,
+	EFFECT_GET_STAR = 76,//吃到星星
 };

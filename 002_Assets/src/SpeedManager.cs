@@ -6,6 +6,7 @@ using UnityEngine;
 public class SpeedManager : MonoBehaviour
 {
 	public static SpeedManager m_pIns;
+	public static class SPEED_TYPE { public const int DASH_CLASS_COMMON = 0, DASH_CLASS_REINFORCE = -1; }//StartDash的_dashState：0为正常dash，负数为被动dash(结束时关闭吸金币)
 	public static float REVIVE_TEST_SPEED = 1.5f;
 	public static float REVIVE_REDUCE_SPEED = 0.3f;
 	public static float m_spDelta = 0.002f;

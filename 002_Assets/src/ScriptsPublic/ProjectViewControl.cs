@@ -158,7 +158,7 @@ public class ProjectViewControl : MonoBehaviour, IProjectViewControl,IProjectInf
     {
         get
         {
-            if (DBEnv == DB_ENV.PRD_READ)
+            if (DBEnv == DB_ENV.PRD)
             {
                 if (!isUrl4PRDInit)
                 {

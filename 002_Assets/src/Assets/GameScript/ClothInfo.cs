@@ -3,6 +3,7 @@ using System.Collections.Generic;
 
 public class ClothInfo
 {
+    public static ClothInfo Instance { get { return Singleton<ClothInfo>.Instance; } }
     IList<Cloth> _clothConfigLst;
     IList<Cloth> clothConfigLst {
         get {

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 
 public class ClothStarLevelInfo
 {
+    public static ClothStarLevelInfo Instance { get { return Singleton<ClothStarLevelInfo>.Instance; } }
     public ClothStarLevelInfo()
     {
     }

@@ -5,6 +5,7 @@ using UnityEngine;
 using LitJson;
 using System.Security.Cryptography;
 using GameLogicNew;
+using RoleLogicNew = GameLogicNew.RoleLogicNew;
 using System.Linq;
 using System.Xml;
 using System.Collections;
@@ -712,7 +713,7 @@ public static class ExMethod
 
 	public static void SetSpriteDynamic(this UISprite _sprite, ATLAS_TYPE _atlas, string _spriteName, bool _changeSize = true)
 	{
-		if (_atlas != ATLAS_TYPE.NULL)
+		if (_atlas != ATLAS_TYPE.NONE)
 		{
 			_sprite.SetAtlas(_atlas);
 		}
@@ -738,7 +739,7 @@ public static class ExMethod
 	
 	public static void SetSpriteDynamicByWidthOrHigh(this UISprite _sprite, ATLAS_TYPE _atlas, string _spriteName, int _length, bool _byWidth = true)
 	{
-		if (_atlas != ATLAS_TYPE.NULL)
+		if (_atlas != ATLAS_TYPE.NONE)
 		{
 			_sprite.SetAtlas(_atlas);
 		}
@@ -1120,7 +1121,7 @@ public static class ExMethod
 	
 	public static bool IsSingleUse(this CK_Effect _type)
 	{
-		if (_type != CK_Effect.Null
+		if (_type != CK_Effect.None
 		 && _type != CK_Effect.AddAtk
 		 && _type != CK_Effect.AddCoin
 		 && _type != CK_Effect.AddScore

@@ -1,5 +1,4 @@
 using UnityEngine;
-using ZoneOption;
 
 public class BaldLogic : BossLogic 
 {

@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using ZoneOption;
 
 public class BossAttackInfoManager : MonoBehaviour 
 {
@@ -189,9 +188,9 @@ public class BossAttackInfoManager : MonoBehaviour
         Map = new Dictionary<ConfigBossType, BossAttackInfo>()
         {
             { 
-                ConfigBossType.Boss_Level1,
+                ConfigBossType.A,
                 new BossAttackInfo(
-                    ConfigBossType.Boss_Level1,
+                    ConfigBossType.A,
                     new Range<float>(5f, 8f),
                     new Range<int>(1, 2),
                     new List<BossWeaponType>(){ BossWeaponType.Bomb1,BossWeaponType.Bomb2},
@@ -199,9 +198,9 @@ public class BossAttackInfoManager : MonoBehaviour
                 )
             },
             { 
-                ConfigBossType.Boss_Level2,
+                ConfigBossType.B,
                 new BossAttackInfo(
-                    ConfigBossType.Boss_Level2,
+                    ConfigBossType.B,
                     new Range<float>(6f, 9f),
                     new Range<int>(1, 3),
                     new List<BossWeaponType>(){ BossWeaponType.Bomb2,BossWeaponType.Bomb3},
@@ -209,9 +208,9 @@ public class BossAttackInfoManager : MonoBehaviour
                 )
             },
             { 
-                ConfigBossType.Boss_Level3,
+                ConfigBossType.C,
                 new BossAttackInfo(
-                    ConfigBossType.Boss_Level3,
+                    ConfigBossType.C,
                     new Range<float>(7f, 10f),
                     new Range<int>(1, 3),
                     new List<BossWeaponType>(){ BossWeaponType.Bomb3,BossWeaponType.Bomb4},

@@ -49,7 +49,7 @@ public class LevelTutorialManager : MonoBehaviour
         if (_curTutorialStage == TUTORIAL_STAGE.NONE)
         {
         }
-        else if (_curTutorialStage == TUTORIAL_STAGE.LOAD)
+        else if (_curTutorialStage == TUTORIAL_STAGE.STORY)
         {
             _levelTutorial = levelStoryTutorial;
         }

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using DG.Tweening;
 using UnityEngine;
-using GameLogicNew.CharacterDataNew;
 using GameLogicNew.RoleLogicNew;
 using System.Collections;
 

@@ -6,6 +6,7 @@ using UnityEngine;
  */
 public class ADStrategy
 {
+    public static ADStrategy Instance { get { return Singleton<ADStrategy>.Instance; } }
     private ADStrategy()
     { }
     /*

@@ -86,8 +86,8 @@ public class RoadInfoManager
 				else if (tempData.RowName == ROAD_ROW_TYPE.Obstacle)
 				{
 					
-					if (tempData.ID2 == (int) ObstacleType.OBSTACLE_COI_INSECTS9 ||
-					    tempData.ID2 == (int) ObstacleType.OBSTACLE_COI_INSECTS8)
+					if (tempData.ID2 == (int) ObstacleType.Qiaoqiaoban_21 ||
+					    tempData.ID2 == (int) ObstacleType.TuTeng_22)
 					{
 						//障碍物表头的rot没有用到，改为animType
 

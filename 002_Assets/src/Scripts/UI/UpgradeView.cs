@@ -46,7 +46,7 @@ public class UpgradeView : MonoBehaviour
             CurrencyRoot[0].SetActive(false);
             for (int i = 0; i < _CurrencyArr.Length; i++)
             {
-                if (_CurrencyArr[i].CurrencyType == UserCurrencyType.SilverCoin)
+                if (_CurrencyArr[i].CurrencyType == CURRENCY_TYPE.GOLD)
                 {
                     ExMethod.SetText(CurrencyTxt[0], _CurrencyArr[i].CurrencyValue);
                     CurrencyRoot[0].SetActive(true);

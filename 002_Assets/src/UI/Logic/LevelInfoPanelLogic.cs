@@ -121,7 +121,7 @@ public class LevelInfoPanelLogic : BaseWin
         threeStarAwardIcon[(int)levelBox3.BoxType].SetActive(true);
 
         var unlockSuitId = levelConfig.ClothID;
-        if (unlockSuitId == ChipType.NONE || Singleton<SuitManager>.Instance.SuitIsUnlock(unlockSuitId))
+        if (unlockSuitId == ChipType.None || Singleton<SuitManager>.Instance.SuitIsUnlock(unlockSuitId))
         {
             suitSpr.gameObject.SetActive(false);
         }
@@ -135,7 +135,7 @@ public class LevelInfoPanelLogic : BaseWin
                 }
                 else
                 {
-                    if (Singleton<LevelRunningInfoManager>.Instance.LevelInfoMap[levelConfig.LevelID].isFirstPass((int)STAR_TYPE.BULLET))
+                    if (Singleton<LevelRunningInfoManager>.Instance.LevelInfoMap[levelConfig.LevelID].isFirstPass(3))
                     {
                         suitSpr.gameObject.SetActive(false);
                     }
@@ -156,7 +156,7 @@ public class LevelInfoPanelLogic : BaseWin
     {
         suitSpr.gameObject.SetActive(true);
         suitName.SetText(Singleton<ClothInfo>.Instance.GetClothInfo(_levelConfig.ClothID).ClothName);
-        suitSpr.SetAtlas((Singleton<SuitManager>.Instance.GetRoleTypeBySuitType(_suitId) > (int)ROLE_TYPE.VIP ? ATLAS_TYPE.LEVEL_SKILL_PANEL_ICON : ATLAS_TYPE.COMMON_ICON));
+        suitSpr.SetAtlas((Singleton<SuitManager>.Instance.GetRoleTypeBySuitType(_suitId) > (int)ROLE_TYPE.VIP ? ATLAS_TYPE.ADD1_ATLAS : ATLAS_TYPE.ADD2_ATLAS));
         suitSpr.spriteName = "Big_" + _suitId.ToString();
 
         hundredPercentGet.SetActive(_levelBox3.BoxType == BOX_TYPE.JEWEL);

@@ -135,7 +135,7 @@ public class LevelPausePanelLogic : BaseWin
 
         updateVIPShow();
         var unlockSuitId = levelconfig.ClothID;
-        if (unlockSuitId == ChipType.NONE)
+        if (unlockSuitId == ChipType.None)
         {
             suitSpr.gameObject.SetActive(false);
         }
@@ -153,7 +153,7 @@ public class LevelPausePanelLogic : BaseWin
                 }
                 else
                 {
-                    if (Singleton<LevelRunningInfoManager>.Instance.LevelInfoMap[levelconfig.LevelID].isFirstPass((int)STAR_TYPE.BULLET))
+                    if (Singleton<LevelRunningInfoManager>.Instance.LevelInfoMap[levelconfig.LevelID].isFirstPass(3))
                     {
                         suitSpr.gameObject.SetActive(false);
                     }
@@ -173,8 +173,8 @@ public class LevelPausePanelLogic : BaseWin
     {
         suitSpr.gameObject.SetActive(true);
         suitName.SetText(Singleton<ClothInfo>.Instance.GetClothInfo(_levelConfig.ClothID).ClothName);
-        suitSpr.SetAtlas((Singleton<SuitManager>.Instance.GetRoleTypeBySuitType(_suitId) > (int)ROLE_TYPE.VIP ? ATLAS_TYPE.LEVEL_SKILL_PANEL_ICON : ATLAS_TYPE.COMMON_ICON));
-        suitSpr.spriteName = BoxContentManager.BIG_CLOTH_KEY + _suitId.ToString();
+        suitSpr.SetAtlas((Singleton<SuitManager>.Instance.GetRoleTypeBySuitType(_suitId) > (int)ROLE_TYPE.VIP ? ATLAS_TYPE.ADD1_ATLAS : ATLAS_TYPE.ADD2_ATLAS));
+        suitSpr.spriteName = "Big_" + _suitId.ToString();
         LevelRunningInfo levelRunningInfo = Singleton<LevelRunningInfoManager>.Instance.LevelInfoMap.GetValueByKey(_levelConfig.LevelID);
         LevelRewards levelrewards;
         if (levelRunningInfo == null)

@@ -373,7 +373,7 @@ public class GameUIController : MonoBehaviour
     {
         if (LocalInfoLogic.m_pIns.GetInt("ReviveCount4Tutorial", 0) == 0)
         {
-            PKTutorialDialogManager.m_pIns.TutorialDialogLogic(3);
+            PKTutorialDialogManager.m_pIns.TutorialDialogLogic(3, null);
             LocalInfoLogic.m_pIns.SetInt("ReviveCount4Tutorial", 1);
             return true;
         }

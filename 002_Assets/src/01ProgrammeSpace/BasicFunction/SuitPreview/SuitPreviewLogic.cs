@@ -1,5 +1,6 @@
 using UnityEngine;
 using GameLogicNew;
+using RoleLogicNew = GameLogicNew.RoleLogicNew;
 public class SuitPreviewLogic : MonoBehaviour {
     public static SuitPreviewLogic m_pIns = null;
 
@@ -61,16 +62,16 @@ public class SuitPreviewLogic : MonoBehaviour {
     {
         //在人物身上替换衣服
         CLOTH_INDEX_TYPE _suit = (CLOTH_INDEX_TYPE)(1 << (_index.GetSuitIndex() - 1));
-        GameLogicNew.SuitManager.Instance.GetHeroSuitInfo(_hero).DressOneSuit(_index);
+        SuitManager.Instance.GetHeroSuitInfo(_hero).DressOneSuit(_index);
         //更新角色的皮肤控制UI
-        GameLogicNew.CharacterManager.m_pIns.ChangeThisSuit(_hero, _suit);
+        CharacterManager.m_pIns.ChangeThisSuit(_hero, _suit);
         //更换当前玩家衣服
-        if (GameLogicNew.SuitManager.Instance.SuitIsUnlock(_hero, _index))
+        if (SuitManager.Instance.SuitIsUnlock(_hero, _index))
         {
-            if (GameLogicNew.GameRunningData.m_pIns.LoadedHeroInfoMap[_hero].RoleRunningInfoObj.HeroState != GameLogicNew.HeroState.StateLock)
+            if (GameRunningData.m_pIns.LoadedHeroInfoMap[_hero].RoleRunningInfoObj.HeroState != HERO_STATE.UNLOCK)
             {
-                GameLogicNew.RoleRunLogic.m_pIns.ModelLogicObj.CurrentModel.GetComponent<HeroSuitManager>().ChangeSuit(_index, false, true);
-                GameLogicNew.RoleRunLogic.m_pIns.ModelLogicObj.SetHeroRender();
+                RoleRunLogic.m_pIns.ModelLogicObj.CurrentModel.GetComponent<HeroSuitManager>().ChangeSuit(_index, false, true);
+                RoleRunLogic.m_pIns.ModelLogicObj.SetHeroRender();
             }
         }
         UpdateSuitAboutShow(_hero,_index);
@@ -82,7 +83,7 @@ public class SuitPreviewLogic : MonoBehaviour {
         //更新是否应该显示购买解锁按钮
         if (_hero != RoleLogicNew.HeroType.ZhuangZhuang)
         {
-            UnlockBoxObj.SetActive(GameLogicNew.GameRunningData.m_pIns.LoadedHeroInfoMap[_hero].RoleRunningInfoObj.HeroState == GameLogicNew.HeroState.StateLock ? true : false);
+            UnlockBoxObj.SetActive(GameRunningData.m_pIns.LoadedHeroInfoMap[_hero].RoleRunningInfoObj.HeroState == HERO_STATE.UNLOCK ? true : false);
             UnlockIconFaceBoxObj.SetActive(false);
             AdvUnlockObj.SetActive(false);
         }
@@ -90,7 +91,7 @@ public class SuitPreviewLogic : MonoBehaviour {
         {
             AdvUnlockObj.SetActive(false);
             UnlockBoxObj.SetActive(false);
-            UnlockIconFaceBoxObj.SetActive(GameLogicNew.GameRunningData.m_pIns.LoadedHeroInfoMap[_hero].RoleRunningInfoObj.HeroState == GameLogicNew.HeroState.StateLock?true:false);
+            UnlockIconFaceBoxObj.SetActive(GameRunningData.m_pIns.LoadedHeroInfoMap[_hero].RoleRunningInfoObj.HeroState == HERO_STATE.UNLOCK?true:false);
         }
 
         //显示解锁条件
@@ -301,7 +302,7 @@ public class SuitPreviewLogic : MonoBehaviour {
         {
             if (curClothInfo.ClothType == ChipType.BHFatherCloth_S)
             {
-                if (GameRunningData.m_pIns.LoadedHeroInfoMap[RoleLogicNew.HeroType.TTFather].RoleRunningInfoObj.HeroState != HeroState.StateLock)
+                if (GameRunningData.m_pIns.LoadedHeroInfoMap[RoleLogicNew.HeroType.TTFather].RoleRunningInfoObj.HeroState != HERO_STATE.UNLOCK)
                 {
                     SuitCharacterPanel.m_pInstance.ShowBuyNewSuitPop(RoleLogicNew.HeroType.TTFather, CLOTH_INDEX_TYPE.FOURTH);
                 }
@@ -312,7 +313,7 @@ public class SuitPreviewLogic : MonoBehaviour {
             }
             else if (curClothInfo.ClothType == ChipType.MotherCloth_S)
             {             
-                if (GameRunningData.m_pIns.LoadedHeroInfoMap[RoleLogicNew.HeroType.TTMother].RoleRunningInfoObj.HeroState != HeroState.StateLock)
+                if (GameRunningData.m_pIns.LoadedHeroInfoMap[RoleLogicNew.HeroType.TTMother].RoleRunningInfoObj.HeroState != HERO_STATE.UNLOCK)
                 {
                     SuitCharacterPanel.m_pInstance.ShowBuyNewSuitPop(RoleLogicNew.HeroType.TTMother, CLOTH_INDEX_TYPE.FOURTH);
                 }
@@ -323,7 +324,7 @@ public class SuitPreviewLogic : MonoBehaviour {
             }
             else if (curClothInfo.ClothType == ChipType.SuagrCloth_S)
             {            
-                if (GameRunningData.m_pIns.LoadedHeroInfoMap[RoleLogicNew.HeroType.ZhuangZhuang].RoleRunningInfoObj.HeroState != HeroState.StateLock)
+                if (GameRunningData.m_pIns.LoadedHeroInfoMap[RoleLogicNew.HeroType.ZhuangZhuang].RoleRunningInfoObj.HeroState != HERO_STATE.UNLOCK)
                 {
                     SuitCharacterPanel.m_pInstance.ShowBuyNewSuitPop(RoleLogicNew.HeroType.ZhuangZhuang, CLOTH_INDEX_TYPE.FOURTH);
                 }
@@ -334,7 +335,7 @@ public class SuitPreviewLogic : MonoBehaviour {
             }
             else if (curClothInfo.ClothType == ChipType.XiaoMingCloth_S)
             {      
-                if (GameRunningData.m_pIns.LoadedHeroInfoMap[RoleLogicNew.HeroType.ShuaZi].RoleRunningInfoObj.HeroState != HeroState.StateLock)
+                if (GameRunningData.m_pIns.LoadedHeroInfoMap[RoleLogicNew.HeroType.ShuaZi].RoleRunningInfoObj.HeroState != HERO_STATE.UNLOCK)
                 {
                     SuitCharacterPanel.m_pInstance.ShowBuyNewSuitPop(RoleLogicNew.HeroType.ShuaZi, CLOTH_INDEX_TYPE.FOURTH);
                 }

@@ -1,5 +1,6 @@
 public class DailyBoxData
 {
+	public static DailyBoxData m_pIns { get { return Singleton<DailyBoxData>.Instance; } }
 	private DailyBoxFree curDailyBoxFree;
 	public DailyBoxFree CurDailyBoxFree
 	{

@@ -2,4 +2,5 @@ public enum BounceArrowType
 {
     Old,
     RectBounce,
+    None,       //无箭头
 }

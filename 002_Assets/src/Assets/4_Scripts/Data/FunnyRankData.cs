@@ -4,6 +4,7 @@ using UnityEngine;
 
 public class FunnyRankData
 {
+    public static FunnyRankData Instance { get { return Singleton<FunnyRankData>.Instance; } }
     private FunnyRankData()
     {
         NpcRankMap = new Dictionary<PKNPCType, FUNNY_RANK_THEME>()

@@ -1,5 +1,6 @@
 using UnityEngine;
 using GameLogicNew;
+using RoleLogicNew = GameLogicNew.RoleLogicNew;
 
 public class ExpressionLogic : MonoBehaviour
 {

@@ -13,7 +13,7 @@ public class SkillItem : MonoBehaviour
 
     public void Init(SkillType _skill, int _num, int _level, bool _get)  
     {
-        if(_skill == SkillType.Skill_None)
+        if(_skill == SkillType.None)
         {
             gameObject.SetActive(false);
             return;

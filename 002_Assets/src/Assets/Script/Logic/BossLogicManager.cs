@@ -84,9 +84,9 @@ public class BossLogicManager : MonoBehaviour
         {
             map = new Dictionary<BossType, IList<int>>()
             {
-                { BossType.BossTypePig, new List<int>() {1, 2, 3 } },
-                { BossType.BossTypeMeanPig, new List<int>() {1, 2, 3 } },
-                { BossType.BossTypePoisonBoy, new List<int>() {1, 2, 3 } },
+                { BossType.Wolf, new List<int>() {1, 2, 3 } },
+                { BossType.Bald, new List<int>() {1, 2, 3 } },
+                { BossType.Snake, new List<int>() {1, 2, 3 } },
             };
         }
         if (Index != -1)

@@ -1,11 +1,6 @@
 //服装、角色面板
-using Data;
-using LaunchToUnity;
-using LaunchModel;
 
 using GameLogicNew.RoleLogicNew;
-using GameLogicNew.LevelLogicNew;
-using GameLogicNew.ChipLogicNew;
 
 using UnityEngine;
 using System.Collections;
@@ -111,7 +106,7 @@ public class SuitCharacterPanel : MonoBehaviour
 
         string stringNot = string.Empty;
 
-        if (_curType == CURRENCY_TYPE.COIN)
+        if (_curType == CURRENCY_TYPE.GOLD)
         {
             needExchange = true;
 
@@ -388,7 +383,7 @@ public class SuitCharacterPanel : MonoBehaviour
 
             if (UILogic.m_pIns.CurPanelName != PANEL_NAME.RANKDETAIL_PANEL)
             {
-                if (GameRunningData.m_pIns.LoadedHeroInfoMap[role].RoleRunningInfoObj.HeroState != HERO_STATE.LOCK)
+                if (GameRunningData.m_pIns.LoadedHeroInfoMap[role].RoleRunningInfoObj.HeroState != HERO_STATE.UNLOCK)
                 {
                     SwitchRoleTextureLogic.m_pIns.BeforeDash();
 
@@ -442,6 +437,7 @@ public class SuitCharacterPanel : MonoBehaviour
 /// </summary>
 public class SuitManager
 {
+    public static SuitManager Instance { get { return Singleton<SuitManager>.Instance; } }
     private IDictionary<int, HeroSuit> heroSuitMap;
 
     private SuitManager()

@@ -1,5 +1,6 @@
 public class ScenStartController
 {
+    public static ScenStartController Instance { get { return Singleton<ScenStartController>.Instance; } }
     //---------------------------------------------------单例类
     private ScenStartController()
     {

@@ -48,7 +48,7 @@ public class UnlockSuccessTip : MonoBehaviour
             {
                 SuitPreviewLogic.m_pIns.DressThisSuit(_index, _suitIndex);
                 SuitPreviewLogic.m_pIns.UpdateSuitButton();
-                GameLogicNew.CharacterManager.m_pIns.UpdatePreviewSee();
+                CharacterManager.m_pIns.UpdatePreviewSee();
                 CharacterPanelLogic.m_pIns.ShowCouldUpdateNumber();
             }
         }

@@ -1,5 +1,7 @@
 public class GameModeControl
 {
+    public static GameModeControl Instance { get { return Singleton<GameModeControl>.Instance; } }
+    public static GameModeControl m_pIns { get { return Singleton<GameModeControl>.Instance; } }
     private GAME_MODE lastGameMode;
     private GAME_MODE curGameMode;
     private GameModeControl() { 

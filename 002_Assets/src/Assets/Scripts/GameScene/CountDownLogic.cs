@@ -76,6 +76,13 @@ public class CountDownLogic : MonoBehaviour
         }
     }
 
+    //暂停面板打开时，结束正在进行的倒计时
+    public void OnSafeCountDownEnd()
+    {
+        if (needCountDown)
+            CountDownEnd();
+    }
+
     public void Reset()
     {
         countDownTimer = 0;

@@ -20,7 +20,7 @@ public class CurrentLevelRunningInfo : LevelRunningInfo {
     /// <summary>再来一次，将关卡战绩中的可以重问且没有实际保存的数据重置为默认值</summary>
     public override void DeleteData() {
         base.DeleteData();
-        levelStar = STAR_TYPE.NONE;
+        levelStar = (STAR_TYPE)0;
         firstStarState = FIRST_STAR_TYPE.STAR_0;
         bestScore = (Int)0;
     }

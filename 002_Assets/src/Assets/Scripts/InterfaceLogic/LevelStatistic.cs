@@ -191,6 +191,16 @@ public class LevelStatistic : MonoBehaviour {
         checkLevelStar();
     }
 
+    /// <summary>重新开始关卡：停止计时，清空统计与超时处理</summary>
+    public void Reset() {
+        startBeat = false;
+        beatTime = 0;
+        levelStatisticsInfoMap.Clear();
+        Singleton<InvokeManager>.Instance.CancelInvoke(TimeOutDelay, false);
+        Singleton<InvokeManager>.Instance.CancelInvoke(TimeOutBomb, false);
+        _timeOutFlag = false;
+    }
+
     /// <summary>初始化关卡数据</summary>
     /// <param name="_levelId">关卡编号</param>
     public void InitLevelInfo(int _levelId, CurStatistics _curStatisticsInfo) {
@@ -202,7 +212,7 @@ public class LevelStatistic : MonoBehaviour {
         beatTime = 0;
 
         levelStatisticsInfoMap.Clear();
-        CurLevelStarStatus = STAR_TYPE.NONE;
+        CurLevelStarStatus = (STAR_TYPE)0;
 
         sumbitCurLevelTarget(LEVEL_GOAL_TYPE.REACH_DEST_NORMAL, (int)_curStatisticsInfo.Length);
         sumbitCurLevelTarget(LEVEL_GOAL_TYPE.REACH_DEST_SCORE, _curStatisticsInfo.Score);

@@ -3,7 +3,6 @@ using System.Collections;
 using System;
 using System.Collections.Generic;
 using GameLogicNew.RoleLogicNew;
-using GameLogic.GameScene;
 using UnityStandardAssets.ImageEffects;
 using DG.Tweening;
 

@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System;
 using GameLogicNew;
-using Brivorio.ApplicationModel;
 
 public class PopPackageLogic : MonoBehaviour
 {
@@ -666,6 +665,21 @@ public class PopPackageLogic : MonoBehaviour
     bool bInGiftRedeem = false;
     string cdKey = string.Empty;
 
+    //提交激活码：服务器回复 "1|{award}" 兑奖，"0|{errcode}" 转为 "Error|错误码"，其余为网络失败
+    public void Invoke_Submit()
+    {
+        cdKey = redeemGiftTipObj.CDK.value.Trim();
+        if (bInGiftRedeem || cdKey.Equals(string.Empty))
+        {
+            return;
+        }
+        bInGiftRedeem = true;
+        SoundController.m_pIns.PlaySoundByName("Button");
+        Singleton<ServerLogic>.Instance.RedeemGift(UserAccount.Instance.UID, cdKey,
+            _msg => OnRedeemGiftSuccess(LitJson.JsonMapper.ToObject(_msg.Substring(2))["award"].ToString()),
+            _msg => OnRedeemGiftFailed(_msg.StartsWith("0|") ? "Error|" + LitJson.JsonMapper.ToObject(_msg.Substring(2))["errcode"] : _msg));
+    }
+
     public void PopGiftAwardTip(IDictionary<ChipType, int> _map, bool _flag)
     {
         giftAwardLogic.Bind(_map);
@@ -903,7 +917,7 @@ public class PopPackageLogic : MonoBehaviour
         }
     }
 
-    VipBuffType curType = VipBuffType.Type2;
+    VipBuffType curType = VipBuffType.CoinAddition;
     public void ShowCurVipTipInfo(VipBuffType _tType, bool isShowOthersAdv = true)
     {
         if (isShowOthersAdv)
@@ -1342,10 +1356,10 @@ public class PopPackageLogic : MonoBehaviour
 
     #region GoddessPackage、MrRightPackage、PlayboyPackage、Magic、Mars
     public void ShowGodGoddesPackage(bool _autoPop = false) {
-        showStateLst[0] = GameRunningData.m_pIns.LoadedHeroInfoMap[GameLogicNew.RoleLogicNew.HeroType.TTMother].RoleRunningInfoObj.HeroState == HeroState.COOL && !(Singleton<RoleGiftManager>.Instance.EnableMagicGift == GIFT_STATE_TYPE.X);
-        showStateLst[1] = GameRunningData.m_pIns.LoadedHeroInfoMap[GameLogicNew.RoleLogicNew.HeroType.TTFather].RoleRunningInfoObj.HeroState == HeroState.COOL && !(Singleton<RoleGiftManager>.Instance.EnableMarsGift == GIFT_STATE_TYPE.X);
-        showStateLst[2] = GameRunningData.m_pIns.LoadedHeroInfoMap[GameLogicNew.RoleLogicNew.HeroType.ZhuangZhuang].RoleRunningInfoObj.HeroState == HeroState.COOL && !(Singleton<RoleGiftManager>.Instance.EnablePlayboyGift == GIFT_STATE_TYPE.X);
-        showStateLst[3] = GameRunningData.m_pIns.LoadedHeroInfoMap[GameLogicNew.RoleLogicNew.HeroType.ShuaZi].RoleRunningInfoObj.HeroState == HeroState.COOL && !(Singleton<RoleGiftManager>.Instance.EnableClownGift == GIFT_STATE_TYPE.X);
+        showStateLst[0] = GameRunningData.m_pIns.LoadedHeroInfoMap[GameLogicNew.RoleLogicNew.HeroType.TTMother].RoleRunningInfoObj.HeroState == HERO_STATE.UNLOCK && !(Singleton<RoleGiftManager>.Instance.EnableMagicGift == GIFT_STATE_TYPE.X);
+        showStateLst[1] = GameRunningData.m_pIns.LoadedHeroInfoMap[GameLogicNew.RoleLogicNew.HeroType.TTFather].RoleRunningInfoObj.HeroState == HERO_STATE.UNLOCK && !(Singleton<RoleGiftManager>.Instance.EnableMarsGift == GIFT_STATE_TYPE.X);
+        showStateLst[2] = GameRunningData.m_pIns.LoadedHeroInfoMap[GameLogicNew.RoleLogicNew.HeroType.ZhuangZhuang].RoleRunningInfoObj.HeroState == HERO_STATE.UNLOCK && !(Singleton<RoleGiftManager>.Instance.EnablePlayboyGift == GIFT_STATE_TYPE.X);
+        showStateLst[3] = GameRunningData.m_pIns.LoadedHeroInfoMap[GameLogicNew.RoleLogicNew.HeroType.ShuaZi].RoleRunningInfoObj.HeroState == HERO_STATE.UNLOCK && !(Singleton<RoleGiftManager>.Instance.EnableClownGift == GIFT_STATE_TYPE.X);
         int totalRate = 0;        
         totalRate += (showStateLst[0] ? popRate[0] : 0) + (showStateLst[1] ? popRate[1] : 0) + (showStateLst[2] ? popRate[2] : 0)+ (showStateLst[3] ? popRate[3] : 0);
         if (totalRate!=0)
@@ -1389,7 +1403,7 @@ public class PopPackageLogic : MonoBehaviour
     private IList<bool> showStateLst = new List<bool>() { false, false, false, false };
     #region  触发该礼包
     public bool ShowMrRightPackage(bool _autoPop = false) {
-        if (GameRunningData.m_pIns.LoadedHeroInfoMap[GameLogicNew.RoleLogicNew.HeroType.TTFather].RoleRunningInfoObj.HeroState == HeroState.COOL)
+        if (GameRunningData.m_pIns.LoadedHeroInfoMap[GameLogicNew.RoleLogicNew.HeroType.TTFather].RoleRunningInfoObj.HeroState == HERO_STATE.UNLOCK)
         {
             mrRightPackageTipObj.Show(true, _autoPop);
             return true;
@@ -1403,7 +1417,7 @@ public class PopPackageLogic : MonoBehaviour
     }
 
     public bool ShowGoddesPackage(bool _autoPop = false) {
-        if (GameRunningData.m_pIns.LoadedHeroInfoMap[GameLogicNew.RoleLogicNew.HeroType.TTMother].RoleRunningInfoObj.HeroState == HeroState.COOL) {
+        if (GameRunningData.m_pIns.LoadedHeroInfoMap[GameLogicNew.RoleLogicNew.HeroType.TTMother].RoleRunningInfoObj.HeroState == HERO_STATE.UNLOCK) {
             goddesPackageTipObj.Show(true, _autoPop);
             return true;
         }
@@ -1416,7 +1430,7 @@ public class PopPackageLogic : MonoBehaviour
 
     public bool ShowPlayboy(bool _autoPop = false)
     {
-        if (GameRunningData.m_pIns.LoadedHeroInfoMap[GameLogicNew.RoleLogicNew.HeroType.ZhuangZhuang].RoleRunningInfoObj.HeroState == HeroState.COOL) {
+        if (GameRunningData.m_pIns.LoadedHeroInfoMap[GameLogicNew.RoleLogicNew.HeroType.ZhuangZhuang].RoleRunningInfoObj.HeroState == HERO_STATE.UNLOCK) {
             playboyTipObj.Show(true, _autoPop);
             return true;
         }
@@ -1440,7 +1454,7 @@ public class PopPackageLogic : MonoBehaviour
 
     public bool ShowClown(bool _autoPop = false)
     {
-        if (GameRunningData.m_pIns.LoadedHeroInfoMap[GameLogicNew.RoleLogicNew.HeroType.ShuaZi].RoleRunningInfoObj.HeroState == HeroState.COOL)
+        if (GameRunningData.m_pIns.LoadedHeroInfoMap[GameLogicNew.RoleLogicNew.HeroType.ShuaZi].RoleRunningInfoObj.HeroState == HERO_STATE.UNLOCK)
         {
             clownTipObj.Show(true, _autoPop);
             return true;
@@ -1454,7 +1468,7 @@ public class PopPackageLogic : MonoBehaviour
     }
 
     public bool ShowMars(bool _autoPop = false) {
-        if (GameRunningData.m_pIns.LoadedHeroInfoMap[GameLogicNew.RoleLogicNew.HeroType.TTFather].RoleRunningInfoObj.HeroState == HeroState.COOL) {
+        if (GameRunningData.m_pIns.LoadedHeroInfoMap[GameLogicNew.RoleLogicNew.HeroType.TTFather].RoleRunningInfoObj.HeroState == HERO_STATE.UNLOCK) {
             marsTipObj.Show(true, _autoPop);
             return true;
         }
@@ -1466,7 +1480,7 @@ public class PopPackageLogic : MonoBehaviour
     }
     public bool ShowMagic(bool _autoPop = false)
     {
-        if (GameRunningData.m_pIns.LoadedHeroInfoMap[GameLogicNew.RoleLogicNew.HeroType.TTMother].RoleRunningInfoObj.HeroState == HeroState.COOL)
+        if (GameRunningData.m_pIns.LoadedHeroInfoMap[GameLogicNew.RoleLogicNew.HeroType.TTMother].RoleRunningInfoObj.HeroState == HERO_STATE.UNLOCK)
         {
             magicTipObj.Show(true, _autoPop);
             return true;

@@ -5,6 +5,7 @@ using System;
 /// </summary>
 public class ProjectConfigInfoControl : IProjectConfigInfo
 {
+	public static ProjectConfigInfoControl m_pIns { get { return Singleton<ProjectConfigInfoControl>.Instance; } }
 	private IProjectConfigInfo _curProjectConfigInfo;
 
     private ProjectConfigInfoControl()

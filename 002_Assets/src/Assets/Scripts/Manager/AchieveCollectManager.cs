@@ -6,6 +6,7 @@ using UnityEngine;
 
 public class AchieveCollectManager
 {
+    public static AchieveCollectManager Instance { get { return Singleton<AchieveCollectManager>.Instance; } }
     private AchieveCollectManager()
     {
     }

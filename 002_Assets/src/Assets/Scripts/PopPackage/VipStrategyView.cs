@@ -18,7 +18,7 @@ public class VipStrategyView : StrategyView
             this.strategyMM.SetActive(false);
             if (_autoPop)
             {
-                if (_strategyState == GIFT_STATE_TYPE.OTHER)
+                if (_strategyState == GIFT_STATE_TYPE.X)
                 {
                     this.gameObject.SetActive(false);
                 }
@@ -31,7 +31,7 @@ public class VipStrategyView : StrategyView
             }
             else
             {
-                this.strategyA.SetActive((_strategyState == GIFT_STATE_TYPE.A || _strategyState == GIFT_STATE_TYPE.OTHER) &&
+                this.strategyA.SetActive((_strategyState == GIFT_STATE_TYPE.A || _strategyState == GIFT_STATE_TYPE.X) &&
                         !_vipInfo.IsMaxVipLevel);
                 this.strategyB.SetActive(_strategyState == GIFT_STATE_TYPE.B && !_vipInfo.IsMaxVipLevel);
                 this.strategyC.SetActive(_strategyState == GIFT_STATE_TYPE.C && !_vipInfo.IsMaxVipLevel);

@@ -34,7 +34,7 @@ public class VipTip : MonoBehaviour
         {
             ExMethod.SetText(this.VipBuff_Text, "[cd2e09]金币[-][8004cc]+" + (_vip.UPCoinRate4Show*100f) + "%[-]");
         }
-        else if (_tType == VipBuffType.Other)
+        else if (_tType == VipBuffType.DailyAward)
         {
             ExMethod.SetText(this.VipBuff_Text, "[cd2e09]领道具大礼[-]");
         }

@@ -2,6 +2,7 @@ using UnityEngine;
 using System;
 using LitJson;
 using GameLogicNew;
+using RoleLogicNew = GameLogicNew.RoleLogicNew;
 
 public class RankItem : Item
 {

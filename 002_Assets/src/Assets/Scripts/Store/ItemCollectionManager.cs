@@ -47,7 +47,7 @@ public class ItemCollectionManager
             RunningCollectionMap.Add(_itemType, _count);
         }
 
-        if (_itemType >= StudyItemType.Apple && _itemType <= StudyItemType.Grape)
+        if (_itemType >= StudyItemType.APPLE_GOLDEN && _itemType <= StudyItemType.WATERMELON_HALF)
         {
             // 成就：收集任意水果（种类不重复）
             Singleton<AchieveCollectManager>.Instance.UpdateItem(AchieveType.Achieve_Collect_Number);

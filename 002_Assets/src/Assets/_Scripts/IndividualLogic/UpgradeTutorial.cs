@@ -6,6 +6,7 @@ using GameLogicNew.RoleLogicNew;
 
 public class UpgradeTutorial
 {
+    public static UpgradeTutorial Instance { get { return Singleton<UpgradeTutorial>.Instance; } }
     private int goldGiftNums = 2888;
     private int forceUpgradeTimes = 3;
     //BossTime

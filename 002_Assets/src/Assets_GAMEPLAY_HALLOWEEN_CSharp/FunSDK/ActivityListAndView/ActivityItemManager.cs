@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using LitJson;
-using ZoneOption;
 
 public class ActivityItemManager : ItemManager<ActivityItem>
 {

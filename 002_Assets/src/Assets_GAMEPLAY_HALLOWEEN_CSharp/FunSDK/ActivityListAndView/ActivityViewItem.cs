@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using ZoneOption;
 
 public class ActivityViewItem : ViewItem<ActivityItem>
 {

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using ZoneOption;
 
 public class ActivityViewManager : ViewManager<ActivityItem, ActivityViewItem>
 {

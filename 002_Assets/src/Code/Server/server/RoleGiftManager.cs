@@ -5,6 +5,7 @@ using LitJson;
 
 public class RoleGiftManager
 {
+    public static RoleGiftManager Instance { get { return Singleton<RoleGiftManager>.Instance; } }
     public bool CanShowGodGift = true;//是否可以显示神性礼包
 
     //电信巨龙天神柯南等爱情礼包的显示和隐藏

@@ -133,4 +133,11 @@ public class ServerLogic
         request(_success, _fail, "PKLottery", "uid", _uid, "ticket", (int)_ticketType, "season", _seasonID);
     }
     #endregion
+
+    #region 激活码兑换
+    public void RedeemGift(string _uid, string _cdKey, Action<string> _success, Action<string> _fail)
+    {
+        request(_success, _fail, "RedeemGift", "uid", _uid, "cdkey", _cdKey);
+    }
+    #endregion
 }

@@ -4,13 +4,10 @@ using System.Collections.Generic;
 using System;
 using System.Reflection;
 using System.Linq;
-using Package1;
 using GameLogicNew.RoleLogicNew;
-using GameLogicNew.GameLogic;
 using DG.Tweening;
-using ArkCrossEngine;
-using PelvetraUtilLib;
 
+#if false // second copy of AchieveType: Enums_Achieve.cs holds the one the callers use
 public enum AchieveType
 {
     Achieve_Run_Dis,
@@ -27,6 +24,7 @@ public enum AchieveType
 
     Achieve_Max,
 };
+#endif
 
 public class GameRunningData : MonoBehaviour
 {
@@ -257,7 +255,7 @@ public class GameRunningData : MonoBehaviour
         IList<int> _tempTypeIndexLst = new List<int>();
         foreach (KeyValuePair<int, HeroInfoBase> kvp in LoadedHeroInfoMap)
         {
-            if (kvp.Value.RoleRunningInfoObj.HeroState == HERO_STATE.NOT_OWNED)
+            if (kvp.Value.RoleRunningInfoObj.HeroState == HERO_STATE.UNLOCK)
             {
                 _tempTypeIndexLst.Add(kvp.Key);
             }
@@ -345,7 +343,7 @@ public class GameRunningData : MonoBehaviour
     public bool UpgradeHeroSkill(int _selectedRoleType, int _curRoleProperty)
     {
         HeroInfoBase _heroInfoObj = LoadedHeroInfoMap[_selectedRoleType];
-        if (_heroInfoObj.RoleRunningInfoObj.HeroState == HERO_STATE.NOT_OWNED)
+        if (_heroInfoObj.RoleRunningInfoObj.HeroState == HERO_STATE.UNLOCK)
         {
             MyDebug.LogError("Need Unlock First!!");
             return false;
@@ -383,7 +381,7 @@ public class GameRunningData : MonoBehaviour
     public bool RoleLevelMax(int _rType)
     {
         var _heroInfoObj = LoadedHeroInfoMap[_rType];
-        if (_heroInfoObj.RoleRunningInfoObj.HeroState == HERO_STATE.NOT_OWNED)
+        if (_heroInfoObj.RoleRunningInfoObj.HeroState == HERO_STATE.UNLOCK)
         {
             return false;
         }
@@ -435,7 +433,7 @@ public class GameRunningData : MonoBehaviour
     /// <param name="_curRoleType"></param>
     public void ActiveHero(int _curRoleType)
     {
-        if (LoadedHeroInfoMap[_curRoleType].RoleRunningInfoObj.HeroState != HERO_STATE.NOT_OWNED)
+        if (LoadedHeroInfoMap[_curRoleType].RoleRunningInfoObj.HeroState != HERO_STATE.UNLOCK)
         {
             LoadedHeroInfoMap[_curRoleType].RoleRunningInfoObj.ChangeState(HERO_STATE.EQUIP);
             CharacterPanelLogic.m_pIns.RefreshGiftState();
@@ -493,7 +491,7 @@ public class GameRunningData : MonoBehaviour
     {
         foreach (var item in LoadedHeroInfoMap)
         {
-            if (item.Value.RoleRunningInfoObj.HeroState == HERO_STATE.NOT_OWNED)
+            if (item.Value.RoleRunningInfoObj.HeroState == HERO_STATE.UNLOCK)
             {
                 return false;
             }
@@ -895,7 +893,7 @@ public class GameRunningData : MonoBehaviour
     /// <returns></returns>
     public int CheckCanUnlockHeroByChips(StudyItemType _chipType, int _heroType)
     {
-        if (LoadedHeroInfoMap[_heroType].RoleRunningInfoObj.HeroState == HERO_STATE.NOT_OWNED)
+        if (LoadedHeroInfoMap[_heroType].RoleRunningInfoObj.HeroState == HERO_STATE.UNLOCK)
         {
             int _num = RolePropertyManager.m_pIns.newRoleConfigLst[_heroType - 1].ChipCountNeed;
             if (CollectionManager.CanUnLockHeroByChips(_chipType, _num))
@@ -1045,7 +1043,7 @@ public class GameRunningData : MonoBehaviour
     {
         _selectedRoleType = _selectedRoleType == 0 ? HeroType.TuTu : _selectedRoleType;
         HeroInfoBase _heroInfoObj = LoadedHeroInfoMap[_selectedRoleType];
-        if (_heroInfoObj.RoleRunningInfoObj.HeroState == HERO_STATE.NOT_OWNED)
+        if (_heroInfoObj.RoleRunningInfoObj.HeroState == HERO_STATE.UNLOCK)
         {
             MyDebug.LogError("Need Unlock First!!");
             return -1;
@@ -1090,7 +1088,7 @@ public class GameRunningData : MonoBehaviour
     public bool UpgradeHeroSkillToFull(int _selectedRoleType, int _curRoleProperty)
     {
         HeroInfoBase _heroInfoObj = LoadedHeroInfoMap[_selectedRoleType];
-        if (_heroInfoObj.RoleRunningInfoObj.HeroState == HERO_STATE.NOT_OWNED)
+        if (_heroInfoObj.RoleRunningInfoObj.HeroState == HERO_STATE.UNLOCK)
         {
             MyDebug.LogError("Need Unlock First!!");
             return false;

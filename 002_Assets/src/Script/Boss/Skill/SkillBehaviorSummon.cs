@@ -39,7 +39,7 @@ public class SkillBehaviorSummon : SkillBehaviorBase
         {
             _appear = new SkillBheaviorSummonAppearPos();
         }
-        else if (_summonParam.SummonAppearType == SummonAppearType.AppearNone)
+        else if (_summonParam.SummonAppearType == SummonAppearType.None)
         {
             _appear = new SkillBheaviorSummonAppearNone();
         }

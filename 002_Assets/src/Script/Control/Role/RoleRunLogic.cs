@@ -1,9 +1,8 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using LevelTools;
-using LevelSystem;
 using GameLogicNew;
+using RoleLogicNew = GameLogicNew.RoleLogicNew;
 
 public class RoleRunLogic : MonoBehaviour
 {
@@ -318,7 +317,7 @@ public class RoleRunLogic : MonoBehaviour
 
 		if (curHeroLevel >= heroSkillInfo.UnlockLevel_1)
 		{
-			if (heroSkillInfo.SkillType_1 != SkillType.Null)
+			if (heroSkillInfo.SkillType_1 != SkillType.None)
 			{
 				SkillLogicManager.m_pIns.LevelEVMap.Add(heroSkillInfo.SkillType_1, heroSkillInfo.SkillParam_1);
 				CurSkill = SkillLogicManager.m_pIns.GetSkill(heroSkillInfo.SkillType_1);
@@ -327,7 +326,7 @@ public class RoleRunLogic : MonoBehaviour
 
 			if (curHeroLevel >= heroSkillInfo.UnlockLevel_2)
 			{
-				if (heroSkillInfo.SkillType_2 != SkillType.Null)
+				if (heroSkillInfo.SkillType_2 != SkillType.None)
 				{
 					if (SkillLogicManager.m_pIns.LevelEVMap.ContainsKey(heroSkillInfo.SkillType_2))
 					{
@@ -348,7 +347,7 @@ public class RoleRunLogic : MonoBehaviour
 
 				if (curHeroLevel >= heroSkillInfo.UnlockLevel_3)
 				{
-					if (heroSkillInfo.SkillType_3 != SkillType.Null)
+					if (heroSkillInfo.SkillType_3 != SkillType.None)
 					{
 						if (SkillLogicManager.m_pIns.LevelEVMap.ContainsKey(heroSkillInfo.SkillType_3))
 						{
@@ -367,7 +366,7 @@ public class RoleRunLogic : MonoBehaviour
 					}
 					if (curHeroLevel >= heroSkillInfo.UnlockLevel_4)
 					{
-						if (heroSkillInfo.SkillType_4 != SkillType.Null)
+						if (heroSkillInfo.SkillType_4 != SkillType.None)
 						{
 							if (SkillLogicManager.m_pIns.LevelEVMap.ContainsKey(heroSkillInfo.SkillType_4))
 							{

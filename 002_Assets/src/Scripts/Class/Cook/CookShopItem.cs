@@ -303,11 +303,11 @@ public class CookShopItem : IClassInit<CookShopItem>
 
     public string GetShopItemDesc()
     {
-        string s0 = GiftContent1 == ChipType.Null ? string.Empty : EnumTool.GetDesc(GiftContent1);
+        string s0 = GiftContent1 == ChipType.None ? string.Empty : EnumTool.GetDesc(GiftContent1);
         string s1 = ContentNum1 == -1 ? string.Empty : "*" + ContentNum1;
-        string s2 = GiftContent2 == ChipType.Null ? string.Empty : "," + EnumTool.GetDesc(GiftContent2);
+        string s2 = GiftContent2 == ChipType.None ? string.Empty : "," + EnumTool.GetDesc(GiftContent2);
         string s3 = ContentNum2 == -1 ? string.Empty : "*" + ContentNum2;
-        string s4 = GiftContent3 == ChipType.Null ? string.Empty : "," + EnumTool.GetDesc(GiftContent3);
+        string s4 = GiftContent3 == ChipType.None ? string.Empty : "," + EnumTool.GetDesc(GiftContent3);
         string s5 = ContentNum3 == -1 ? string.Empty : "*" + ContentNum3;
         string s6 = BuyOnce == true ? "(只能购买一次)" : string.Empty;
         return s0 + s1 + s2 + s3 + s4 + s5 + s6;

@@ -1,5 +1,7 @@
 public class CollectManager
 {
+    public static CollectManager Instance { get { return Singleton<CollectManager>.Instance; } }
+    public static CollectManager m_pIns { get { return Singleton<CollectManager>.Instance; } }
     protected ICollectApplication collectInfoManager;
 
     private CollectManager()

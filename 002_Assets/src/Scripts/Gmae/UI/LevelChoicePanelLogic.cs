@@ -654,7 +654,7 @@ public class LevelChoicePanelLogic : BaseWin
 		
 		
 		#region 星星效果
-		if(	BOX_STATE_TYPE.WAIT == Singleton<DailyBoxData>.Instance.CurDailyBoxStar.CurBoxState
+		if(	DAILY_BOX_STATE.TIMING == Singleton<DailyBoxData>.Instance.CurDailyBoxStar.CurBoxState
 		   || Singleton<BoxInfoManager>.Instance.CurPlayerLevelInfo.StarState)
 		{
 			return;

@@ -120,7 +120,7 @@ namespace GameLogicNew.RoleLogicNew
             if (HeroState != _heroState)
             {
                 // 如果是解锁,统计解锁角色的信息
-                if (HERO_STATE.LOCK == HeroState && HeroType.TuTu != ThisRoleType)
+                if (HERO_STATE.UNLOCK == HeroState && HeroType.TuTu != ThisRoleType)
                 {
                     CollectManager.Instance.RoleUnlockSuccess(GameRunningInfo.Instance.RoleConfigMap[ThisRoleType].RoleName);
                     AchieveCollectManager.Instance.MonitorUnclockRole(ThisRoleType);

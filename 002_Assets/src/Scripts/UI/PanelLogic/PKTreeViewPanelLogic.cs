@@ -102,7 +102,7 @@ public class PKTreeViewPanelLogic : BaseWin {
 		}
 		if(PKRunningLogic.m_pIns.CurModelID < 0)
 			return;
-		string[] awards = PKLogic.m_pIns.GetAward(PKRunningLogic.m_pIns.CurModelID, 1);
+		string[] awards = PKLogic.m_pIns.GetAward(PKRunningLogic.m_pIns.CurModelID, 1, true);
 
 		ChampionAwardIcon[0].transform.localPosition = ONEAWARDPOS;
 		if(awards.Length > 1)

@@ -437,19 +437,19 @@ public class PowerupsPanelLogic : BaseWin {
     }
     public void UpdatePackageShow() {
         int cnt = 0;
-        if(GameRunningData.m_pIns.LoadedHeroInfoMap[HeroType.ZhuangZhuang].RoleRunningInfoObj.HeroState == HERO_STATE.USED && Singleton<RoleGiftManager>.Instance.EnablePlayboyGift != PlayboyGiftType.None) {
+        if(GameRunningData.m_pIns.LoadedHeroInfoMap[HeroType.ZhuangZhuang].RoleRunningInfoObj.HeroState == HERO_STATE.UNLOCK && Singleton<RoleGiftManager>.Instance.EnablePlayboyGift != GIFT_STATE_TYPE.X) {
             PlayboyPackageObj.SetActive(true);
             ++cnt;
         } else PlayboyPackageObj.SetActive(false);
-        if(GameRunningData.m_pIns.LoadedHeroInfoMap[HeroType.ShuaZi].RoleRunningInfoObj.HeroState == HERO_STATE.USED && Singleton<RoleGiftManager>.Instance.EnableClownGift != ClownGiftType.None) {
+        if(GameRunningData.m_pIns.LoadedHeroInfoMap[HeroType.ShuaZi].RoleRunningInfoObj.HeroState == HERO_STATE.UNLOCK && Singleton<RoleGiftManager>.Instance.EnableClownGift != GIFT_STATE_TYPE.X) {
             ClownPackageObj.SetActive(true);
             ++cnt;
         } else ClownPackageObj.SetActive(false);
-        if(GameRunningData.m_pIns.LoadedHeroInfoMap[HeroType.TTMother].RoleRunningInfoObj.HeroState == HERO_STATE.USED && Singleton<RoleGiftManager>.Instance.EnableMagicGift != MagicGiftType.None) {
+        if(GameRunningData.m_pIns.LoadedHeroInfoMap[HeroType.TTMother].RoleRunningInfoObj.HeroState == HERO_STATE.UNLOCK && Singleton<RoleGiftManager>.Instance.EnableMagicGift != GIFT_STATE_TYPE.X) {
             MagicPackageObj.SetActive(true);
             ++cnt;
         } else MagicPackageObj.SetActive(false);
-        if(GameRunningData.m_pIns.LoadedHeroInfoMap[HeroType.TTFather].RoleRunningInfoObj.HeroState == HERO_STATE.USED && Singleton<RoleGiftManager>.Instance.EnableMarsGift != MarsGiftType.None) {
+        if(GameRunningData.m_pIns.LoadedHeroInfoMap[HeroType.TTFather].RoleRunningInfoObj.HeroState == HERO_STATE.UNLOCK && Singleton<RoleGiftManager>.Instance.EnableMarsGift != GIFT_STATE_TYPE.X) {
             MarsPackageObj.SetActive(true);
             ++cnt;
         } else MarsPackageObj.SetActive(false);

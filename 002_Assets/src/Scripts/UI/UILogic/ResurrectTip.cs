@@ -1,4 +1,5 @@
 using GameLogicNew;
+using RoleLogicNew = GameLogicNew.RoleLogicNew;
 using UnityEngine;
 
 /// <summary>

@@ -1,5 +1,6 @@
 using System;
 using GameLogicNew;
+using RoleLogicNew = GameLogicNew.RoleLogicNew;
 using UnityEngine;
 
 /// <summary>

@@ -65,7 +65,7 @@ public class StrategyView : MonoBehaviour
 
             if (_autoPop)
             {
-                if (_strategyState == GIFT_STATE_TYPE.NONE)
+                if (_strategyState == GIFT_STATE_TYPE.X)
                 {
                     gameObject.SetActive(false);
                 }

@@ -24,7 +24,7 @@ public class SuitStrategyView : StrategyView
 
             if (_autoPop)
             {
-                if (_strategyState == GIFT_STATE_TYPE.NONE)
+                if (_strategyState == GIFT_STATE_TYPE.X)
                 {
                     gameObject.SetActive(false);
                 }

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using DG.Tweening;
 using UnityEngine;
-using GameLogicNew.RoleLogicNew.RoleController;
 using GameLogicNew;
 
 public class PayManager : MonoBehaviour

@@ -185,7 +185,7 @@ public class FunnyRankDetailPanel : RankDetailPanel
 
     public void RefreshBtnShow()
     {
-        if (GameRunningData.m_pIns.LoadedHeroInfoMap[item.RoleType].RoleRunningInfoObj.HeroState == HeroType.Defaulted)
+        if (GameRunningData.m_pIns.LoadedHeroInfoMap[item.RoleType].RoleRunningInfoObj.HeroState == HERO_STATE.UNLOCK)
         {
             buyRoleBtn.SetActive(true);
             haveRoleObj.SetActive(false);

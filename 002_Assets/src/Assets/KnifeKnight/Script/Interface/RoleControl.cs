@@ -867,7 +867,7 @@ public class RoleControl : MonoBehaviour
         {
             if (attackCDTimer >= attackCD)
             {
-                if ((LevelBossManager.Instance.CurLevelBoss != null && ((LevelBossManager.Instance.CurLevelBoss.LevelBossData.LevelBossType == LevelBossType.Magician ||
+                if ((LevelBossManager.Instance.CurLevelBoss != null && ((LevelBossManager.Instance.CurLevelBoss.LevelBossData.LevelBossType == (int)LevelBossType.Magician ||
                     m_rowType == LevelBossManager.Instance.CurLevelBoss.MoveBehavior.RowType) &&
                     LevelBossManager.Instance.CurLevelBoss.MoveBehavior.CurMoveState.MoveStateType == MoveStateType.MoveStateRunning)) ||
                     (LevelBossManager.Instance.CurLevelBoss == null && m_rowType == DeathControl.m_pIns.CurRunWay))

@@ -1,5 +1,6 @@
 public class BoxInfoManager
 {
+    public static BoxInfoManager m_pIns { get { return Singleton<BoxInfoManager>.Instance; } }
     private BoxInfoManager(){}
 
     private BoxConfigInfo _boxConfigInfo;

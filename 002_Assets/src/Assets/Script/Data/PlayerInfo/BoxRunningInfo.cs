@@ -148,7 +148,7 @@ public class BoxRunningInfo
         {
             _type = ExMethod.Convert2EnumType<BOX_INDEX_TYPE>(_typeLst[j]);
 
-            if (GetOwnBox(_type).CurState == BOX_STATE_TYPE.NODE)
+            if (GetOwnBox(_type).CurState == BOX_STATE_TYPE.LOCK)
             {
 
                 if (_minedBox == null)

@@ -362,7 +362,7 @@ public class PKLogic {
             int _count = int.Parse(_chipInfo[1]);
             if (_type.IsRoleChip()) {
                 int _roleType = GameLogicNew.RoleLogicNew.HeroType.GetRoleTypeByChipType(_type);
-                if (GameRunningData.m_pIns.LoadedHeroInfoMap[_roleType].RoleRunningInfoObj.HeroState != default(HeroState)) {
+                if (GameRunningData.m_pIns.LoadedHeroInfoMap[_roleType].RoleRunningInfoObj.HeroState != default(HERO_STATE)) {
                     if (!RolePropertyManager.m_pIns.ContainsChip(_roleType)) {
                         _type = ChipType.Gem;
                         if (!_dic.ContainsKey(_type)) {
@@ -427,7 +427,7 @@ public class PKLogic {
             ChipType _type = _kvp.Key;
             if (_type.IsRoleChip()) {
                 int _roleType = GameLogicNew.RoleLogicNew.HeroType.GetRoleTypeByChipType(_type);
-                if (GameRunningData.m_pIns.LoadedHeroInfoMap[_roleType].RoleRunningInfoObj.HeroState != default(HeroState)) {
+                if (GameRunningData.m_pIns.LoadedHeroInfoMap[_roleType].RoleRunningInfoObj.HeroState != default(HERO_STATE)) {
                     if (!RolePropertyManager.m_pIns.ContainsChip(_roleType)) {
                         _type = ChipType.Gem;
                         if (!_outputMap.ContainsKey(_type)) {

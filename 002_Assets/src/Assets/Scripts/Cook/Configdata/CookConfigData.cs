@@ -420,17 +420,17 @@ public class CookConfigData:ICookConfigData
 	#region 食物文本
 	public string GetFoodEffectStr(CookBook menu,CookDelicious _cookDelicious) {
         int n1=0, n2=0;
-        if (_cookDelicious.Type1 != CK_Effect._null)
+        if (_cookDelicious.Type1 != CK_Effect.None)
         {
             n1 = _cookDelicious.N1;
         }
-        if (_cookDelicious.Type2 != CK_Effect._null)
+        if (_cookDelicious.Type2 != CK_Effect.None)
         {
             n2 = _cookDelicious.N2;
         }
 
-        string opb1 = _cookDelicious.Type1 == CK_Effect._null ? string.Empty : _cookDelicious.Type1.GetDesc().Replace("X", n1.ToString());
-        string opb2 = _cookDelicious.Type2 == CK_Effect._null ? string.Empty : _cookDelicious.Type2.GetDesc().Replace("X", n2.ToString());
+        string opb1 = _cookDelicious.Type1 == CK_Effect.None ? string.Empty : _cookDelicious.Type1.GetDesc().Replace("X", n1.ToString());
+        string opb2 = _cookDelicious.Type2 == CK_Effect.None ? string.Empty : _cookDelicious.Type2.GetDesc().Replace("X", n2.ToString());
         return opb2 != string.Empty ? opb1 + "\n" + opb2 : opb1;
     }
 	#endregion

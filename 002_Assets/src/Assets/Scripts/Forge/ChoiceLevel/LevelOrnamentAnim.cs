@@ -102,7 +102,7 @@ public class LevelOrnamentAnim : MonoBehaviour
             iconButton.normalSprite = "Icon_Duizhan";
             iconSpr.MakePixelPerfect();
         }
-        else if (_info.Type == LEVEL_AWARD_TYPE.BigRK)
+        else if (_info.Type == LEVEL_AWARD_TYPE.Rank)
         {
             iconSpr.spriteName = "Icon_Dajiangsai";
             iconButton.normalSprite = "Icon_Dajiangsai";
@@ -253,7 +253,7 @@ public class LevelOrnamentAnim : MonoBehaviour
         }
 
         // 2，大奖赛 BigRK
-        else if (LevelInfo.Type == LEVEL_AWARD_TYPE.BigRK)
+        else if (LevelInfo.Type == LEVEL_AWARD_TYPE.Rank)
         {
             if (!Singleton<ServerTimeManager>.Instance.TickEnable)
             {

@@ -26,7 +26,7 @@ public class LevelRunningInfo
     {
         LevelId = _levelId;
         levelStar = STAR_TYPE.STAR_3;
-        firstStarState = _flag ? FIRST_STAR_TYPE.STAR_1_2_3_HAVE_FIRST : FIRST_STAR_TYPE.STAR_NONE_HAVE_FIRST;
+        firstStarState = _flag ? FIRST_STAR_TYPE.STAR_0 | FIRST_STAR_TYPE.STAR_1 | FIRST_STAR_TYPE.STAR_2 | FIRST_STAR_TYPE.STAR_3 : FIRST_STAR_TYPE.STAR_0;
         bestScore = (Int)0;
     }
 

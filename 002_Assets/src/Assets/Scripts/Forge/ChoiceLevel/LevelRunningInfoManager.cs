@@ -4,6 +4,7 @@ using UnityEngine;
 
 public class LevelRunningInfoManager
 {
+    public static LevelRunningInfoManager Instance { get { return Singleton<LevelRunningInfoManager>.Instance; } }
     public IDictionary<int, LevelRunningInfo> LevelInfoMap;
 
     // 当前关卡进度  不能直接赋值，要用property以跳出local info的缓存

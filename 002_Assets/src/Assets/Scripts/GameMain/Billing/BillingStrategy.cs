@@ -35,7 +35,7 @@ public class BillingStrategy : MonoBehaviour {
             {
                 return;
             }
-            if (Singleton<GameModeControl>.Instance.IsInLevelMode() && Singleton<LevelFinishLogic>.Instance.RoleWinFlag != IS_ROLE_WIN.UNKNOW)
+            if (Singleton<GameModeControl>.Instance.IsInLevelMode() && Singleton<LevelFinishLogic>.Instance.RoleWinFlag != LEVEL_FINISH_STATE.INIT)
             {
                 return;
             }
@@ -49,7 +49,7 @@ public class BillingStrategy : MonoBehaviour {
             {
                 return;
             }
-            if (Singleton<GameModeControl>.Instance.IsInLevelMode() && Singleton<LevelFinishLogic>.Instance.RoleWinFlag != IS_ROLE_WIN.UNKNOW)
+            if (Singleton<GameModeControl>.Instance.IsInLevelMode() && Singleton<LevelFinishLogic>.Instance.RoleWinFlag != LEVEL_FINISH_STATE.INIT)
             {
                 return;
             }

@@ -73,6 +73,8 @@ public struct ThemeIconInfo
 
 public class GameRunningInfo
 {
+    public static GameRunningInfo Instance { get { return Singleton<GameRunningInfo>.Instance; } }
+    public static GameRunningInfo m_pIns { get { return Singleton<GameRunningInfo>.Instance; } }
     #region ObstacleTagLst Conn
     //PK模式中能被火焰骑士碰撞的障碍物名称
     private bool isScoreComputed;

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 
 public class LevelNPCLogic
 {
+    public static LevelNPCLogic Instance { get { return Singleton<LevelNPCLogic>.Instance; } }
     //Cur NPC
     private PKCurNPC curNPCObj;
 

@@ -65,7 +65,7 @@ public class PKControl : MonoBehaviour
     public CharacterState CurCharacterState = CharacterState.Running;             //当前状态
 
     public NPCSkillBase CurSkill = null;
-    public NPCAI CurNPCAIBak = null;
+    public NPCAI CurNPCAIBak = default(NPCAI);
     public NPCSetting CurSettingBak = new NPCSetting(SkillType.None);
     public NPCProperty CurPropetyBak = new NPCProperty(5, 35, 20, 14, 0.002f, 5, 4, new KeyValuePair<float, int>(0.5f, 30), new KeyValuePair<float, int>(0.5f, 30), new KeyValuePair<float, int>(0.5f, 30), new KeyValuePair<float, int>(0.5f, 30));
     private float m_fAccelerationTime = 0.0f;           //起跑加速
@@ -805,7 +805,7 @@ public class PKControl : MonoBehaviour
             beginRun = true;
             playRunAnim();
 
-            NPCViewLogic.m_pIns.ShowHP();
+            NPCViewLogic.m_pIns.ShowHP(1f);
             if (PKProgressbar.m_pIns != null && !PKProgressbar.m_pIns.CouldShowPKHP)
             {
                 PKProgressbar.m_pIns.CouldShowPKHP = true;

@@ -78,7 +78,7 @@ public class FunnyRankPanel : RankPanel
         {
             SoundController.m_pIns.PlaySoundByName(Singleton<GameRunningInfo>.Instance.CommonSoundData.RankAnswer);
         }
-        else if (Singleton<FunnyRankLogic>.Instance.CurRankSeasonInfo.FunnyRankTheme >= FUNNY_RANK_THEME.COLLECT_MATERIAL_MILK && Singleton<FunnyRankLogic>.Instance.CurRankSeasonInfo.FunnyRankTheme <= FUNNY_RANK_THEME.COLLECT_MATERIAL_FLOWER_CAKE)
+        else if (Singleton<FunnyRankLogic>.Instance.CurRankSeasonInfo.FunnyRankTheme >= FUNNY_RANK_THEME.COLLECT_VEGET && Singleton<FunnyRankLogic>.Instance.CurRankSeasonInfo.FunnyRankTheme <= FUNNY_RANK_THEME.COLLECT_FISH)
         {
             SoundController.m_pIns.PlaySoundByName(Singleton<GameRunningInfo>.Instance.CommonSoundData.RankCookMaterial);
         }
@@ -124,8 +124,8 @@ public class FunnyRankPanel : RankPanel
                 SoundController.m_pIns.PlaySoundByName("Button");
             });
         }
-        else if (Singleton<FunnyRankLogic>.Instance.CurRankSeasonInfo.FunnyRankTheme >= FUNNY_RANK_THEME.PK_CHICKEN &&
-            Singleton<FunnyRankLogic>.Instance.CurRankSeasonInfo.FunnyRankTheme <= FUNNY_RANK_THEME.PK_CHALLENGE_BATTLE)
+        else if (Singleton<FunnyRankLogic>.Instance.CurRankSeasonInfo.FunnyRankTheme >= FUNNY_RANK_THEME.PK_CHAMPION &&
+            Singleton<FunnyRankLogic>.Instance.CurRankSeasonInfo.FunnyRankTheme <= FUNNY_RANK_THEME.DEFEAT_NPC_PANDA)
         {
             EventDelegate.Set(btnEvent.onClick, () =>
             {

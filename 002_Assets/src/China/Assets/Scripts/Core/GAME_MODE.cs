@@ -7,7 +7,8 @@ public enum GAME_MODE
 	PK_MODE,
 	QINZI_MODE,
 	LEVEL_MODE,
-	ENDLESS_MODE
+	ENDLESS_MODE,
+	TutorialMode
 }
 [Flags]
 public enum GAME_MODE_TYPE

@@ -1,6 +1,7 @@
 using UnityEngine;
 
 
+#if false // second copy of AnimaStateType: AnimaController.cs holds the one built
 public enum AnimaStateType
 {
 	None,
@@ -12,6 +13,7 @@ public enum AnimaStateType
 	AnimaStateIdle,				//空闲
 	AnimaStateHurt,				//受伤
 }
+#endif
 
 public enum AIEventType
 {

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System;
 using System.Linq;
 using GameLogicNew;
+using RoleLogicNew = GameLogicNew.RoleLogicNew;
 
 
 [RequireComponent(typeof(SummerTimeLimit))]
@@ -410,7 +411,7 @@ public class CharacterPanelLogic : BaseWin {
         setNewPackageShow();
         button_MaxSee.SetActive(true);
         button_OneClickMax.SetActive(false);
-        if (GameRunningData.m_pIns.LoadedHeroInfoMap[_roleType].RoleRunningInfoObj.HeroState != HERO_STATE.LOCKED)
+        if (GameRunningData.m_pIns.LoadedHeroInfoMap[_roleType].RoleRunningInfoObj.HeroState != HERO_STATE.UNLOCK)
         {
 
 
@@ -498,7 +499,7 @@ public class CharacterPanelLogic : BaseWin {
 
     public void AutoCancelFullSee()
     {
-        if (GameRunningData.m_pIns.LoadedHeroInfoMap[PreSeeRoleType].RoleRunningInfoObj.HeroState != HERO_STATE.LOCKED)
+        if (GameRunningData.m_pIns.LoadedHeroInfoMap[PreSeeRoleType].RoleRunningInfoObj.HeroState != HERO_STATE.UNLOCK)
         {
             LocalInfoLogic.m_pIns.SetInt("ThisRoleClickFullLevel" + PreSeeRoleType, 0);
             //未满级时 隐藏翅膀
@@ -621,7 +622,7 @@ public class CharacterPanelLogic : BaseWin {
 			return ;
 		}
 		
-		if(GameRunningData.m_pIns.LoadedHeroInfoMap[PreSeeRoleType].RoleRunningInfoObj.HeroState==HERO_STATE.LOCKED)
+		if(GameRunningData.m_pIns.LoadedHeroInfoMap[PreSeeRoleType].RoleRunningInfoObj.HeroState==HERO_STATE.UNLOCK)
 		{
 			if(!ShowNeedUnlockBeforeStartGame)
 			{
@@ -786,7 +787,7 @@ public class CharacterPanelLogic : BaseWin {
 		//如果已经 满级 
 		if(LocalInfoLogic.m_pIns.GetInt("ThisRoleClickFullLevel"+PreSeeRoleType,0)==1)
 		{
-			if(GameRunningData.m_pIns.LoadedHeroInfoMap[PreSeeRoleType].RoleRunningInfoObj.HeroState!=HERO_STATE.LOCKED)
+			if(GameRunningData.m_pIns.LoadedHeroInfoMap[PreSeeRoleType].RoleRunningInfoObj.HeroState!=HERO_STATE.UNLOCK)
 			{
 				//preview 
 				{
@@ -804,7 +805,7 @@ public class CharacterPanelLogic : BaseWin {
 		}
 		else
 		{
-			if(GameRunningData.m_pIns.LoadedHeroInfoMap[PreSeeRoleType].RoleRunningInfoObj.HeroState!=HERO_STATE.LOCKED)
+			if(GameRunningData.m_pIns.LoadedHeroInfoMap[PreSeeRoleType].RoleRunningInfoObj.HeroState!=HERO_STATE.UNLOCK)
 			{
 				//preview 
 				{
@@ -1349,7 +1350,7 @@ public class CharacterPanelLogic : BaseWin {
         bool availablePlayboy = false;
         bool availableClown = false;
         //对应角色未解锁 且 有对应礼包
-        if (Singleton<RoleGiftManager>.Instance.EnablePlayboyGift != GIFT_STATE_TYPE.X && GameRunningData.m_pIns.LoadedHeroInfoMap[RoleLogicNew.HeroType.ZhuangZhuang].RoleRunningInfoObj.HeroState == HERO_STATE.LOCKED)
+        if (Singleton<RoleGiftManager>.Instance.EnablePlayboyGift != GIFT_STATE_TYPE.X && GameRunningData.m_pIns.LoadedHeroInfoMap[RoleLogicNew.HeroType.ZhuangZhuang].RoleRunningInfoObj.HeroState == HERO_STATE.UNLOCK)
         {
             availablePlayboy = true;
             //优先考虑显示当前角色对应的
@@ -1359,7 +1360,7 @@ public class CharacterPanelLogic : BaseWin {
                 return;
             }
         }
-        if (Singleton<RoleGiftManager>.Instance.EnableClownGift != GIFT_STATE_TYPE.X && GameRunningData.m_pIns.LoadedHeroInfoMap[RoleLogicNew.HeroType.ShuaZi].RoleRunningInfoObj.HeroState == HERO_STATE.LOCKED)
+        if (Singleton<RoleGiftManager>.Instance.EnableClownGift != GIFT_STATE_TYPE.X && GameRunningData.m_pIns.LoadedHeroInfoMap[RoleLogicNew.HeroType.ShuaZi].RoleRunningInfoObj.HeroState == HERO_STATE.UNLOCK)
         {
             availableClown = true;
             if (PreSeeRoleType == RoleLogicNew.HeroType.ShuaZi)
@@ -1368,7 +1369,7 @@ public class CharacterPanelLogic : BaseWin {
                 return;
             }
         }
-        if (Singleton<RoleGiftManager>.Instance.EnableMarsGift != GIFT_STATE_TYPE.X && GameRunningData.m_pIns.LoadedHeroInfoMap[RoleLogicNew.HeroType.TTFather].RoleRunningInfoObj.HeroState == HERO_STATE.LOCKED)
+        if (Singleton<RoleGiftManager>.Instance.EnableMarsGift != GIFT_STATE_TYPE.X && GameRunningData.m_pIns.LoadedHeroInfoMap[RoleLogicNew.HeroType.TTFather].RoleRunningInfoObj.HeroState == HERO_STATE.UNLOCK)
         {
             showTTFatherView = true;
             if (PreSeeRoleType == RoleLogicNew.HeroType.TTFather)
@@ -1377,7 +1378,7 @@ public class CharacterPanelLogic : BaseWin {
                 return;
             }
         }
-        if (Singleton<RoleGiftManager>.Instance.EnableMagicGift != GIFT_STATE_TYPE.X && GameRunningData.m_pIns.LoadedHeroInfoMap[RoleLogicNew.HeroType.TTMother].RoleRunningInfoObj.HeroState == HERO_STATE.LOCKED)
+        if (Singleton<RoleGiftManager>.Instance.EnableMagicGift != GIFT_STATE_TYPE.X && GameRunningData.m_pIns.LoadedHeroInfoMap[RoleLogicNew.HeroType.TTMother].RoleRunningInfoObj.HeroState == HERO_STATE.UNLOCK)
         {
             showTTMotherView = true;
             if (PreSeeRoleType == RoleLogicNew.HeroType.TTMother)

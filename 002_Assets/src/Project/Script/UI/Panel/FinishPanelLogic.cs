@@ -2,6 +2,7 @@ using System.Collections;
 using System.Collections.Generic;
 using DG.Tweening;
 using GameLogicNew;
+using RoleLogicNew = GameLogicNew.RoleLogicNew;
 using UnityEngine;
 using static MyDebug;
 

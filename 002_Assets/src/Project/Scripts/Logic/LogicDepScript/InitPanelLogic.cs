@@ -351,7 +351,7 @@ public class InitPanelLogic : BaseWin {
             //礼包弹出
             if (Singleton<RoleGiftManager>.Instance.EnableGiftPop) {
                 if (Singleton<RoleGiftManager>.Instance.CurPopBillingType == BILLING_TYPE.HIGH_BILLING) {//神级套餐弹出
-                    if (Singleton<RoleGiftManager>.Instance.EnablePlayboyGift != PLAYBOY_GIFT.NONE) {
+                    if (Singleton<RoleGiftManager>.Instance.EnablePlayboyGift != GIFT_STATE_TYPE.X) {
                         if (PopPackageLogic.m_pIns.ShowPlayboy(true)) {
                             PopPackageLogic.m_pIns.IsShowPKIF = true;
                         }
@@ -624,7 +624,7 @@ public class InitPanelLogic : BaseWin {
 
         //显示插屏广告
         if (!Singleton<TutorialControl>.Instance.IsTutorialEnable && Singleton<ProjectConfigInfoControl>.Instance.IsAdChannel) {
-            Singleton<ADStrategy>.Instance.Invoke_ShowMarsAdsInterstitial(ADStrategy.INTERSTITIAL_SHOW_PLACE.ACTIVITY_CENTER_PANEL);
+            Singleton<ADStrategy>.Instance.Invoke_ShowMarsAdsInterstitial(100);
         }
     }
 

@@ -138,7 +138,7 @@ public class SceneBuilder : MonoBehaviour {
 	}
 
 	public void CreateFirstRoad() {
-        curSceneTypeIndex = (int)RoadShapeType.ROAD_SAVANNA;
+        curSceneTypeIndex = (int)RoadShapeType.ROAD_WALL;
         curRoadType = FirstRoadType;
 
         BuildReset();
@@ -1036,7 +1036,7 @@ public class SceneBuilder : MonoBehaviour {
 
                 for (int idx = 0; idx < _idLst.Count; idx++)
                 {
-                    if (GameRunningData.m_pIns.LoadedHeroInfoMap[_idLst[idx]].RoleRunningInfoObj.HeroState == RoleState.RoleState_None)
+                    if (GameRunningData.m_pIns.LoadedHeroInfoMap[_idLst[idx]].RoleRunningInfoObj.HeroState == HERO_STATE.UNLOCK)
                     {
                         _needToHaveNum += RolePropertyManager.m_pIns.GetRoleConfig(_idLst[idx]).ChipCountNeed;
                     }
@@ -1145,7 +1145,7 @@ public class SceneBuilder : MonoBehaviour {
     }
 
 	#region "Road Type Handle" 
-    private int curSceneTypeIndex = (int)RoadShapeType.ROAD_SAVANNA;
+    private int curSceneTypeIndex = (int)RoadShapeType.ROAD_WALL;
     public int nextSceneTypeIndex = -1;
 
 	
@@ -1275,7 +1275,7 @@ public class SceneBuilder : MonoBehaviour {
         for (int i = 0; i < info.RoadOrnamentalInfoList.Count; i++) {
             
             var singleInfo = info.RoadOrnamentalInfoList[i];
-            var singleKeyPrefab = PrefabInterface.m_pIns.GetRoadOrnamentalPrefab(singleInfo.RoadOramentalType);
+            var singleKeyPrefab = PrefabInterface.m_pIns.GetRoadOrnamentalPrefab(singleInfo.RoadOramentType);
             if (null == singleKeyPrefab) {
                 continue;
             }

@@ -94,7 +94,7 @@ public class FullBoxWarningTip : MonoBehaviour
 			return;
 		}
 
-		UILogic.m_pIns.SwitchLeaf();
+		UILogic.m_pIns.SwitchLeaf(true, true);
 		UILogic.m_pIns.BringIn(PANEL_NAME.PAN_KITCHEN);
 		UILogic.m_pIns.PushPanel(PANEL_NAME.CHOICELEVEL_PANEL);
 
@@ -228,7 +228,7 @@ public class FullBoxWarningTip : MonoBehaviour
             {
                 if (Singleton<RoleGiftManager>.Instance.CurPopBillingType == BILLING_TYPE.HIGH_BILLING)
                 {
-                    if (Singleton<RoleGiftManager>.Instance.EnablePlayboyGift != STATE_TYPE.NONE)
+                    if (Singleton<RoleGiftManager>.Instance.EnablePlayboyGift != GIFT_STATE_TYPE.X)
                     {
                         var tmpState = PopPackageLogic.m_pIns.ShowPlayboy(false);
                         if (tmpState)

@@ -609,7 +609,7 @@ public class BossLogic : MonoBehaviour
         float tmpValue1 = UnityEngine.Random.Range(0, 100);
         float tmpValue2 = UnityEngine.Random.Range(0, 100);
         KeyValuePair<DetailRewardType, int> dropReward = BossManager.m_pIns.BossConfigInfo.DropReward(CurBType, RewardType.CommonReward, tmpValue1, tmpValue2);
-        if (dropReward.Key == DetailRewardType.Null)
+        if (dropReward.Key == DetailRewardType.None)
         {
             MyDebug.LogError("Drop Nothing !!!!");
             return;
@@ -636,7 +636,7 @@ public class BossLogic : MonoBehaviour
         float tmpValue1 = UnityEngine.Random.Range(0, 100);
         float tmpValue2 = UnityEngine.Random.Range(0, 100);
         KeyValuePair<DetailRewardType, int> dropReward = BossManager.m_pIns.BossConfigInfo.DropReward(CurBType, _rewardType, tmpValue1, tmpValue2);
-        if (dropReward.Key == DetailRewardType.Null)
+        if (dropReward.Key == DetailRewardType.None)
         {
             MyDebug.LogError("Drop Nothing !!!!");
             return;

@@ -306,7 +306,7 @@ public class PKEntrancePanelLogic : BaseWin
         {
             FingerAnimObj.localPosition = new Vector3(137, -277, 0);
         }
-        else if (_ticket == TICKET_TYPE.None)
+        else if (_ticket == TICKET_TYPE.Cu)
         {
             FingerAnimObj.localPosition = new Vector3(137, -27, 0);
         }

@@ -5,6 +5,7 @@ using UnityEngine;
 /// 关卡跑完逻辑控制
 /// </summary>
 public class LevelFinishLogic {
+    public static LevelFinishLogic Instance { get { return Singleton<LevelFinishLogic>.Instance; } }
     private bool haveShow = false;
 
     private LevelFinishLogic() {
@@ -147,7 +148,7 @@ public class LevelFinishLogic {
             //找出收集数量最多的物品
             KeyValuePair<StudyItemType, Int> maxCollectionInfo = new KeyValuePair<StudyItemType, Int>(StudyItemType.Veget, 0);
             foreach (var pair in GameRunningData.m_pIns.CollectionManager.RunningCollectionMap) {
-                if (pair.Key >= StudyItemType.Attack && pair.Key <= StudyItemType.Veget && pair.Value > maxCollectionInfo.Value) {
+                if (pair.Key >= StudyItemType.Veget && pair.Key <= StudyItemType.Beef && pair.Value > maxCollectionInfo.Value) {
                     maxCollectionInfo = pair;
                 }
             }

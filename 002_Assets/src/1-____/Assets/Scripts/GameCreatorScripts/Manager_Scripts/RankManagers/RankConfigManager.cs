@@ -6,6 +6,7 @@ using UnityEngine;
 
 public class RankConfigManager
 {
+    public static RankConfigManager Instance { get { return Singleton<RankConfigManager>.Instance; } }
     #region 构造
     private RankConfigManager() {
         if (HardLevelRoadMap == null) {

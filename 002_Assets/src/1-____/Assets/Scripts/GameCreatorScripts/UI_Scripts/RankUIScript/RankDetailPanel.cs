@@ -176,7 +176,7 @@ public class RankDetailPanel : BaseWin
 
     public void RefreshBtnShow()
     {
-        if (GameRunningData.m_pIns.LoadedHeroInfoMap[item.RoleType].RoleRunningInfoObj.HeroState != HeroState.UNLOCK)
+        if (GameRunningData.m_pIns.LoadedHeroInfoMap[item.RoleType].RoleRunningInfoObj.HeroState != HERO_STATE.UNLOCK)
         {
             buyRoleBtn.SetActive(false);
             haveRoleObj.SetActive(true);

@@ -13,7 +13,7 @@ public class KeNanPackageTip : MonoBehaviour {
 	
 	public bool ShowPackage(bool _autoPop = false)
 	{
-		if(GameRunningData.m_pIns.LoadedHeroInfoMap[GameLogicNew.RoleLogicNew.HeroType.ZhuangZhuang].RoleRunningInfoObj.HeroState == HeroState.HeroState_Lock)
+		if(GameRunningData.m_pIns.LoadedHeroInfoMap[GameLogicNew.RoleLogicNew.HeroType.ZhuangZhuang].RoleRunningInfoObj.HeroState == HERO_STATE.UNLOCK)
 		{
 			SoundController.m_pIns.PlaySoundByName("GetProp",false);
 			gameObject.SetActive(true);

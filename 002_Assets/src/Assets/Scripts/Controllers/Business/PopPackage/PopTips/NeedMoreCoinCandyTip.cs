@@ -57,7 +57,7 @@ public class NeedMoreCoinCandyTip : MonoBehaviour {
     private void RefeshAdvCountDown()
     {
         string lastVideoTime="";
-        if (type == CURRENCY_TYPE.COIN)
+        if (type == CURRENCY_TYPE.GOLD)
         {
             lastVideoTime = LocalInfoLogic.m_pIns.GetString("Gold1000_CD_EndTime", string.Empty);
         }
@@ -96,7 +96,7 @@ public class NeedMoreCoinCandyTip : MonoBehaviour {
 
     private void RefeshAdvTimeAndMax()
     {
-       if(type == CURRENCY_TYPE.COIN)
+       if(type == CURRENCY_TYPE.GOLD)
         {
             AdvTimes1.text= PGIAPManager.sharedInstance.GetAdvTimeAndMax(IncentiveVideoAdvId.AdvGold1000);
         }
@@ -123,7 +123,7 @@ public class NeedMoreCoinCandyTip : MonoBehaviour {
     {
         if (!CountDownIng1)
         {
-            if (type == CURRENCY_TYPE.COIN)
+            if (type == CURRENCY_TYPE.GOLD)
             {
                 popPackageLogic.Invoke_GetMoreCoinCandyAdv(IncentiveVideoAdvId.AdvGold1000);
 
@@ -156,7 +156,7 @@ public class NeedMoreCoinCandyTip : MonoBehaviour {
         GemExCoinBtn.transform.localPosition = new Vector3(96.8f, -192, 0);
         PigADObj.SetActive(false);
         type = _type;
-		if(_type==CURRENCY_TYPE.COIN)
+		if(_type==CURRENCY_TYPE.GOLD)
 		{
             ExMethod.SetText(text_Tips, "金币不够了……");
             DesObj.SetActive(false);

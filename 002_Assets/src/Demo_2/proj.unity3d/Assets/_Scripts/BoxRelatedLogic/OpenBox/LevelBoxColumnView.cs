@@ -187,7 +187,7 @@ public class LevelBoxColumnView : MonoBehaviour, ITestBoxTimer
     bool tutorialClickState = false;
     public void Invoke_ClickBoxColumn()
     {
-        if (Singleton<TutorialControl>.Instance.IsTutorialEnable && CurIndex != BOX_INDEX_TYPE.SECONE)
+        if (Singleton<TutorialControl>.Instance.IsTutorialEnable && CurIndex != BOX_INDEX_TYPE.BOX_INDEX_1)
             return;
 
         LevelChoicePanelLogic.m_pIns.HideTips();

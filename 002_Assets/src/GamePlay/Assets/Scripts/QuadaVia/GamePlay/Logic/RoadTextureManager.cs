@@ -75,6 +75,7 @@ public class TextureSwitchController {
 }
 public class RoadTextureManager
 {
+    public static RoadTextureManager Instance { get { return Singleton<RoadTextureManager>.Instance; } }
     private IList<TextureSwitchController> freeLst;
     private RoadTextureManager(){
         freeLst = new List<TextureSwitchController>();

@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using System;
-using CustomData;
 using DG.Tweening;
 
 public class WAchieveWindow : BaseWin

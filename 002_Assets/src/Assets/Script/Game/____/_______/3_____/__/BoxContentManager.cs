@@ -5,6 +5,8 @@ using UnityEngine;
 
 public class BoxContentManager
 { 
+    public static BoxContentManager Instance { get { return Singleton<BoxContentManager>.Instance; } }
+    public static BoxContentManager m_pIns { get { return Singleton<BoxContentManager>.Instance; } }
     private BoxContentManager(){}
 
     #region 关卡奖励箱子CSV

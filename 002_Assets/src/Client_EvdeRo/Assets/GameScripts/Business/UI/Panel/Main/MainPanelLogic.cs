@@ -1,9 +1,6 @@
 using System;
 using System.Collections.Generic;
-using GameLogicNew.HeroLogic;
 using GameLogicNew.ItemLogic;
-using GameLogicNew.LotteryLogic;
-using GameLogicNew.MonsterLogic;
 using GameLogicNew.RoleLogicNew;
 using UnityEngine;
 
@@ -356,7 +353,7 @@ public class MainPanelLogic : BaseWin
         Singleton<PrixLogic>.Instance.Revive();
 
         CameraController.m_pIns.CharacterPanelRoleResetCamera();
-        GameUIController.m_pIns.Revive(GameRunningData.m_pIns.MaxReviveHP, failRevive: false);
+        GameUIController.m_pIns.Revive(GameRunningData.m_pIns.MaxReviveHP, false);
         GameRunningData.m_pIns.SuperReviveFlag = true;
         RoleRunLogic.m_pIns.SetEnableSorbCoin(true);
         hideResurrectTip();
@@ -461,7 +458,7 @@ public class MainPanelLogic : BaseWin
             UILogic.m_pIns.ExPanel();
             UILogic.m_pIns.BringIn(PANEL_NAME.PKCONTRASTPANEL);
             PKContrastPanelLogic.m_pIns.InitShow(GameUIController.m_pIns.CurPKGameEndType);
-            GameUIController.m_pIns.ComputeScore();
+            GameUIController.m_pIns.ComputeScore(true);
         }
         else if (Singleton<GameModeControl>.Instance.IsInLevelMode())
         {
@@ -470,13 +467,13 @@ public class MainPanelLogic : BaseWin
             GameUIController.m_pIns.RealDeath();
             UILogic.m_pIns.ExPanel();
             UILogic.m_pIns.BringIn(PANEL_NAME.LEVELFINISH_PANEL);
-            GameUIController.m_pIns.ComputeScore(isEndless: false);
+            GameUIController.m_pIns.ComputeScore(false);
         }
         else
         {
             GameUIController.m_pIns.RealDeath();
             UILogic.m_pIns.BringIn(PANEL_NAME.FINISH_PANEL);
-            GameUIController.m_pIns.ComputeScore();
+            GameUIController.m_pIns.ComputeScore(true);
         }
 
         GameRunningData.m_pIns.m_BIsAnswerRound = false;
@@ -493,7 +490,7 @@ public class MainPanelLogic : BaseWin
     public void ForceRevive()
     {
         IsForceRevive = true;
-        DialogManager.m_pIns.ForceClick(new Vector3(20, 430), "FingerAnim", null, ignoreTimeScale: 1);
+        DialogManager.m_pIns.ForceClick(new Vector3(20, 430), "FingerAnim", null, 1f);
     }
 
     private void showLotteryPanel()
@@ -505,7 +502,7 @@ public class MainPanelLogic : BaseWin
 
     public void HidLotteryPanel(bool _showMainPanel = false)
     {
-        LotteryManager.m_pIns.ShowOrHideRewardList(show: true);
+        LotteryManager.m_pIns.ShowOrHideRewardList(true);
         if (LotteryPanel != null)
         {
             LotteryPanel.gameObject.SetActive(false);

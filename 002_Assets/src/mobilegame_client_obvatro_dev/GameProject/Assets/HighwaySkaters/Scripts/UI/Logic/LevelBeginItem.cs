@@ -139,7 +139,7 @@ public class LevelBeginItem : MonoBehaviour {
         {
             if (this.CurItemType == LEVEL_IB_ITEM.EX_COIN && !UseThisItem)
             {
-                LevelTutorialManager.m_pIns.GetCurLevelTutorial(TUTORIAL_STAGE.LV_2).TutorialDialogLogic();
+                LevelTutorialManager.m_pIns.GetCurLevelTutorial(TUTORIAL_STAGE.LV_2).TutorialDialogLogic(0);
             }
             else
             {
