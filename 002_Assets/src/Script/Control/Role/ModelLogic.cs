@@ -44,6 +44,7 @@ public class ModelLogic : MonoBehaviour
 		CurrentModel.SetActive(true);
 		CurHero = CurrentModel.GetComponent<Hero>();
 		CurrentAnimEvent = CurrentModel.GetComponentInChildren<RoleAnimEvent>();
+		GetComponent<RoleControl>().m_animation = CurrentAnimEvent.CurAnimDynamic;
 		if (OnModelChangeEvent != null)
 			OnModelChangeEvent(CurrentModel);
 	}
