@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -18,6 +20,50 @@ static class TestSupport
 		Directory.CreateDirectory(dir);
 		Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", dir);
 		Engine.Reset();
+		ForgetGameStatics();
+	}
+
+	// What one start of the game leaves in statics, so that the next boot in this process starts as a new process would:
+	// every Singleton<T>, self-typed singletons (made again when their initialiser makes them, else emptied), fields still
+	// pointing at destroyed scene objects, and static events.
+	static void ForgetGameStatics()
+	{
+		const BindingFlags all = BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
+		var remade = new List<FieldInfo>();
+		foreach (Type t in typeof(GameStart).Assembly.GetTypes())
+		{
+			if (t.IsClass && !t.IsGenericTypeDefinition && !(t.IsAbstract && t.IsSealed))
+			{
+				try { typeof(Singleton<>).MakeGenericType(t).GetField("_instance", all).SetValue(null, null); } catch (ArgumentException) { }
+			}
+			if (t.ContainsGenericParameters) continue;
+			for (Type d = t; d != null && d.Assembly == t.Assembly; d = d.BaseType)
+			{
+				foreach (FieldInfo f in d.GetFields(all))
+				{
+					if (f.IsInitOnly || f.IsLiteral) continue;
+					object v = f.GetValue(null);
+					if ((v is UnityEngine.Object && (UnityEngine.Object)v == null) || (v is Delegate && d.GetEvent(f.Name, all) != null)) f.SetValue(null, null);
+					else if (v != null && f.FieldType == d && !(v is UnityEngine.Object))
+					{
+						f.SetValue(null, null);
+						if (MadeByInitialiser(f)) remade.Add(f);
+					}
+				}
+			}
+		}
+		// Made again only after all is cleared, so that events their constructors join stay joined.
+		foreach (FieldInfo f in remade) f.SetValue(null, Activator.CreateInstance(f.FieldType, true));
+	}
+
+	// The static initialiser does "field = new T(...)" (newobj, then stsfld of this field).
+	static bool MadeByInitialiser(FieldInfo f)
+	{
+		if (f.DeclaringType.TypeInitializer == null) return false;
+		byte[] il = f.DeclaringType.TypeInitializer.GetMethodBody().GetILAsByteArray();
+		for (int i = 5; i + 4 < il.Length; i++)
+			if (il[i] == 0x80 && il[i - 5] == 0x73 && BitConverter.ToInt32(il, i + 1) == f.MetadataToken) return true;
+		return false;
 	}
 
 	// A second copy of a game singleton, built the way Singleton<T> builds one (private constructor), as the next start of the game would.

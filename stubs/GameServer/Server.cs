@@ -69,10 +69,14 @@ namespace GameServer
 				try { reply = Answer(ctx.Request.RawUrl); }
 				catch (Exception e) { reply = "0|" + new JObject { ["errcode"] = -1, ["msg"] = e.Message }.ToString(Formatting.None); }
 				byte[] body = Encoding.UTF8.GetBytes(reply);
-				ctx.Response.ContentType = "text/plain; charset=utf-8";
-				ctx.Response.ContentLength64 = body.Length;
-				ctx.Response.OutputStream.Write(body, 0, body.Length);
-				ctx.Response.Close();
+				try
+				{
+					ctx.Response.ContentType = "text/plain; charset=utf-8";
+					ctx.Response.ContentLength64 = body.Length;
+					ctx.Response.OutputStream.Write(body, 0, body.Length);
+					ctx.Response.Close();
+				}
+				catch (Exception) { return; } // stopped while answering
 			}
 		}
 

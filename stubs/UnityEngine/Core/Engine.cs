@@ -62,6 +62,7 @@ namespace UnityEngine
 			RunStarts();
 			Phase("Update");
 			ResumeCoroutines();
+			Animation.SendEvents();
 			Phase("LateUpdate");
 			ResumeAt(s_eofQueue);
 			RunDestroys();

@@ -1,4 +1,4 @@
-// Stand-in for Unity's AndroidJavaObject/AndroidJavaClass (UnityEngine): no phone side, so calls return defaults; awaited Java callbacks come next frame (billing unpaid, rewarded video watched).
+// Stand-in for Unity's AndroidJavaObject/AndroidJavaClass (UnityEngine): no phone side, so calls return defaults; awaited Java callbacks come next frame (billing unpaid, rewarded video available and watched).
 using System;
 using System.Collections.Generic;
 
@@ -16,7 +16,7 @@ namespace UnityEngine
 		public AndroidJavaObject(string className, params object[] args) { this.className = className; }
 
 		public void Call(string methodName, params object[] args) { Answer(methodName, args ?? new object[0]); }
-		public T Call<T>(string methodName, params object[] args) { Answer(methodName, args ?? new object[0]); return default(T); }
+		public T Call<T>(string methodName, params object[] args) { Answer(methodName, args ?? new object[0]); return methodName == "isVideoRevive" && typeof(T) == typeof(bool) ? (T)(object)true : default(T); }
 		public T CallStatic<T>(string methodName, params object[] args) { Answer(methodName, args ?? new object[0]); return default(T); }
 
 		// UnityPlayer.currentActivity is the one Java object the game reaches; any other static is absent.

@@ -1,4 +1,4 @@
-// Stand-in for Unity's legacy Animation, AnimationState, AnimationClip, AnimationEvent and WrapMode (UnityEngine): which clip plays and its settings; nothing is animated.
+// Stand-in for Unity's legacy Animation, AnimationState, AnimationClip, AnimationEvent and WrapMode (UnityEngine): which clip plays and its settings, and the clip's events sent as its time passes them; nothing is animated.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -24,13 +24,30 @@ namespace UnityEngine
 	public class AnimationState : TrackedReference
 	{
 		internal bool playing;
-		internal float startTime;
+		internal float startTime, sent;
 		public string name { get; internal set; }
 		public AnimationClip clip { get; internal set; }
 		public float speed { get; set; } = 1f;
 		public WrapMode wrapMode { get; set; }
 		public float length => clip != null ? clip.length : 0f;
 		public float time { get { return playing ? (Time.time - startTime) * speed : 0f; } set { startTime = Time.time - (speed != 0f ? value / speed : 0f); } }
+		// The clip's events whose time has passed since the last call (each loop again), as Unity sends them to the object's scripts.
+		internal List<string> DueEvents()
+		{
+			List<string> due = new List<string>();
+			float len = length, t = time;
+			bool loop = wrapMode == WrapMode.Loop || wrapMode == WrapMode.PingPong;
+			if (!loop && len > 0f && t > len) t = len;
+			foreach (AnimationEvent e in clip.events)
+				for (float at = e.time; at <= t; at += len)
+				{
+					if (at > sent) due.Add(e.functionName);
+					if (!loop || len <= 0f) break;
+				}
+			sent = t;
+			return due;
+		}
+
 		public bool isPlaying
 		{
 			get
@@ -91,7 +108,23 @@ namespace UnityEngine
 			foreach (AnimationState s in states) s.playing = false;
 			target.playing = true;
 			target.startTime = Time.time;
+			target.sent = -1f;
+			if (!s_playing.Contains(this)) s_playing.Add(this);
 			return true;
+		}
+
+		// Called by the engine each frame after Update: playing clips send their due events to this object.
+		static readonly List<Animation> s_playing = new List<Animation>();
+		internal static void SendEvents()
+		{
+			foreach (Animation a in s_playing.ToArray())
+			{
+				if (a.m_destroyed) { s_playing.Remove(a); continue; }
+				if (!a.enabled || !a.gameObject.activeInHierarchy) continue;
+				foreach (AnimationState s in a.states.ToArray())
+					if (s.playing && s.clip != null && s.clip.events.Count > 0)
+						foreach (string f in s.DueEvents()) a.gameObject.SendMessage(f, SendMessageOptions.DontRequireReceiver);
+			}
 		}
 
 		public void CrossFade(string animation) { Play(animation); }

@@ -1135,6 +1135,7 @@ public class PopPackageLogic : MonoBehaviour
     private void onDateChangeGetDailyAwardEventHandler(System.DateTime _newDate)
     {
         //每到0点时，重置登录返利标记==》每日登录返利一次
+        this.hasAcceptThisDayVipAward = false;
         this.acceptVipAward();
     }
 

@@ -38,9 +38,10 @@ public static class IconTool
 		return ((CK_Material)((int)_type - (int)LEVEL_GOAL_TYPE.COLLECT_VEGET + (int)CK_Material.Veget)).GetFoodMatIconName();
 	}
 
+	// PK 界面的货币图标（比分界面按 "Icon_Candy" 定宽）
 	public static string GetIconName(CURRENCY_TYPE _type)
 	{
-		return _type == CURRENCY_TYPE.GEM ? "Store_Gem" : "Store_Gold";
+		return _type == CURRENCY_TYPE.GEM ? "Icon_Candy" : "Icon_Gold";
 	}
 
 	public static string GetIconName(StudyItemType _type)

@@ -82,7 +82,7 @@ public class ActivityLogic
     }
 
     /// <summary>
-    /// 每帧：更新礼包状态，并把当前或下一个活动时段的倒计时交给显示
+    /// 每帧：更新礼包状态与弹出礼包的计费策略，并把当前或下一个活动时段的倒计时交给显示
     /// </summary>
     public void Tick()
     {
@@ -90,6 +90,7 @@ public class ActivityLogic
             return;
         DateTime now = CurServerTime;
         Singleton<RoleGiftManager>.Instance.UpdateGiftStateSuccess(WeeklyInfoLst, giftStateLst, now);
+        Singleton<RoleGiftManager>.Instance.UpdatePopStrategy(now);
         if (curView == null)
             return;
 

@@ -15,7 +15,7 @@ public class GameConfig : SimpleGameConfigBase
         this.LanguageType = _languageType;
     }
 
-    public GameConfig() : base(true, true, false)
+    public GameConfig() : base(LocalInfoLogic.m_pIns.GetInt("MusicState", 1) == 1, LocalInfoLogic.m_pIns.GetInt("SoundState", 1) == 1, false)
     {
     }
 

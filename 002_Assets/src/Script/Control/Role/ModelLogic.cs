@@ -53,6 +53,7 @@ public class ModelLogic : MonoBehaviour
 	public void SetHeroRender()
 	{
 		CurrentAnimEvent.m_HeroRenderers = new List<Renderer>(CurrentModel.GetComponentsInChildren<Renderer>());
+		SpeedManager.m_pIns.SetRenderer(CurrentAnimEvent.m_HeroRenderers.ToArray());
 	}
 
 	// 满级角色显示翅膀

@@ -25,8 +25,8 @@ public class GameStart : MonoBehaviour
     {
         //读档：货币、统计、设置（新手引导开关）、角色
         GameRunningData.m_pIns.InitArchiveLogic();
-        //跑酷复位并暂停，等玩家开局
-        GameUIController.m_pIns.ResetGame();
+        //跑酷复位并暂停，等玩家开局（在各脚本的 Start 之后：RoleControl.Start 记下初始跑速）
+        GameUIController.m_pIns.Invoke("ResetGame", 0f);
         Singleton<AchieveCollectManager>.Instance.Init();
         PKLogic.m_pIns.Init();
         RankLogic.m_pIns.Init();

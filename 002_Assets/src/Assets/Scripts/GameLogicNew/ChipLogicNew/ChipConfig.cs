@@ -78,6 +78,7 @@ public class ChipConfig
 
     public ChipConfig()
     {
+        loadXmlInfo();
     }
 
     private void loadXmlInfo()

@@ -67,6 +67,7 @@ public class PKContrastPanelLogic : BaseWin
         }
         int NPCRoleTypeIndex = (int)PKLogic.m_pIns.NPCType;
         int _roleType = PKLogic.m_pIns.PKHistoryInfo.HistoryMap[PKRunningLogic.m_pIns.TurnID].RoleType;
+        Singleton<GameRunningInfo>.Instance.InitPKClothIndex(_curNPC.NPC4ThisTurn.GetComponent<HeroSuitManager>(), RoleRunLogic.m_pIns.ModelLogicObj.CurrentModel.GetComponent<HeroSuitManager>());
         QinZiResultPanelLogic.m_pIns.QinZiShowModel(_roleType - 1,
                                               NPCRoleTypeIndex - 1,
                                               Singleton<GameRunningInfo>.Instance.PKClothIndexType4Role,

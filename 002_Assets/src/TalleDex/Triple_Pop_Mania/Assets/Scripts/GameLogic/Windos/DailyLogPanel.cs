@@ -232,9 +232,11 @@ public class DailyLogPanel : BaseWin
             { 0, new DailyAwardMap( 0, new ChipInfo(ChipType.Coin,20000), new ChipInfo(ChipType.Coin,20000))},    //例外len=7时 (7 % 7 == 0)
         };
 
+        IDictionary<int, DailyAwardMap> normalAwardMap = DailyLogPanel.dayAndCoinMapNew;
         DailyLogPanel.dayAndCoinMapNew = dayAndCoinMapNew;
 
         this.Invoke_GetTodayAward();
+        DailyLogPanel.dayAndCoinMapNew = normalAwardMap;
     }
 
 

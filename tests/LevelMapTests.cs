@@ -1,0 +1,76 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using Xunit;
+
+// Level mode around the runs: the level map (LevelChoicePanelLogic), the in-level items (LevelIBItemManager) and box contents.
+public class LevelMapTests
+{
+	static void Tap(string path) { Assert.True(Program.Command("tap " + path, Console.Out)); Program.Wait(0.2f); }
+
+	[Fact]
+	public void TheMapOpensTheLevelAfterTheLastStarredOneOnceTheNewOrnamentIsCollected()
+	{
+		SettingsTests.ReturningPlayer();
+		LocalInfoLogic.m_pIns.SetInt("LevelProgress", 2);
+		LocalInfoLogic.m_pIns.SetInt("Lv_1_LevelStar", (int)STAR_TYPE.STAR_3);
+		LocalInfoLogic.m_pIns.SetInt("Lv_2_LevelStar", (int)STAR_TYPE.STAR_1);
+		HomeTests.BootToHome();
+		try
+		{
+			Tap("UI Root/InitPanel/Invoke_CharacterPanel");
+			CharacterPanelLogic.m_pIns.SelectSon();
+			Tap("UI Root/CharacterPanel/Invoke_StartGame");
+			Assert.Equal(PANEL_NAME.CHOICELEVEL_PANEL, UILogic.m_pIns.CurPanelName);
+			Assert.Contains("LevelRoot3/LevelBtn(Clone)/levelIndex: 3", HomeTests.Screen());
+
+			// A new ornament on the map is to be collected first.
+			Assert.True(LevelChoicePanelLogic.m_pIns.OrnamentForceClick);
+			Tap("UI Root/LevelChoicePanel/LevelRoot3/LevelBtn(Clone)/Invoke_ChoiceThisLevel");
+			Assert.Equal(PANEL_NAME.CHOICELEVEL_PANEL, UILogic.m_pIns.CurPanelName);
+			Tap("UI Root/LevelChoicePanel/LittlePoint3/BearBox(Clone)/Invoke_Click");
+			Assert.False(LevelChoicePanelLogic.m_pIns.OrnamentForceClick);
+
+			Tap("UI Root/LevelChoicePanel/LevelRoot4/LevelBtn(Clone)/Invoke_ChoiceThisLevel");
+			Assert.Equal(PANEL_NAME.CHOICELEVEL_PANEL, UILogic.m_pIns.CurPanelName);
+			Tap("UI Root/LevelChoicePanel/LevelRoot3/LevelBtn(Clone)/Invoke_ChoiceThisLevel");
+			Assert.Equal(PANEL_NAME.LEVELINFO_PANEL, UILogic.m_pIns.CurPanelName);
+			Assert.Equal(3, Singleton<LevelRoadConfigManager>.Instance.CurLevelId);
+		}
+		finally { Program.Stop(); }
+	}
+
+	[Fact]
+	public void LevelItemsStopAtNinetyNineAndEachUseIsSaved()
+	{
+		TestSupport.FreshGame();
+		LevelIBItemManager items = TestSupport.NextStart<LevelIBItemManager>();
+		Assert.False(items.UseItem(LEVEL_IB_ITEM.EX_COIN));
+		Assert.True(items.GetItem(ChipType.IBExCoin, 98));
+		Assert.False(items.GetItem(LEVEL_IB_ITEM.EX_COIN, 2));
+		Assert.Equal(98, items.GetItemSurplusNumber(LEVEL_IB_ITEM.EX_COIN));
+		Assert.True(items.GetItem(LEVEL_IB_ITEM.EX_COIN, 2, true));
+		Assert.Equal(99, items.GetItemSurplusNumber(LEVEL_IB_ITEM.EX_COIN));
+		Assert.True(items.UseItem(LEVEL_IB_ITEM.EX_COIN));
+
+		LevelIBItemManager next = TestSupport.NextStart<LevelIBItemManager>();
+		Assert.Equal(98, next.GetItemSurplusNumber(LEVEL_IB_ITEM.EX_COIN));
+		Assert.Equal(0, next.GetItemSurplusNumber(LEVEL_IB_ITEM.EX_SCORE));
+		Assert.Equal(0, next.GetItemSurplusNumber(LEVEL_IB_ITEM.EX_HP));
+	}
+
+	[Fact]
+	public void AchievementAndBearBoxesHoldTheRewardsOfTheirRows()
+	{
+		IDictionary<ChipType, int> third = Singleton<AchievementBoxInfo>.Instance.GetAchievementBoxContent(3);
+		Assert.Equal(4, third.Count);
+		Assert.Equal(2000, third[ChipType.Coin]);
+		Assert.Equal(2, third[ChipType.Lobster]);
+		Assert.Equal(3, Singleton<AchievementBoxInfo>.Instance.GetAchievementBoxContent(1).Count);
+
+		CurrencyTypeValuePair gems = Singleton<BearBoxConfigInfo>.Instance.GetBearBoxContent(1);
+		Assert.Equal(CURRENCY_TYPE.GEM, gems.CurrencyType);
+		Assert.Equal(10, (int)gems.CurrencyValue);
+		Assert.Equal(CURRENCY_TYPE.GOLD, Singleton<BearBoxConfigInfo>.Instance.GetBearBoxContent(2).CurrencyType);
+	}
+}
