@@ -76,3 +76,4 @@ public class BoxTests
 		Assert.Equal("累计签到3天", boxes.ConfigInfoMap[BoxType.D].Desc);
 	}
 }
+

@@ -9,26 +9,28 @@ public class HomeTests
 	// A fresh install, or a returning player whose tutorial is done (saves written before the start, as a past session left them).
 	static void Start(bool returning)
 	{
-		if (returning)
-		{
-			SettingsTests.ReturningPlayer();
-			BootToHome();
-		}
-		else
-		{
-			TestSupport.FreshGame();
-			Program.Boot();
-		}
+		if (returning) SettingsTests.ReturningPlayer();
+		else TestSupport.FreshGame();
+		BootToHome();
 	}
 
-	// Boots a returning player: the day's sign-in log pops up over the home panel once the server time is in; the player closes it.
+	// Boots and waits for the server time: with it the day's sign-in log pops up over the home panel (after the tutorial); the player closes it.
+	// From then on every exception the game logs is kept for NoException.
 	internal static void BootToHome()
 	{
 		Program.Boot();
-		for (int i = 0; i < 50 && UILogic.m_pIns.CurPanelName != PANEL_NAME.DAILYLOG_PANEL; i++) Program.Wait(0.1f);
+		for (int i = 0; i < 50 && !(Singleton<ServerTimeManager>.Instance.TickEnable && !Singleton<DailyLogLogic>.Instance.NeedPopup); i++) Program.Wait(0.1f);
 		UILogic.m_pIns.BringIn(PANEL_NAME.INIT_PANEL);
 		Program.Wait(0.5f);
+		exceptions.Clear();
+		Engine.LogReceived -= onLog;
+		Engine.LogReceived += onLog;
 	}
+
+	static readonly List<string> exceptions = new List<string>();
+	static void onLog(LogType _type, string _message) { if (_type == LogType.Exception) exceptions.Add(_message); }
+	internal static void NoException() { Assert.True(exceptions.Count == 0, string.Join("\n", exceptions)); }
+	internal static void ForgetExceptions() { exceptions.Clear(); }
 
 	static void Tap(string path) { Assert.True(Program.Command("tap " + path, Console.Out)); Program.Wait(0.1f); }
 
@@ -58,6 +60,7 @@ public class HomeTests
 			Tap("UI Root/InitPanel/Invoke_EnterEndlessMode");
 			Assert.Equal(PANEL_NAME.CHARACTER_PANEL, UILogic.m_pIns.CurPanelName);
 			Assert.Equal(GAME_MODE.ENDLESS_MODE, Singleton<GameModeControl>.Instance.CurGameMode);
+			NoException();
 		}
 		finally { Program.Stop(); }
 	}
@@ -75,6 +78,7 @@ public class HomeTests
 			Assert.True(home.AdvTimesOobj1.activeSelf);
 			Assert.False(home.GetMailNewCountTxt().gameObject.activeSelf);
 			Assert.Equal(GAME_MODE.NONE, Singleton<GameModeControl>.Instance.CurGameMode);
+			NoException();
 		}
 		finally { Program.Stop(); }
 	}
@@ -99,6 +103,7 @@ public class HomeTests
 			Program.Wait(0.3f);
 			Assert.Equal(1000, (int)GameRunningData.m_pIns.CurrencyInfoMap[CURRENCY_TYPE.GOLD].CurrencyValue);
 			Assert.Equal("9 / 10", PGIAPManager.sharedInstance.GetAdvTimeAndMax(IncentiveVideoAdvId.AdvGold1000));
+			NoException();
 		}
 		finally { Program.Stop(); }
 	}
@@ -122,6 +127,7 @@ public class HomeTests
 			Tap("UI Root/InitPanel/Invoke_ExitGameTipYes");
 			Assert.True(Application.quitRequested);
 			Assert.Contains("uploadUserInfoExit(0,0)", calls);
+			NoException();
 		}
 		finally
 		{
@@ -148,6 +154,7 @@ public class HomeTests
 			Assert.Equal(0, LocalInfoLogic.m_pIns.GetInt("TutorialState", 1));
 			Tap("UI Root/OptionsPanel/Invoke_EnableMusic");
 			Assert.Equal(0.35f, AudioManager.m_pIns.m_MusicVolume);
+			NoException();
 		}
 		finally { Program.Stop(); }
 	}

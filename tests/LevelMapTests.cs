@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-// Level mode around the runs: the level map (LevelChoicePanelLogic), the in-level items (LevelIBItemManager) and box contents.
+// Level mode around the runs: the level map (LevelChoicePanelLogic), the judge of a level's end (LevelFinishLogic), the in-level items (LevelIBItemManager) and box contents.
 public class LevelMapTests
 {
 	static void Tap(string path) { Assert.True(Program.Command("tap " + path, Console.Out)); Program.Wait(0.2f); }
@@ -36,8 +36,37 @@ public class LevelMapTests
 			Tap("UI Root/LevelChoicePanel/LevelRoot3/LevelBtn(Clone)/Invoke_ChoiceThisLevel");
 			Assert.Equal(PANEL_NAME.LEVELINFO_PANEL, UILogic.m_pIns.CurPanelName);
 			Assert.Equal(3, Singleton<LevelRoadConfigManager>.Instance.CurLevelId);
+			HomeTests.NoException();
 		}
 		finally { Program.Stop(); }
+	}
+
+	[Fact]
+	public void TheFirstToReachTheLineOrToFallDecidesTheLevelAndLaterEventsChangeNothing()
+	{
+		TestSupport.FreshGame();
+		LevelFinishLogic judge = Singleton<LevelFinishLogic>.Instance;
+		Singleton<GameModeControl>.Instance.CurGameMode = GAME_MODE.LEVEL_MODE;
+		// Level 3: beat Dad to the line.
+		Singleton<LevelRoadConfigManager>.Instance.InitLevelInfo(3);
+		judge.InitLevelInfo();
+		judge.FinishTriggerLogic(true);
+		judge.FinishTriggerLogic(false);
+		Assert.Equal(LEVEL_FINISH_STATE.WIN, judge.RoleWinFlag);
+		// Level 6: the wolf boss. Whoever falls first loses.
+		Singleton<LevelRoadConfigManager>.Instance.InitLevelInfo(6);
+		judge.InitLevelInfo();
+		judge.SetRoleBossDead(false);
+		judge.SetRoleBossDead(true);
+		Assert.Equal(LEVEL_FINISH_STATE.WIN, judge.RoleWinFlag);
+		judge.InitLevelInfo();
+		judge.SetRoleBossDead(true);
+		Assert.Equal(LEVEL_FINISH_STATE.DEAD, judge.RoleWinFlag);
+		// Outside the level mode nothing is judged.
+		Singleton<GameModeControl>.Instance.CurGameMode = GAME_MODE.ENDLESS_MODE;
+		judge.InitLevelInfo();
+		judge.FinishTriggerLogic(true);
+		Assert.Equal(LEVEL_FINISH_STATE.INIT, judge.RoleWinFlag);
 	}
 
 	[Fact]

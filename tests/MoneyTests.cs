@@ -6,15 +6,16 @@ using Xunit;
 // Money, IAP and ads (survey part 2, jobs J1-J11): purchases through the phone's billing, rewarded videos, the currency rules.
 public class MoneyTests
 {
-	// A returning player (tutorial done) starts the game through the player's code path and has the server time;
-	// the body runs in the booted game, which must log no exception.
-	internal static void InGame(Action body)
+	// A returning player (tutorial done, and the saves that <saves> writes) starts the game through the player's code path
+	// and has the server time; the body runs in the booted game, which must log no exception.
+	internal static void InGame(Action body, Action saves = null)
 	{
 		var exceptions = new List<string>();
 		Action<LogType, string> onLog = (type, message) => { if (type == LogType.Exception) exceptions.Add(message); };
 		TestSupport.FreshGame();
 		LocalInfoLogic.m_pIns.SetInt("FirstStartGame", 1);
 		LocalInfoLogic.m_pIns.SetInt("TutorialProgress", (int)TUTORIAL_STAGE.FINISH);
+		if (saves != null) saves();
 		Engine.LogReceived += onLog;
 		try
 		{
@@ -233,6 +234,35 @@ public class MoneyTests
 			Assert.Equal("宝石X200", paid.SuccessIntroduce.text);
 			Assert.True(UICamera.Click(paid.transform.Find("Invoke_CloseSuccessBuy").gameObject));
 			Assert.False(paid.gameObject.activeSelf);
+		});
+	}
+	[Fact]
+	public void AGemBoxTooDearForThePurseIsBoughtByItselfOnceTheOfferedGemPackIsPaid()
+	{
+		InGame(() =>
+		{
+			UILogic.m_pIns.BringIn(PANEL_NAME.POWERUPS_PANEL);
+			Program.Wait(0.1f);
+			Transform box = UILogic.m_pIns.GetPanel(PANEL_NAME.POWERUPS_PANEL).transform.Find("gemPayBoxView");
+			Assert.Equal("钻石宝箱", box.Find("BoxNameTxt").GetComponent<UILabel>().text);
+			Assert.Equal("x120购买", box.Find("BoxCostTxt").GetComponent<UILabel>().text);
+			Assert.True(UICamera.Click(box.Find("Invoke_CheckPayBox").gameObject));
+			CheckPayBoxTip check = UnityEngine.Object.FindObjectOfType<CheckPayBoxTip>();
+			Assert.True(UICamera.Click(check.transform.Find("Invoke_PurchasePayBox").gameObject));
+
+			NeedMoreCoinCandyTip offer = PopPackageLogic.m_pIns.needMoreCoinCandyTipObj;
+			Assert.Equal("X150", offer.NeedNumber.text);
+			Assert.True(UICamera.Click(offer.transform.Find("Invoke_GetMoreCoinCandyYES").gameObject));
+			PGIAPManager.sharedInstance.SMSPurchaseResult("SUCCESS;8;8;ORDER5");
+			Program.Wait(0.2f);
+			Assert.Equal(300, Gems);
+			var spent = new List<int>();
+			GameRunningData.m_pIns.CurrencyInfoMap[CURRENCY_TYPE.GEM].OnCurrencyExpendEvent += spent.Add;
+			SuccessPayTip paid = UnityEngine.Object.FindObjectOfType<SuccessPayTip>();
+			Assert.True(UICamera.Click(paid.transform.Find("Invoke_CloseSuccessBuy").gameObject));
+			Assert.Equal(new[] { 120 }, spent);
+			Assert.Equal(PANEL_NAME.OPENBOX_PANEL, UILogic.m_pIns.CurPanelName);
+			Assert.False(PopPackageLogic.m_pIns.ToBuyPayBox);
 		});
 	}
 }

@@ -11,11 +11,11 @@ public class RoleSelectTests : IClassFixture<RoleSelectTests.Booted>
 {
 	public class Booted : IDisposable
 	{
-		public Booted() { SettingsTests.ReturningPlayer(); Program.Boot(); }
+		public Booted() { SettingsTests.ReturningPlayer(); HomeTests.BootToHome(); }
 		public void Dispose() { Program.Stop(); }
 	}
 
-	public RoleSelectTests(Booted _game) { }
+	public RoleSelectTests(Booted _game) { HomeTests.ForgetExceptions(); }
 
 	static GameRunningData Data { get { return GameRunningData.m_pIns; } }
 	static CharacterPanelLogic Panel { get { return CharacterPanelLogic.m_pIns; } }
@@ -53,6 +53,7 @@ public class RoleSelectTests : IClassFixture<RoleSelectTests.Booted>
 		Assert.Equal(HeroType.XiaoMei, Panel.PreSeeRoleType);
 		Assert.False(Panel.NextRoleBtn.activeSelf);
 		Assert.Equal("400", Panel.text_PanelUnlockCost.text);
+		HomeTests.NoException();
 	}
 
 	[Fact]
@@ -69,6 +70,7 @@ public class RoleSelectTests : IClassFixture<RoleSelectTests.Booted>
 		Tap("UI Root/CharacterPanel/Invoke_StartGame");
 		Assert.Equal(PANEL_NAME.ITEMBEGIN_PANEL, UILogic.m_pIns.CurPanelName);
 		Assert.Equal(PANEL_NAME.CHARACTER_PANEL, UILogic.m_pIns.LastPanelName);
+		HomeTests.NoException();
 	}
 
 	[Fact]
@@ -87,6 +89,7 @@ public class RoleSelectTests : IClassFixture<RoleSelectTests.Booted>
 		OpenRoleScreen();
 		Tap("UI Root/CharacterPanel/Invoke_Return");
 		Assert.Equal(PANEL_NAME.INIT_PANEL, UILogic.m_pIns.CurPanelName);
+		HomeTests.NoException();
 	}
 
 	[Fact]
@@ -104,6 +107,7 @@ public class RoleSelectTests : IClassFixture<RoleSelectTests.Booted>
 		Assert.True(cap < 10);
 		Data.AcceptReward(ChipType.SonCloth_B, 1);
 		Assert.True(RolePropertyManager.m_pIns.GetTrueMaxRoleLevel(HeroType.TuTu) > cap);
+		HomeTests.NoException();
 	}
 
 	[Fact]
@@ -119,6 +123,7 @@ public class RoleSelectTests : IClassFixture<RoleSelectTests.Booted>
 		Assert.Equal(level + 1, next.GetPropertyCurLevel(RolePropertyType.HP));
 		Assert.Equal(HERO_STATE.ACTIVE, next.HeroState);
 		Assert.Equal(1, new RoleRunningInfoNew(HeroType.ShuaZi).GetPropertyCurLevel(RolePropertyType.HP));
+		HomeTests.NoException();
 	}
 
 	[Fact]
@@ -135,5 +140,6 @@ public class RoleSelectTests : IClassFixture<RoleSelectTests.Booted>
 		Assert.True(Singleton<PowerupLogic>.Instance.CouldUpgradeItem(ItemType.ICPMagnet));
 		Assert.Equal(0, (int)Data.CurrencyInfoMap[CURRENCY_TYPE.GOLD].CurrencyValue);
 		Assert.False(Singleton<PowerupLogic>.Instance.CouldUpgradeItem(ItemType.ICPMagnet));
+		HomeTests.NoException();
 	}
 }

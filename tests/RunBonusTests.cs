@@ -5,7 +5,7 @@ using Xunit;
 // What a run draws on besides the hero: food buffs (NFoodEffect, NRoleFoodEffMgr) and the daily counters (GamePlayerPrefsData).
 public class RunBonusTests : IClassFixture<RoleSelectTests.Booted>
 {
-	public RunBonusTests(RoleSelectTests.Booted _game) { }
+	public RunBonusTests(RoleSelectTests.Booted _game) { HomeTests.ForgetExceptions(); }
 
 	static CookDelicious Dish(CK_MenuType _menu, CK_FoodQuality _quality)
 	{
@@ -43,6 +43,7 @@ public class RunBonusTests : IClassFixture<RoleSelectTests.Booted>
 		Singleton<NRoleFoodEffMgr>.Instance.ClearFoodEffect();
 		Assert.Equal(8, Singleton<NRoleFoodEffMgr>.Instance.GetCurEffectInfo(CK_Effect.ExScore).V);
 		Assert.Equal(CK_Effect.None, Singleton<NRoleFoodEffMgr>.Instance.GetCurrentEffectAndNumber(CK_Effect.ExScore).K);
+		HomeTests.NoException();
 	}
 
 	[Fact]
@@ -66,5 +67,6 @@ public class RunBonusTests : IClassFixture<RoleSelectTests.Booted>
 		Assert.Equal(2, next.PreWarAnswerChance);
 		Assert.Equal(answers, next.TodayAnswerChance);
 		Assert.Equal(1, next.TodayFirstEntryPKRoom1);
+		HomeTests.NoException();
 	}
 }

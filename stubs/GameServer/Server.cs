@@ -404,7 +404,13 @@ namespace GameServer
 				["weekly"] = weekly, ["flash"] = flash,
 				["gift_state"] = new JArray(Enumerable.Range(1, 10).Select(g => new JObject { ["giftid"] = g, ["state"] = "A", ["finger"] = 0 })),
 				["entity"] = new JObject { ["start_time"] = T(SeasonStart(Current)), ["end_time"] = T(SeasonStart(Current + 1)) },
-				["pk"] = pk
+				["pk"] = pk,
+				// Banners of the activity centre (id, picture, web page, shown from st until et); the last one has ended.
+				["activity"] = new JArray(new[] { "AD_Grand Prix", "AD_Qinzi", "AD_Lantern", "AD_Christmas" }.Select((pic, i) => new JObject
+				{
+					["id"] = i + 1, ["pic"] = pic, ["url"] = "http://plugin.gameserver.example/activity/" + (i + 1) + ".html",
+					["st"] = T(SeasonStart(Current) - TimeSpan.FromDays(i == 3 ? 14 : 0)), ["et"] = T(SeasonStart(Current + (i == 3 ? -1 : 1)))
+				}))
 			};
 		}
 	}

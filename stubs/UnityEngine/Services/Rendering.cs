@@ -8,10 +8,10 @@ namespace UnityEngine
 	{
 		Material[] mats;
 		public bool enabled { get; set; } = true;
-		// A blank material stands for what the missing mesh or prefab would have carried.
+		// A blank material (with Unity's default shader, as every material has one) stands for what the missing mesh or prefab would have carried.
 		public Material[] materials
 		{
-			get { if (mats == null) mats = new[] { new Material { name = gameObject != null ? gameObject.name : "" } }; return mats; }
+			get { if (mats == null) mats = new[] { new Material(Shader.Find("Standard")) { name = gameObject != null ? gameObject.name : "" } }; return mats; }
 			set { mats = value; }
 		}
 		public Material material

@@ -123,6 +123,7 @@ public class ItemRunning
             if (_forceFlag)
             {
                 ItemTypeCountMap[_itemType] = MaxItemCount;
+                LocalInfoLogic.m_pIns.SetInt(GameLogicNew.ItemLogic.ItemType.GetNameByType(_itemType) + "Count", ItemTypeCountMap[_itemType]);
                 return true;
             }
             return false;

@@ -104,7 +104,7 @@ public class MultipleView : MonoBehaviour
                     mulEffect.transform.localPosition = Vector3.zero;
                     Singleton<InvokeManager>.Instance.Invoke(xMultipleAnim.clip.length, () => xMultipleAnim.gameObject.SetActive(false));
 
-                    multipleNumberTxt.SetText("X" + Singleton<MultipleSystem>.Instance.GetMultipleData(oriLevel + sumCount + 1).Ratio);
+                    multipleNumberTxt.SetText("X" + Singleton<MultipleSystem>.Instance.GetMultipleData(oriLevel + sumCount - 1).Ratio);
                 }
                 else
                 {

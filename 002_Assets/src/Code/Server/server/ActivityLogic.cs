@@ -72,6 +72,7 @@ public class ActivityLogic
             giftStateLst.Add(new RoleGiftStateInfo(data["gift_state"][i]));
         Singleton<EntityInfoManager>.Instance.Init(data["entity"]);
         Singleton<PKActivityManager>.Instance.Init(data["pk"]);
+        Singleton<ActivityItemManager>.Instance.Init(data["activity"]);
         infoReady = true;
     }
 

@@ -268,6 +268,7 @@ public class PKLogic {
                 _curLevelNPC.Value.CurStatisticsInfo.Reset();
 
             }
+            sumDeltaScore.Clear();
             BossLogicManager.m_pIns.CloseBossModel();
         } else {
             HideNpc();
@@ -558,13 +559,13 @@ public class PKLogic {
             _coins * SCORE_AFFECT_COINS +
             monsterKill * SCORE_AFFECT_GHOST;
     }
-    private int sumDeltaScore = 0;
+    private IDictionary<PKNPCType, int> sumDeltaScore = new Dictionary<PKNPCType, int>();
     public void UpdateScore(PKNPCType _npcType, int _deltaScore = 0) {
-        sumDeltaScore += _deltaScore;
+        sumDeltaScore[_npcType] = sumDeltaScore.GetValueByKey(_npcType) + _deltaScore;
         CurNPCMap[_npcType].CurStatisticsInfo.Score = computeScore((int)CurNPCMap[_npcType].CurStatisticsInfo.Length,
                                                                 CurNPCMap[_npcType].CurStatisticsInfo.Gold,
                                                                 CurNPCMap[_npcType].CurStatisticsInfo.MonsterKill)
-                                                        + sumDeltaScore;
+                                                        + sumDeltaScore[_npcType];
     }
 
     public void PKGameSet(ref int _turnId, int _hero, int _modeId, int _level) {

@@ -18,6 +18,7 @@ public class UI_Btn : UI_Con
     {
         _sp = Need<UISprite>(_g);
         _Btn = Need<NGUIButton>(_g);
+        Need<BoxCollider>(_g);
         EventDelegate.Set(_Btn.onClick, click);
     }
 

@@ -156,6 +156,10 @@ public class WFittingRoom : BaseWin
     {
         curUsingCloth = _cloth;
         List<Cloth> clothLst = Singleton<ClothInfo>.Instance.GetClothByRole(CharacterManager.m_pIns.CurShowRoleType);
+        if (ls_Items.Count < clothLst.Count)
+        {
+            ls_Items.AddRange(_griCloths.AddChild<UI_Item>(clothLst.Count - ls_Items.Count));
+        }
         for (int i = 0; i < clothLst.Count; i++)
         {
             ls_Items[i]._num = clothLst[i].SuitIndex;

@@ -79,6 +79,10 @@ public class WFoodShop : BaseWin
             {
                 continue;
             }
+            if (ls_ShopItems[i].BuyOnce && LocalInfoLogic.m_pIns.GetInt("FoodShopItem" + ls_ShopItems[i].Index) == 1)
+            {
+                continue;
+            }
             UI_Item _temp = _griItems.AddChild<UI_Item>(_griItems._t);
             _temp._data = ls_ShopItems[i];
 

@@ -1,0 +1,51 @@
+using UnityEngine;
+using Xunit;
+using static P3Play;
+
+// The character panel's hero: its model, name, level and skill text; and the suit buttons that try a suit on.
+public class CharacterTests
+{
+	[Fact]
+	public void TheNextHeroShowsItsModelNameLevelAndSkillText()
+	{
+		Start();
+		try
+		{
+			Tap("UI Root/InitPanel/Invoke_CharacterPanel");
+			Tap("UI Root/CharacterPanel/Invoke_NextPresentShowRole");
+			int hero = CharacterPanelLogic.m_pIns.PreSeeRoleType;
+			Assert.Equal(hero, CharacterManager.m_pIns.CurShowRoleType);
+			CharacterBase shown = CharacterPanelLogic.m_pIns.GetComponent<CharacterBase>();
+			Assert.Equal(GameRunningData.m_pIns.LoadedHeroInfoMap[hero].NewRolePropertyConfigInfoObj.Name, shown.HeroNameTxt.text);
+			Assert.Equal(SkillLogicManager.m_pIns.GetRoleSkill(hero).SkillIntroduce, shown.HeroSkillDes.text);
+			Assert.Equal("Lv:1[-]/" + RolePropertyManager.m_pIns.GetCurMaxRoleLevel(hero), shown.HeroCurLevel.text);
+			Assert.True(CharacterManager.m_pIns[hero - 1].activeSelf);
+			Assert.Equal("ROLE" + hero, shown.RoleModelObj.name.Replace("(Clone)", ""));
+		}
+		finally { Program.Stop(); }
+	}
+
+	[Fact]
+	public void ASuitButtonTriesItsSuitOnAndTakesItOffAgain()
+	{
+		Start();
+		try
+		{
+			Tap("UI Root/InitPanel/Invoke_CharacterPanel");
+			int hero = CharacterPanelLogic.m_pIns.PreSeeRoleType;
+			SuitPreviewLogic.m_pIns.UpdateSuitButton();
+			SuitButtonItem second = SuitPreviewLogic.m_pIns.GetComponentsInChildren<SuitButtonItem>()[0];
+			UILabel desc = second.transform.Find("descTxt").GetComponent<UILabel>();
+			Assert.Equal("试穿", desc.text);
+			Assert.True(UICamera.Click(second.transform.Find("Invoke_ClickSuitBtn").gameObject));
+			Assert.Equal(CLOTH_INDEX_TYPE.SECOND, Singleton<SuitManager>.Instance.PreviewSuit(hero));
+			Assert.Equal("取消", desc.text);
+			Assert.Equal("Icon_Try", second.transform.Find("tagSpr").GetComponent<UISprite>().spriteName);
+			Assert.True(UICamera.Click(second.transform.Find("Invoke_ClickSuitBtn").gameObject));
+			Assert.Equal(CLOTH_INDEX_TYPE.FIRST, Singleton<SuitManager>.Instance.PreviewSuit(hero));
+			Assert.Equal("试穿", desc.text);
+			Assert.True(Errors.Count == 0, string.Join("\n", Errors));
+		}
+		finally { Program.Stop(); }
+	}
+}

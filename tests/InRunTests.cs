@@ -1,0 +1,72 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using Xunit;
+
+// In-run rules (survey part 2, jobs J25-J32), driven directly: score multiplier, power-up stacking, owned consumables, countdown, HP pop-ups.
+public class InRunTests
+{
+	[Fact]
+	public void KillsRaiseTheScoreMultiplierByTheLadderAndTheHudShowsTheRatioThatIsApplied()
+	{
+		MoneyTests.InGame(() =>
+		{
+			MultipleSystem multiple = Singleton<MultipleSystem>.Instance;
+			GameObject hud = new GameObject("MultipleView");
+			MultipleView view = hud.AddComponent<MultipleView>();
+			GameScene.FillPrefab(hud);
+			multiple.Init(1, 0);
+			Assert.Equal(100, multiple.ComputeMultipleScore(100));
+			multiple.BeAttacked();
+			Assert.Equal(0, multiple.CurMonsterCount);
+			for (int i = 0; i < 3; i++) multiple.AttackOne();
+			Assert.Equal(2, multiple.MultipleLevel);
+			Assert.Equal(120, multiple.ComputeMultipleScore(100));
+			Program.Wait(1.5f);
+			Assert.Equal("X1.2", hud.transform.Find("multipleNumberTxt").GetComponent<UILabel>().text);
+
+			multiple.Init(7, 0);
+			for (int i = 0; i < 8; i++) multiple.AttackOne();
+			multiple.WhenDead();
+			multiple.AttackOne();
+			Assert.Equal(7, multiple.MultipleLevel);
+			for (int i = 0; i < 8; i++) multiple.AttackOne();
+			Assert.Equal(8, multiple.MultipleLevel);
+			Assert.Equal(240, multiple.ComputeMultipleScore(100));
+			multiple.Init(29, 5);
+			Assert.True(multiple.IsMaxLevel);
+			Assert.Equal(680, multiple.ComputeMultipleScore(100));
+		});
+	}
+	[Fact]
+	public void AMagnetTakenAgainReplacesTheFirstAndEachPowerUpHasOneHudBarUntilTheRunEnds()
+	{
+		MoneyTests.InGame(() =>
+		{
+			RoleRunLogic role = RoleRunLogic.m_pIns;
+			role.AddItem(GameLogicNew.ItemLogic.ItemType.ICPMagnet);
+			Assert.True(role.InSorbCoin);
+			Assert.Single(ProgressManager.m_pIns.AttachedItemLst);
+			role.AddItem(GameLogicNew.ItemLogic.ItemType.ICPMagnet);
+			role.AddItem(GameLogicNew.ItemLogic.ItemType.ICPJump);
+			Assert.Equal(2, ProgressManager.m_pIns.AttachedItemLst.Count);
+			role.ResetItemManager();
+			Assert.False(role.InSorbCoin);
+			Assert.Empty(ProgressManager.m_pIns.AttachedItemLst);
+		});
+	}
+	[Fact]
+	public void OwnedItemsStopAtNinetyNineAndACappedRewardIsKeptByTheNextStart()
+	{
+		TestSupport.FreshGame();
+		int dash = GameLogicNew.ItemLogic.ItemType.IBDash;
+		var items = new ItemRunning();
+		Assert.Equal(1, (int)items.ItemTypeLevelMap[dash]);
+		Assert.True(items.GetItem(dash, 98));
+		Assert.False(items.GetItem(dash, 5));
+		Assert.Equal(98, items.GetItemSurplusNumber(dash));
+		Assert.True(items.GetItem(dash, 5, true));
+		Assert.Equal(99, items.GetItemSurplusNumber(dash));
+		Assert.Equal(99, new ItemRunning().GetItemSurplusNumber(dash));
+	}
+}

@@ -1,0 +1,73 @@
+using UnityEngine;
+using Xunit;
+
+// Ranks: the online grand-prix list from the server (and its failure tip), and the offline robot ladder that a run's score climbs.
+public class RankTests
+{
+	[Fact]
+	public void ARegisteredPlayerSeesTheServersListAndAFailedRequestShowsTheNetworkTip()
+	{
+		try
+		{
+			P6Play.Boot();
+			P6Play.Home();
+			P6Play.Tap("UI Root/InitPanel/Invoke_EnterRankModel");
+			Assert.Equal(PANEL_NAME.REGIST_PANEL, UILogic.m_pIns.CurPanelName);
+			for (int i = 0; i < 50 && !P6Play.Screen().Contains("userNameTxt: "); i++) Program.Wait(0.1f); // the server's random name
+			P6Play.Tap("UI Root/RegistPanel/Invoke_Regist");
+			for (int i = 0; i < 50 && !UserAccount.Instance.IsRegisted; i++) Program.Wait(0.1f);
+			Assert.True(UserAccount.Instance.IsRegisted);
+
+			P6Play.Home();
+			P6Play.Tap("UI Root/InitPanel/Invoke_EnterRankModel");
+			Program.Wait(1f);
+			P6Play.NoErrors();
+			string screen = P6Play.Screen();
+			Assert.Equal(PANEL_NAME.RANKLST_PANEL, UILogic.m_pIns.CurPanelName);
+			Assert.Contains("themeName: 大奖赛第1期", screen);
+			Assert.Contains("ownRankInfoObj/unameTxt: " + UserAccount.Instance.UName, screen);
+
+			P6Play.Home();
+			GameServer.Server.Stop();
+			P6Play.Tap("UI Root/InitPanel/Invoke_EnterRankModel");
+			Program.Wait(1f);
+			Assert.Contains("网络请求失败，请稍后重试！", P6Play.Screen());
+		}
+		finally
+		{
+			P6Play.Stop();
+		}
+	}
+
+	[Fact]
+	public void ARunsScoreClimbsPastTheRobotsItBeatsAndPaysEachOnesAward()
+	{
+		try
+		{
+			P6Play.Boot();
+			Assert.Equal(6, RankLogic.m_pIns.BestRank);
+			RoleRunLogic.m_pIns.CurStatisticsInfo.Score = 60000;
+			RankLogic.m_pIns.WhetherRankingRise();
+			// past 图图妈妈 (10000) and 刷子 (50000), not 小美 (200000)
+			Assert.Equal(4, RankLogic.m_pIns.BestRank);
+			Assert.Equal(6, RankLogic.m_pIns.LastRank);
+			Assert.Equal(4, LocalInfoLogic.m_pIns.GetInt("BestRank", 0));
+
+			RankLogic.m_pIns.AcceptRankRiseAward();
+			Assert.Equal(1000 + 3000, P6Play.Gold);
+			Assert.Equal(20, (int)GameRunningData.m_pIns.CollectionManager.PersistantCollectionMap[StudyItemType.MotherChip].ItemCount);
+			Assert.Equal(40, (int)GameRunningData.m_pIns.CollectionManager.PersistantCollectionMap[StudyItemType.XiaoMingChip].ItemCount);
+
+			// a best score that beats everyone stops at first place
+			RankLogic.m_pIns.LastRank = RankLogic.m_pIns.BestRank;
+			RoleRunLogic.m_pIns.CurStatisticsInfo.Score = 2000000;
+			RankLogic.m_pIns.WhetherRankingRise();
+			Assert.Equal(1, RankLogic.m_pIns.BestRank);
+			P6Play.NoErrors();
+		}
+		finally
+		{
+			P6Play.Stop();
+		}
+	}
+}

@@ -1,0 +1,107 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using Xunit;
+using static P3Play;
+
+// VIP levels and their daily refill, the SMS pay channel's Java bridge, the build/channel config and the iOS movie callback.
+public class VipPayTests
+{
+	[Fact]
+	public void VipTableGivesEachLevelItsBuffsAndItsDailyItems()
+	{
+		TestSupport.FreshGame();
+		VipManager vips = TestSupport.NextStart<VipManager>();
+		Assert.Equal(3, vips.GetMaxVipLevel());
+		Vip gold = vips.GetVipByLevel(1);
+		Assert.Equal("黄金VIP", gold.VipName);
+		Assert.Equal(1, gold.PKFreeCount);
+		IDictionary<ChipType, int> items = vips.GetVipAward(gold);
+		Assert.Equal(2, items[ChipType.IBPlane]);
+		Assert.Equal(2, items[ChipType.IBMoreHP]);
+		Assert.Empty(vips.GetVipAward(vips.GetVipByLevel(0)));
+	}
+
+	[Fact]
+	public void BuyingVipAsksTheSmsChannelOnlyItsPaidAnswerRaisesTheLevelAndANewDayRefillsFreeEntries()
+	{
+		var asked = new List<string>();
+		Action<string, object[]> onCall = (method, args) => { if (method == "Billing") asked.Add(Convert.ToString(args[0])); };
+		AndroidJavaObject.Called += onCall;
+		Start();
+		try
+		{
+			VipRunningData vip = Singleton<VipRunningData>.Instance;
+			Tap("UI Root/InitPanel/Invoke_EnterVipSystemPanel");
+			Tap("UI Root/VIPInfoPannel/Invoke_Buy");
+			Assert.Equal(new[] { "14" }, asked);
+			Assert.Equal(0, vip.CurVipLevel);
+
+			// Again, and this time the SMS SDK answers paid for charge point 14 (before the stand-in's unpaid answer).
+			Assert.True(UICamera.Click(GameObject.Find("UI Root/VIPInfoPannel/Invoke_Buy")));
+			GameObject.Find("PGIAPManager").SendMessage("SMSPurchaseResult", "SUCCESS;14;14");
+			Program.Wait(0.2f);
+			Assert.Equal(1, vip.CurVipLevel);
+			Assert.Contains("恭喜成功获得黄金VIP", Screen());
+			Assert.True(vip.CanEnterPKRoomFree(1));
+			Assert.Equal(0, vip.GetcurRoomCount(1));
+
+			// The next day (the app comes back to the front and asks the server time again): one free entry per room again.
+			GameServer.Server.TimeOffset = DateTime.Today.AddDays(1).AddMinutes(1) - DateTime.Now;
+			Engine.BroadcastAll("OnApplicationFocus", true);
+			for (int i = 0; i < 50 && vip.GetcurRoomCount(1) == 0; i++) Program.Wait(0.1f);
+			Assert.Equal(1, vip.GetcurRoomCount(1));
+		}
+		finally
+		{
+			GameServer.Server.TimeOffset = TimeSpan.Zero;
+			AndroidJavaObject.Called -= onCall;
+			Program.Stop();
+		}
+	}
+
+	[Fact]
+	public void TheDesktopBuildAnswersItsOwnDefaultsAndThePhoneBuildAsksJava()
+	{
+		TestSupport.FreshGame();
+		var asked = new List<string>();
+		Action<string, object[]> onCall = (method, args) => asked.Add(method);
+		AndroidJavaObject.Called += onCall;
+		try
+		{
+			var desktop = new ProjectConfig4Editor(true, new ProjectConfig4Android(new ProjectConfigBase()));
+			Assert.Equal("2.1", desktop.GetVersionName("2.1"));
+			Assert.Equal("DEV", desktop.GetDBType(DB_ENV.DEV));
+			Assert.Empty(asked);
+			var phone = new ProjectConfig4Editor(false, new ProjectConfig4Android(new ProjectConfigBase()));
+			phone.GetChannelID("1001");
+			Assert.Equal(new[] { "GetChannelID" }, asked);
+		}
+		finally { AndroidJavaObject.Called -= onCall; }
+	}
+
+	[Fact]
+	public void TheIosMovieMessagesMarkTheMoviePlayingAndStopped()
+	{
+		TestSupport.FreshGame();
+		var ios = new GameObject("PGIOSManager").AddComponent<PGIOSManager>();
+		int started = 0, ended = 0;
+		EventResultNoParam onStart = () => started++, onEnd = () => ended++;
+		PGIOSManager.OnMoviePlayStart += onStart;
+		PGIOSManager.OnMoviePlayEnd += onEnd;
+		try
+		{
+			ios.SendMessage("onXcodePlayMovie2Unity", "START_PLAY");
+			Assert.True(ios.isMoviePlaying);
+			ios.SendMessage("onXcodePlayMovie2Unity", "FINISH");
+			Assert.False(ios.isMoviePlaying);
+			Assert.Equal(1, started);
+			Assert.Equal(1, ended);
+		}
+		finally
+		{
+			PGIOSManager.OnMoviePlayStart -= onStart;
+			PGIOSManager.OnMoviePlayEnd -= onEnd;
+		}
+	}
+}
