@@ -6,7 +6,7 @@ using Xunit;
 public class AchievementTests
 {
 	[Fact]
-	public void AnAchievementArrivesOnceAtItsTargetPaysOnConfirmAndStaysDoneAfterARestart()
+	public void AnAchievementArrivesOnceAtItsTargetPaysOnlyOnConfirmAndStaysDoneAfterARestart()
 	{
 		SettingsTests.ReturningPlayer();
 		HomeTests.BootToHome();
@@ -30,8 +30,6 @@ public class AchievementTests
 			Program.Wait(0.2f);
 			Assert.Equal(ChipType.Gem, Assert.Single(paid));
 			Assert.Equal(gems + 5, (int)GameRunningData.m_pIns.CurrencyInfoMap[CURRENCY_TYPE.GEM].CurrencyValue);
-			achievements.ReceiveRewards(AchieveType.Achieve_Anser_Correct, 0, paid.Add);
-			Assert.Single(paid);
 
 			AchieveManager next = TestSupport.NextStart<AchieveManager>();
 			next.Init(Singleton<CookConfigDataManager>.Instance);

@@ -24,6 +24,8 @@ public class DailyBoxTests
 		Program.Wait(0.2f);
 	}
 
+	static string Screen() { var o = new System.IO.StringWriter(); Program.Show(o); return o.ToString(); }
+
 	static void Tap(string path) { Assert.True(Program.Command("tap " + path, Console.Out)); Program.Wait(0.1f); }
 
 	[Fact]
@@ -43,11 +45,10 @@ public class DailyBoxTests
 
 			UILogic.m_pIns.BringIn(PANEL_NAME.CHOICELEVEL_PANEL);
 			Program.Wait(0.1f);
+			Assert.Contains("lastTime: 3小时59分钟", Screen());
 			Tap("UI Root/LevelChoicePanel/DailyBoxFree/Invoke_ClickBox");
 			Assert.Equal(PANEL_NAME.CHOICELEVEL_PANEL, UILogic.m_pIns.CurPanelName);
-			var screen = new System.IO.StringWriter();
-			Program.Show(screen);
-			Assert.Contains("您每隔4小时0分钟可以领取一次免费宝箱", screen.ToString());
+			Assert.Contains("您每隔4小时0分钟可以领取一次免费宝箱", Screen());
 			Assert.Empty(exceptions);
 		}
 		finally { Program.Stop(); }
@@ -68,15 +69,11 @@ public class DailyBoxTests
 			Program.Wait(0.1f);
 			Tap("UI Root/LevelChoicePanel/DailyBoxAdv/OpenBox");
 			Assert.Equal(PANEL_NAME.CHOICELEVEL_PANEL, UILogic.m_pIns.CurPanelName);
-			var screen = new System.IO.StringWriter();
-			Program.Show(screen);
-			Assert.Contains("您每隔2分钟可以领取一次免费宝箱", screen.ToString());
+			Assert.Contains("您每隔2分钟可以领取一次免费宝箱", Screen());
 
 			GamePlayerPrefsData.Instance.BaoxiangTodayTimes = 10;
 			Tap("UI Root/LevelChoicePanel/DailyBoxAdv/OpenBox");
-			screen = new System.IO.StringWriter();
-			Program.Show(screen);
-			Assert.Contains("您每天最多可以领取10次宝箱", screen.ToString());
+			Assert.Contains("您每天最多可以领取10次宝箱", Screen());
 			Assert.Empty(exceptions);
 		}
 		finally { Program.Stop(); }

@@ -2,41 +2,16 @@ using System;
 using UnityEngine;
 using Xunit;
 
-// Tutorial and story dialogs (DialogManager, UIDialogShow, LevelStoryManager): rows of CSV/TutorialLv<n> and CSV/StoryLv<n> typed out with the speaker's portrait.
+// Story dialogs of the levels (LevelStoryManager, LevelStory, DialogManager): rows of CSV/StoryLv<n> shown whole with the speaker's portrait
+// from CSV/DialogConfig; a tap turns to the next row. (The typed-out first-run story: TutorialDialogTests.)
 public class DialogTests
 {
 	static Transform Dialog() { return GameObject.Find("UI Root/DialogManager/Dialog(Clone)").transform; }
 	static string Text() { return Dialog().Find("Content").GetComponent<UILabel>().text; }
+	static string Portrait() { return Dialog().Find("RoleIcon").GetComponent<UISprite>().spriteName; }
 
 	[Fact]
-	public void TheFirstStoryTypesEachLineWithItsSpeakerAndATapFinishesTheLineThenTurnsTheNext()
-	{
-		TestSupport.FreshGame();
-		HomeTests.BootToHome();
-		try
-		{
-			Assert.True(Program.Command("tap UI Root/InitPanel/Invoke_CharacterPanel", Console.Out));
-			Program.Wait(0.3f);
-			string first = "爸爸妈妈，今天我们去哪里玩呀？";
-			Assert.True(first.StartsWith(Text()));
-			Assert.NotEqual(first, Text());
-			Assert.Equal("Dialog_Son1", Dialog().Find("RoleIcon").GetComponent<UISprite>().spriteName);
-
-			Assert.True(Program.Command("tap UI Root/DialogManager/Dialog(Clone)/Mask", Console.Out));
-			Program.Wait(0.1f);
-			Assert.Equal(first, Text());
-			Assert.True(Program.Command("tap UI Root/DialogManager/Dialog(Clone)/Mask", Console.Out));
-			Program.Wait(3f);
-			Assert.Equal("图图，今天爸爸带你去参加美食大冒险！", Text());
-			Assert.Equal("Dialog_Father", Dialog().Find("RoleIcon").GetComponent<UISprite>().spriteName);
-			Assert.Equal(TUTORIAL_STAGE.STORY, Singleton<TutorialControl>.Instance.TutorialProgress);
-			HomeTests.NoException();
-		}
-		finally { Program.Stop(); }
-	}
-
-	[Fact]
-	public void LevelsMarkedInTheStoryTableTellTheirStoryFromTheirOwnFile()
+	public void LevelsMarkedInTheStoryTableTellTheirStoryRowByRowWithTheSpeakersPortrait()
 	{
 		SettingsTests.ReturningPlayer();
 		HomeTests.BootToHome();
@@ -46,10 +21,15 @@ public class DialogTests
 			Assert.False(stories.ContainStory(0));
 			Assert.True(stories.ContainStory(1));
 			Assert.False(stories.ContainStory(60));
+
 			stories.GetCurLeveStory(2).StoryDialogLogic(0);
-			Program.Wait(2f);
+			Program.Wait(0.1f);
 			Assert.Equal("这一关的路上有好多鸡蛋和牛奶。", Text());
-			Assert.Equal("Dialog_Son1", Dialog().Find("RoleIcon").GetComponent<UISprite>().spriteName);
+			Assert.Equal("Dialog_Son1", Portrait());
+			Assert.True(Program.Command("tap UI Root/DialogManager/Dialog(Clone)/Mask", Console.Out));
+			Program.Wait(0.1f);
+			Assert.Equal("收集起来，回家给你做番茄炒蛋。", Text());
+			Assert.Equal("Dialog_Mother", Portrait());
 			HomeTests.NoException();
 		}
 		finally { Program.Stop(); }

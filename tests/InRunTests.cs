@@ -69,4 +69,57 @@ public class InRunTests
 		Assert.Equal(99, items.GetItemSurplusNumber(dash));
 		Assert.Equal(99, new ItemRunning().GetItemSurplusNumber(dash));
 	}
+	[Fact]
+	public void AnItemsCooldownFiresOnceWhenItEndsAndStandsStillWhileTheGameIsPaused()
+	{
+		TestSupport.FreshGame();
+		int fired = 0;
+		var cd = new ProgressTimer(DRIVE_TYPE.ONCE, 0.5f, () => fired++);
+		cd.StartCount();
+		//主界面道具按钮每帧按游戏是否暂停设置冷却（ItemInMainPanelShop.CallUpdate）
+		for (int i = 0; i < 10; i++) { cd.PauseCount(false); Engine.Step(); }
+		for (int i = 0; i < 50; i++) { cd.PauseCount(true); Engine.Step(); }
+		Assert.Equal(0, fired);
+		Assert.True(cd.Progress < 0.5f);
+		for (int i = 0; i < 60; i++) { cd.PauseCount(false); Engine.Step(); }
+		Assert.Equal(1, fired);
+		Assert.True(cd.IsFinish);
+	}
+	[Fact]
+	public void ASpeedPadSetsTheRunSpeedForItsDistanceThenGivesTheOldSpeedBack()
+	{
+		RunTests.InEndlessRun(() =>
+		{
+			RunTests.WaitForTheStart();
+			RoleControl hero = RoleControl.m_pIns;
+			float speed = hero.m_runSpeed;
+			int pads = GameRunningData.m_pIns.CurAchieveStatis.TriggerAccelerate;
+			AccelerateTrick pad = (AccelerateTrick)UnityEngine.Object.Instantiate(PrefabInterface.m_pIns.AccelerateTrickPrefab);
+			pad.Init(TrickConfig.Instance.AccelerateTrickInfoMap[AccelerateType.Accelerate3]);
+			hero.gameObject.SendMessage("OnTriggerEnter", pad.GetComponent<Collider>());
+			Assert.Equal(5f, hero.m_runSpeed);
+			Assert.True(AccelerateTrickLogic.m_pIns.BInAccelerateState);
+			Assert.Equal(pads + 1, GameRunningData.m_pIns.CurAchieveStatis.TriggerAccelerate);
+			float from = RoleRunLogic.m_pIns.CurStatisticsInfo.Length;
+			Assert.True(Engine.RunUntil(() => !AccelerateTrickLogic.m_pIns.BInAccelerateState, 1.8f));
+			Assert.True(RoleRunLogic.m_pIns.CurStatisticsInfo.Length >= from + 6f);
+			Assert.Equal(speed, hero.m_runSpeed);
+		});
+	}
+	[Fact]
+	public void AStarOnTheHerosWayIsTakenOnceAddsItsScoreAndIsCounted()
+	{
+		RunTests.InEndlessRun(() =>
+		{
+			RunTests.WaitForTheStart();
+			int stars = (int)GameRunningData.m_pIns.CollectionManager.RunningCollectionMap.GetValueByKey(StudyItemType.YellowStar, (Int)0);
+			int score = RoleRunLogic.m_pIns.CurStatisticsInfo.Score;
+			GameObject star = UnityEngine.Object.Instantiate(PrefabInterface.m_pIns.GetStudyItem(SceneBuilder.GetStudyItemIndex(StudyItemType.YellowStar)));
+			star.transform.position = RoleControl.m_pIns.CenterPostion;
+			Engine.Step();
+			Assert.False(star.activeSelf);
+			Assert.Equal(stars + 1, (int)GameRunningData.m_pIns.CollectionManager.RunningCollectionMap[StudyItemType.YellowStar]);
+			Assert.True(RoleRunLogic.m_pIns.CurStatisticsInfo.Score >= score + 20);
+		});
+	}
 }

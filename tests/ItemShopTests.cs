@@ -66,4 +66,37 @@ public class ItemShopTests
 			P6Play.Stop();
 		}
 	}
+
+	[Fact]
+	public void APreRunDashIsSpentAtTheStartAndTurnsTheFirstFallIntoADashWithTheMagnet()
+	{
+		try
+		{
+			P6Play.Boot();
+			P6Play.Home();
+			GameRunningData.m_pIns.AcceptReward(ChipType.Coin, 1000);
+			P6Play.Tap("UI Root/InitPanel/Invoke_EnterEndlessMode");
+			P6Play.Tap("UI Root/CharacterPanel/Invoke_StartGame");
+			if (UILogic.m_pIns.CurPanelName == PANEL_NAME.CHARACTER_PANEL) P6Play.Tap("UI Root/CharacterPanel/Invoke_StartGame"); // past the locked-hero offer
+			P6Play.Tap("UI Root/ItemBeginPanel/IBDashInShop/Invoke_UseBeginItem");
+			P6Play.Tap("UI Root/ItemBeginPanel/Invoke_StartGame");
+			Assert.True(Engine.RunUntil(() => !GameUIController.m_pIns.m_PauseGame && CameraFocus.GameStartTruly, 5f));
+			Assert.Equal(0, ItemClassManager.m_pIns.GetItemSurplusNumber(ItemType.IBDash));
+			Assert.True(RoleRunLogic.m_pIns.IBDash);
+
+			Assert.True(Engine.RunUntil(() => RoleControl.m_pIns.m_bDash, 5f));
+			Assert.False(RoleControl.m_pIns.m_bDead);
+			Assert.False(RoleRunLogic.m_pIns.IBDash);
+			Assert.True(RoleRunLogic.m_pIns.BeSorbCoin());
+			Assert.True(MainPanelLogic.m_pIns.LimitDash.activeSelf);
+			// five seconds on (the item's level-1 time), dash and magnet end together
+			Assert.True(Engine.RunUntil(() => !RoleControl.m_pIns.m_bDash, 6f));
+			Assert.False(RoleRunLogic.m_pIns.BeSorbCoin());
+			P6Play.NoErrors();
+		}
+		finally
+		{
+			P6Play.Stop();
+		}
+	}
 }

@@ -104,6 +104,44 @@ public class KitchenTests
 		}, meatBallAndMaterials);
 	}
 
+	[Fact]
+	public void AMaterialSellsForFoodCoinsAndIsBoughtForGems()
+	{
+		InKitchen(() =>
+		{
+			Tap("UI Root/panKitchen/_btnCookNew");
+			Tap("UI Root/panCreateFood/_btnBag");
+			//蔬菜：卖出得 2 美食币，1 宝石买一份
+			Assert.Equal("拥有数量:3", Label("UI Root/panCreateFood/_lblPlus"));
+			Tap("UI Root/panCreateFood/_btnSell");
+			Assert.Equal(2, Cook.GetMaterialNum(CK_Material.Veget));
+			Assert.Equal(2, FoodCoins);
+			int gems = GameRunningData.m_pIns.CurrencyInfoMap[CURRENCY_TYPE.GEM].CurrencyValue;
+			Tap("UI Root/panCreateFood/_btnBuy");
+			Assert.Equal(3, Cook.GetMaterialNum(CK_Material.Veget));
+			Assert.Equal(gems - 1, (int)GameRunningData.m_pIns.CurrencyInfoMap[CURRENCY_TYPE.GEM].CurrencyValue);
+		}, meatBallAndMaterials);
+	}
+
+	[Fact]
+	public void EatingTheDishGivesTheChosenRoleItsLastingBuff()
+	{
+		InKitchen(() =>
+		{
+			Tap("UI Root/panKitchen/_btnCookNew");
+			Tap("UI Root/panCreateFood/_btnCreateFood");
+			Tap("UI Root/panKitchen/_btnNowFinish");
+			Tap("UI Root/panKitchen/_btnCover");
+			Program.Wait(1f);
+			Assert.Equal("永久增加3点攻击力", Label("UI Root/panCookFinished/_lblEffect"));
+			Tap("UI Root/panCookFinished/_btnEat");
+			Tap("UI Root/panCookFinished/_btnConfirm");
+			Assert.Equal("攻击力: 5", Label("UI Root/panCookFinished/_lblShowEff"));
+			Assert.Equal("8", Label("UI Root/panCookFinished/_lblShowEffAfter"));
+			Assert.Equal(3, Singleton<NRoleFoodEffMgr>.Instance.GetEffectByRoleID(1).AttackAdd);
+		}, meatBallAndMaterials);
+	}
+
 	// The shop rows in order; a row's button, as the player taps it.
 	static List<Transform> ShopRows()
 	{

@@ -1,7 +1,8 @@
 using UnityEngine;
 using Xunit;
 
-// Level mode before the run: the level's info panel (goals, star boxes, suit prize) and its three pre-items (bought with gems or a video).
+// Level mode around the run: the level's info panel (goals, star boxes, suit prize), its three pre-items (bought with gems or a
+// video), and the level's pause panel.
 public class LevelModeTests
 {
 	// What a level button on the level map does (LevelButton.enterLevel).
@@ -54,6 +55,36 @@ public class LevelModeTests
 			Assert.Equal(1, Singleton<LevelIBItemManager>.Instance.GetItemSurplusNumber(LEVEL_IB_ITEM.EX_SCORE));
 			Assert.Equal(0, Singleton<LevelIBItemManager>.Instance.GetItemSurplusNumber(LEVEL_IB_ITEM.EX_HP));
 			Assert.Equal(GAME_MODE.LEVEL_MODE, Singleton<GameModeControl>.Instance.CurGameMode);
+		}
+		finally
+		{
+			P6Play.Stop();
+		}
+	}
+
+	[Fact]
+	public void PausingALevelShowsItsGoalsAndLeavingItGoesBackToTheLevelMap()
+	{
+		try
+		{
+			P6Play.Boot();
+			P6Play.Home();
+			OpenLevel(1);
+			P6Play.Tap("UI Root/LevelInfoPanel/Invoke_StartGame");
+			for (int i = 0; i < 100 && (GameUIController.m_pIns.m_PauseGame || !CameraFocus.GameStartTruly); i++) Program.Wait(0.1f);
+			Assert.False(GameUIController.m_pIns.m_PauseGame);
+
+			UILogic.m_pIns.BringLastPanelIn();
+			P6Play.NoErrors("pause");
+			Assert.Equal(PANEL_NAME.LEVELPAUSE_PANEL, UILogic.m_pIns.CurPanelName);
+			Assert.True(GameUIController.m_pIns.m_PauseGame);
+			string screen = P6Play.Screen();
+			Assert.Contains("levelName: 初出茅庐", screen);
+			Assert.Contains("firstGoalDesc: 跑到600米终点", screen);
+
+			P6Play.Tap("UI Root/LevelPausePanel/Invoke_ExitLevelGame");
+			Assert.Equal(PANEL_NAME.CHOICELEVEL_PANEL, UILogic.m_pIns.CurPanelName);
+			Assert.False(LevelPausePanelLogic.m_pIns.gameObject.activeSelf);
 		}
 		finally
 		{

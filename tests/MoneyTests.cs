@@ -265,4 +265,17 @@ public class MoneyTests
 			Assert.False(PopPackageLogic.m_pIns.ToBuyPayBox);
 		});
 	}
+	[Fact]
+	public void ShortOfMoreGemsThanTheBiggestPackHoldsTheTipOffersTheBiggestPack()
+	{
+		InGame(() =>
+		{
+			GameRunningData.m_pIns.UnlockHero(GameLogicNew.RoleLogicNew.HeroType.XiaoMei);
+			NeedMoreCoinCandyTip tip = PopPackageLogic.m_pIns.needMoreCoinCandyTipObj;
+			Assert.True(tip.gameObject.activeSelf);
+			Assert.Equal("X250", tip.NeedNumber.text);
+			Assert.Equal("￥30.00", tip.text_Money.text);
+			Assert.Equal(PayType.Item9, PopPackageLogic.m_pIns.curBuyIndex);
+		});
+	}
 }

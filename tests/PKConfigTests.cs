@@ -1,7 +1,8 @@
 using System;
 using Xunit;
 
-// PK: the tournament table (PKNPCConfigInfo, XML/PKSystem), the saved rounds (PKHistory) and the champion's prize (PKChampingPanel).
+// PK: the tournament table (PKNPCConfigInfo, XML/PKSystem), the saved rounds (PKHistory), the champion's prize (PKChampingPanel)
+// and the ticket wheel's buying branch (PKLotteryPanel; a spin with a ticket is in PKTests).
 public class PKConfigTests
 {
 	[Fact]
@@ -59,6 +60,42 @@ public class PKConfigTests
 			Assert.Empty(PKLogic.m_pIns.PKHistoryInfo.HistoryMap);
 			Assert.Equal(string.Empty, LocalInfoLogic.m_pIns.GetString("PKHistoryItem1", string.Empty));
 			Assert.True(PKLogic.m_pIns.PKProgressInfoObj.IsFinish);
+			HomeTests.NoException();
+		}
+		finally { Program.Stop(); }
+	}
+
+	[Fact]
+	public void WithoutATicketTheWheelFirstSaysSoThenBuysOneWithGemsAndSpins()
+	{
+		SettingsTests.ReturningPlayer();
+		HomeTests.BootToHome();
+		try
+		{
+			Assert.True(Program.Command("tap UI Root/InitPanel/Invoke_ShowPK", Console.Out));
+			Program.Wait(0.3f);
+			Assert.True(Program.Command("tap UI Root/RegistPanel/Invoke_Regist", Console.Out));
+			Program.Wait(0.5f);
+			Assert.Equal(PANEL_NAME.PKENTERANCEPANEL, UILogic.m_pIns.CurPanelName);
+			Assert.True(Program.Command("tap UI Root/PKEntrancePanel/Invoke_EnterPKLottery", Console.Out));
+			Program.Wait(0.2f);
+			PKLotteryPanel wheel = PKLotteryPanel.m_pIns;
+			CurrencyTypeValuePair gems = GameRunningData.m_pIns.CurrencyInfoMap[CURRENCY_TYPE.GEM];
+			Assert.Equal(-1, Singleton<PKLotteryManager>.Instance.CanPKLotteryOnce(TICKET_TYPE.Au));
+
+			Assert.True(Program.Command("tap UI Root/PKLotteryPanel/Invoke_Lottery", Console.Out));
+			Program.Wait(0.2f);
+			Assert.Contains("NeedDesc: 奖券不足", HomeTests.Screen());
+			Assert.True(wheel.CanClick);
+
+			GameRunningData.m_pIns.UpdateGem(100);
+			Assert.True(Program.Command("tap UI Root/PKLotteryPanel/Invoke_Lottery", Console.Out));
+			Program.Wait(0.2f);
+			Assert.False(wheel.CanClick);
+			Assert.Equal(100 - (int)TICKET_TYPE.Au.GetTicketPrice().CurrencyValue, (int)gems.CurrencyValue);
+			for (int i = 0; i < 100 && !wheel.CanClick; i++) Program.Wait(0.1f);
+			Assert.NotNull(UnityEngine.GameObject.Find("UI Root/PopPackage/WinAPriceTip(Clone)"));
+			Assert.Equal(0, Singleton<PKLotteryManager>.Instance.GetPKLotteryNumber(TICKET_TYPE.Au));
 			HomeTests.NoException();
 		}
 		finally { Program.Stop(); }

@@ -1,7 +1,8 @@
 using UnityEngine;
 using Xunit;
 
-// The end of a PK round in the themes that count something besides the finish: the tip compares the player's count with the rival's.
+// The PK rival on screen and at the end of a round: its HP badge, and the end tip of the themes that count something besides the finish,
+// which compares the player's count with the rival's.
 public class PKResultTests
 {
 	static string EndRound(int theme, PKEND_TYPE end, int playerCount, int rivalCount)
@@ -41,6 +42,31 @@ public class PKResultTests
 			Assert.True(Object.FindObjectOfType<PKEndTip>().transform.Find("playerWin").gameObject.activeSelf);
 
 			Assert.Equal("虽然你拾取的金币和对手一样，\n但是对手先到达终点，所以你输了！", EndRound(2, PKEND_TYPE.NPCReachEnd, 5, 5));
+		}
+		finally
+		{
+			P6Play.Stop();
+		}
+	}
+
+	[Fact]
+	public void TheRivalsHpBadgeShrinksWithMoreHpWithinItsLimitsAndHidesBelowZero()
+	{
+		try
+		{
+			P6Play.Boot();
+			Transform badge = MainPanelLogic.m_pIns.HPSprite.transform.parent;
+			NPCViewLogic.m_pIns.ShowHPObj();
+			Assert.True(badge.gameObject.activeSelf);
+			NPCViewLogic.m_pIns.UpdateNPCHP(20, Vector3.zero);
+			Assert.Equal(0.5f, badge.localScale.x, 3);
+			NPCViewLogic.m_pIns.UpdateNPCHP(4, Vector3.zero);
+			Assert.Equal(1f, badge.localScale.x, 3);
+			NPCViewLogic.m_pIns.UpdateNPCHP(100, Vector3.zero);
+			Assert.Equal(0.2f, badge.localScale.x, 3);
+			NPCViewLogic.m_pIns.UpdateNPCHP(-1, Vector3.zero);
+			Assert.False(badge.gameObject.activeSelf);
+			P6Play.NoErrors();
 		}
 		finally
 		{

@@ -168,4 +168,31 @@ public class PKTests
 		}
 		finally { Program.Stop(); }
 	}
+
+	[Fact]
+	public void ARivalLosesHpToHitsItsShieldTakesOneAndAtZeroTheRoundEndsWithItsDeath()
+	{
+		OpenPKEntranceAfterLottery();
+		try
+		{
+			Tap("UI Root/PKEntrancePanel/RoomInfo1/Invoke_EnterThisRoom");
+			PKLogic.m_pIns.ClientSetCurNPC(1, new[] { PKNPCType.Role1 }, new[] { new Vector3(2f, 0f, 10f) });
+			PKControl rival = PKLogic.m_pIns.CurNPCMap[PKNPCType.Role1].NPC4ThisTurn.GetComponent<PKControl>();
+			int hp = rival.CurPropety.NPCHP;
+			rival.BeAttack(5, true);
+			Assert.Equal(hp - 5, rival.CurPropety.NPCHP);
+			rival.BeInShield = true;
+			rival.BeAttack(5, true);
+			Assert.Equal(hp - 5, rival.CurPropety.NPCHP);
+			Assert.False(rival.BeInShield);
+
+			rival.BeAttack(1000, true);
+			Assert.Equal(0, rival.CurPropety.NPCHP);
+			Assert.True(RoleControl.m_pIns.NPCIsDead);
+			Assert.Equal(PKEND_TYPE.NPCDeath, GameUIController.m_pIns.CurPKGameEndType);
+			Assert.Contains("对手的血量已经降为0，", Screen());
+			Assert.True(Errors.Count == 0, string.Join("\n", Errors));
+		}
+		finally { Program.Stop(); }
+	}
 }

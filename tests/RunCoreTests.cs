@@ -1,7 +1,9 @@
+using GameLogicNew.ItemLogic;
 using UnityEngine;
 using Xunit;
 
-// The run's building blocks: the road catalogue from the road tables, road geometry with gullies, and the object pool.
+// The run's building blocks: the road catalogue from the road tables, road geometry with gullies, the object pool, roadside
+// monsters, and, in an endless run started from home, items, dash and the pause panel.
 public class RunCoreTests
 {
 	[Fact]
@@ -85,6 +87,119 @@ public class RunCoreTests
 			Assert.Equal(1, RoleRunLogic.m_pIns.CurStatisticsInfo.MonsterKill);
 			Assert.True(monster.isFlayAway);
 			Assert.True(hen.GetComponent<Animation>().IsPlaying("Fly"));
+			P6Play.NoErrors();
+		}
+		finally
+		{
+			P6Play.Stop();
+		}
+	}
+
+	[Fact]
+	public void AHitSwapsTheHerosTextureForEightTenthsOfASecondButNotDuringADash()
+	{
+		try
+		{
+			P6Play.Boot();
+			Texture suit = BodyTexture;
+			RoleTexture texture = RoleRunLogic.m_pIns.ModelLogicObj.CurrentModel.GetComponent<RoleTexture>();
+			SwitchRoleTextureLogic.m_pIns.SwitchTexture();
+			Assert.Same(texture.Texture2Change, BodyTexture);
+			Program.Wait(0.6f);
+			Assert.Same(texture.Texture2Change, BodyTexture);
+			Program.Wait(0.3f);
+			Assert.Same(suit, BodyTexture);
+
+			RoleControl.m_pIns.m_bDash = true;
+			SwitchRoleTextureLogic.m_pIns.SwitchTexture();
+			Assert.Same(suit, BodyTexture);
+			P6Play.NoErrors();
+		}
+		finally
+		{
+			P6Play.Stop();
+		}
+	}
+
+	// A returning player starts an endless run from home; returns once the camera has handed over and the run is going.
+	static void StartEndlessRun()
+	{
+		P6Play.Boot();
+		P6Play.Home();
+		P6Play.Tap("UI Root/InitPanel/Invoke_EnterEndlessMode");
+		P6Play.Tap("UI Root/CharacterPanel/Invoke_StartGame");
+		if (UILogic.m_pIns.CurPanelName == PANEL_NAME.CHARACTER_PANEL) P6Play.Tap("UI Root/CharacterPanel/Invoke_StartGame"); // past the locked-hero offer
+		P6Play.Tap("UI Root/ItemBeginPanel/Invoke_StartGame");
+		for (int i = 0; i < 100 && (GameUIController.m_pIns.m_PauseGame || !CameraFocus.GameStartTruly); i++) Program.Wait(0.1f);
+		Assert.False(GameUIController.m_pIns.m_PauseGame);
+	}
+
+	static Texture BodyTexture { get { return RoleRunLogic.m_pIns.ModelLogicObj.CurrentModel.GetComponentInChildren<SkinnedMeshRenderer>().material.mainTexture; } }
+
+	[Fact]
+	public void PickedUpItemsLastTheirTableTimeAndTheInRunDashButtonSpendsOne()
+	{
+		try
+		{
+			StartEndlessRun();
+			Texture suit = BodyTexture;
+			RoleRunLogic.m_pIns.AddItem(ItemType.ICPShield);
+			RoleRunLogic.m_pIns.AddItem(ItemType.ICPMagnet);
+			RoleRunLogic.m_pIns.AddItem(ItemType.ICPCoin);
+			Assert.Equal(50, RoleRunLogic.m_pIns.CurStatisticsInfo.Gold);
+			RoleRunLogic.m_pIns.AddItem(ItemType.ICPDash);
+			Assert.True(RoleRunLogic.m_pIns.BeInShield);
+			Assert.True(RoleRunLogic.m_pIns.BeSorbCoin());
+
+			// dash: 4 s at rising speed in the rage texture, then back to the start speed and the suit
+			Program.Wait(1f);
+			Assert.True(RoleControl.m_pIns.m_bDash);
+			Assert.True(SpeedManager.m_pIns.speed > 1.5f);
+			Assert.Equal("RageTex", BodyTexture.name);
+			Program.Wait(3.5f);
+			Assert.False(RoleControl.m_pIns.m_bDash);
+			Assert.True(SpeedManager.m_pIns.speed < 1.1f);
+			Assert.Same(suit, BodyTexture);
+
+			// the in-run dash button spends one of the two owned
+			ItemClassManager.m_pIns.GetItem(ItemType.IPDash, 2);
+			P6Play.Tap("UI Root/MainPanel/Invoke_UseIPDash");
+			Assert.True(RoleControl.m_pIns.m_bDash);
+			Assert.Equal(1, ItemClassManager.m_pIns.GetItemSurplusNumber(ItemType.IPDash));
+			Assert.Contains("MainSurplusNumber1: 1", P6Play.Screen());
+
+			// magnet: 6 s
+			Program.Wait(2f);
+			Assert.False(RoleRunLogic.m_pIns.BeSorbCoin());
+			P6Play.NoErrors();
+		}
+		finally
+		{
+			P6Play.Stop();
+		}
+	}
+
+	[Fact]
+	public void BackDuringARunPausesItAndBackToGameResumesAfterTheCountdown()
+	{
+		try
+		{
+			StartEndlessRun();
+			float length = RoleRunLogic.m_pIns.CurStatisticsInfo.Length;
+			UILogic.m_pIns.BringLastPanelIn();
+			Assert.Equal(PANEL_NAME.PAUSE_PANEL, UILogic.m_pIns.CurPanelName);
+			Assert.True(GameUIController.m_pIns.m_PauseGame);
+			Program.Wait(0.5f);
+			float paused = RoleRunLogic.m_pIns.CurStatisticsInfo.Length;
+			Program.Wait(0.5f);
+			Assert.Equal(paused, RoleRunLogic.m_pIns.CurStatisticsInfo.Length);
+
+			P6Play.Tap("UI Root/PausePanel/Invoke_BackToGame");
+			Assert.Equal(PANEL_NAME.MAIN_PANEL, UILogic.m_pIns.CurPanelName);
+			Assert.True(GameUIController.m_pIns.m_PauseGame);
+			Program.Wait(4.5f); // a four-second countdown
+			Assert.False(GameUIController.m_pIns.m_PauseGame);
+			Assert.True(RoleRunLogic.m_pIns.CurStatisticsInfo.Length > paused);
 			P6Play.NoErrors();
 		}
 		finally

@@ -3,7 +3,7 @@ using GameLogicNew.RoleLogicNew;
 using UnityEngine;
 using Xunit;
 
-// Shop panels off the role screen: the hero upgrade panel and the lantern shop.
+// Shop panels off the role screen (the hero upgrade panel, the lantern shop) and the floating gift on the level map.
 public class ShopPanelTests
 {
 	[Fact]
@@ -74,6 +74,31 @@ public class ShopPanelTests
 			P6Play.Tap("UI Root/LanternShopPanel/OptionItems2/Gift1/Invoke_GiftExchange");
 			Assert.Equal(100, P6Play.Gems);
 			Assert.True(Object.FindObjectOfType<ExchangeAwardFailTip>().gameObject.activeInHierarchy);
+		}
+		finally
+		{
+			P6Play.Stop();
+		}
+	}
+
+	[Fact]
+	public void TheFloatingGiftOffersOnlyUnboughtGiftsAndOpensTheOneItDraws()
+	{
+		try
+		{
+			P6Play.Boot();
+			GameRunningInfo info = Singleton<GameRunningInfo>.Instance;
+			info.IsPlayboyHasBuy = info.IsClownHasBuy = info.IsMagicGiftHasBuy = true;
+			FloatGiftLogic gifts = new FloatGiftLogic();
+			var drawn = new System.Collections.Generic.HashSet<FLOAT_GIFT_TYPE>();
+			for (int i = 0; i < 40; i++) drawn.Add(gifts.RefreshFloatGift());
+			Assert.True(drawn.SetEquals(new[] { FLOAT_GIFT_TYPE.VIP, FLOAT_GIFT_TYPE.MARS }), string.Join(",", drawn));
+
+			gifts.Invoke_FloatGift(FLOAT_GIFT_TYPE.MARS, null);
+			Assert.True(Object.FindObjectOfType<MarsTip>().gameObject.activeSelf);
+			info.IsMarsGiftHasBuy = true;
+			Assert.Equal(FLOAT_GIFT_TYPE.VIP, gifts.RefreshFloatGift());
+			P6Play.NoErrors();
 		}
 		finally
 		{

@@ -96,7 +96,7 @@ public class Timer
 
     public void PauseCount(bool _state)
     {
-        IsFinish = _state;
+        IsTiming = !_state;
     }
 
     public void StartCount()

@@ -869,12 +869,12 @@ public class QuestionPanelLogic : BaseWin
 
 	public void Invoke_AddCoin()
 	{
-		addCurrency(OptionItem.Candy);
+		addCurrency(OptionItem.Gold);
 	}
 
 	public void Invoke_AddCandy()
 	{
-		addCurrency(OptionItem.Gold);
+		addCurrency(OptionItem.Candy);
 	}
 
 	#endregion

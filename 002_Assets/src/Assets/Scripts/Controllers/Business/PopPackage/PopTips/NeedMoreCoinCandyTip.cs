@@ -232,7 +232,7 @@ public class NeedMoreCoinCandyTip : MonoBehaviour {
     //根据取得的数值，遍历查找最接近的档次
     private void logic(int _curCost,PayType _dwonLimit,PayType _upperLimit,CURRENCY_TYPE _type) {
         int i;
-        for(i=(int)_dwonLimit;i<=(int)_upperLimit;i++) {
+        for(i=(int)_dwonLimit;i<(int)_upperLimit;i++) {
             if(_curCost <= PayManager.m_pIns.ShopItemMap[(PayType)i].Value)
                 break;
         }
