@@ -105,9 +105,9 @@ public class RunCoreTests
 			RoleTexture texture = RoleRunLogic.m_pIns.ModelLogicObj.CurrentModel.GetComponent<RoleTexture>();
 			SwitchRoleTextureLogic.m_pIns.SwitchTexture();
 			Assert.Same(texture.Texture2Change, BodyTexture);
-			Program.Wait(0.6f);
+			Engine.Run(0.6f);
 			Assert.Same(texture.Texture2Change, BodyTexture);
-			Program.Wait(0.3f);
+			Engine.Run(0.3f);
 			Assert.Same(suit, BodyTexture);
 
 			RoleControl.m_pIns.m_bDash = true;
@@ -130,8 +130,7 @@ public class RunCoreTests
 		P6Play.Tap("UI Root/CharacterPanel/Invoke_StartGame");
 		if (UILogic.m_pIns.CurPanelName == PANEL_NAME.CHARACTER_PANEL) P6Play.Tap("UI Root/CharacterPanel/Invoke_StartGame"); // past the locked-hero offer
 		P6Play.Tap("UI Root/ItemBeginPanel/Invoke_StartGame");
-		for (int i = 0; i < 100 && (GameUIController.m_pIns.m_PauseGame || !CameraFocus.GameStartTruly); i++) Program.Wait(0.1f);
-		Assert.False(GameUIController.m_pIns.m_PauseGame);
+		Assert.True(Engine.RunUntil(() => !GameUIController.m_pIns.m_PauseGame && CameraFocus.GameStartTruly, 10f));
 	}
 
 	static Texture BodyTexture { get { return RoleRunLogic.m_pIns.ModelLogicObj.CurrentModel.GetComponentInChildren<SkinnedMeshRenderer>().material.mainTexture; } }
@@ -152,11 +151,11 @@ public class RunCoreTests
 			Assert.True(RoleRunLogic.m_pIns.BeSorbCoin());
 
 			// dash: 4 s at rising speed in the rage texture, then back to the start speed and the suit
-			Program.Wait(1f);
+			Engine.Run(1f);
 			Assert.True(RoleControl.m_pIns.m_bDash);
 			Assert.True(SpeedManager.m_pIns.speed > 1.5f);
 			Assert.Equal("RageTex", BodyTexture.name);
-			Program.Wait(3.5f);
+			Engine.Run(3.5f);
 			Assert.False(RoleControl.m_pIns.m_bDash);
 			Assert.True(SpeedManager.m_pIns.speed < 1.1f);
 			Assert.Same(suit, BodyTexture);
@@ -169,7 +168,7 @@ public class RunCoreTests
 			Assert.Contains("MainSurplusNumber1: 1", P6Play.Screen());
 
 			// magnet: 6 s
-			Program.Wait(2f);
+			Engine.Run(2f);
 			Assert.False(RoleRunLogic.m_pIns.BeSorbCoin());
 			P6Play.NoErrors();
 		}
@@ -189,15 +188,15 @@ public class RunCoreTests
 			UILogic.m_pIns.BringLastPanelIn();
 			Assert.Equal(PANEL_NAME.PAUSE_PANEL, UILogic.m_pIns.CurPanelName);
 			Assert.True(GameUIController.m_pIns.m_PauseGame);
-			Program.Wait(0.5f);
+			Engine.Run(0.5f);
 			float paused = RoleRunLogic.m_pIns.CurStatisticsInfo.Length;
-			Program.Wait(0.5f);
+			Engine.Run(0.5f);
 			Assert.Equal(paused, RoleRunLogic.m_pIns.CurStatisticsInfo.Length);
 
 			P6Play.Tap("UI Root/PausePanel/Invoke_BackToGame");
 			Assert.Equal(PANEL_NAME.MAIN_PANEL, UILogic.m_pIns.CurPanelName);
 			Assert.True(GameUIController.m_pIns.m_PauseGame);
-			Program.Wait(4.5f); // a four-second countdown
+			Engine.Run(4.5f); // a four-second countdown
 			Assert.False(GameUIController.m_pIns.m_PauseGame);
 			Assert.True(RoleRunLogic.m_pIns.CurStatisticsInfo.Length > paused);
 			P6Play.NoErrors();
