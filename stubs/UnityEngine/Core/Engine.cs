@@ -19,14 +19,11 @@ namespace UnityEngine
 		public static readonly Dictionary<string, Action> Scenes = new Dictionary<string, Action>();
 
 		public static void Run(float seconds) { int n = (int)Math.Round(seconds / FrameTime); for (int i = 0; i < Math.Max(n, seconds > 0f ? 1 : 0); i++) Step(); }
-		public static void RunFrames(int frames) { for (int i = 0; i < frames; i++) Step(); }
 		public static bool RunUntil(Func<bool> done, float maxSeconds)
 		{
 			for (int i = 0; !done(); i++) { if (i * FrameTime >= maxSeconds) return false; Step(); }
 			return true;
 		}
-		public static IEnumerable<GameObject> AllGameObjects => s_objects.FindAll(g => !g.m_destroyed && !InAsset(g));
-		public static IEnumerable<GameObject> RootGameObjects => s_objects.FindAll(g => !g.m_destroyed && g.m_tr.m_parent is null && !g.m_asset);
 		public static string ActiveScene => s_scene;
 
 		// A GameObject that stands outside the scene like a prefab asset: active itself, never awake, not found; Instantiate copies it into the scene.
@@ -36,7 +33,6 @@ namespace UnityEngine
 			foreach (var t in components) g.AddComponent(t);
 			return g;
 		}
-		public static bool IsPrefab(GameObject g) => g is not null && InAsset(g);
 
 		// Sends a message to every live behaviour, as Unity does with OnApplicationPause(bool), OnApplicationFocus(bool), OnApplicationQuit().
 		public static void BroadcastAll(string methodName, params object[] args)

@@ -97,7 +97,6 @@ namespace UnityEngine
 		public AnimationClip GetClip(string name) { AnimationState s = Find(name); return s != null ? s.clip : null; }
 		public int GetClipCount() => states.Count;
 
-		public string playingClipName { get { foreach (AnimationState s in states) if (s.isPlaying) return s.name; return null; } }
 		public bool isPlaying { get { foreach (AnimationState s in states) if (s.isPlaying) return true; return false; } }
 		public bool IsPlaying(string name) { AnimationState s = Find(name); return s != null && s.isPlaying; }
 

@@ -14,7 +14,6 @@ namespace UnityEngine
 		public static bool isPlaying => true;
 		public static NetworkReachability internetReachability { get; set; } = NetworkReachability.ReachableViaLocalAreaNetwork;
 		public static bool quitRequested { get; private set; }
-		public static string lastOpenedURL { get; private set; }
 		public static event Action quitting;
 
 		static RuntimePlatform DesktopPlatform()
@@ -39,7 +38,7 @@ namespace UnityEngine
 		public static string dataPath { get { string r = Resources.Root; return r != null ? Path.GetDirectoryName(r.TrimEnd('/', '\\')) : AppDomain.CurrentDomain.BaseDirectory; } }
 
 		public static void Quit() { quitRequested = true; quitting?.Invoke(); }
-		public static void OpenURL(string url) { lastOpenedURL = url; }
+		public static void OpenURL(string url) { }
 	}
 
 	public static class SystemInfo
