@@ -48,6 +48,7 @@ namespace UnityEngine
 		public static void Step()
 		{
 			s_frame++;
+			Input.NextFrame();
 			s_dt = FrameTime * Time.timeScale;
 			s_time += s_dt; s_unscaled += FrameTime;
 			LoadQueuedScene();
@@ -77,6 +78,7 @@ namespace UnityEngine
 			foreach (var c in s_coroutines) c.m_done = true;
 			s_behaviours.Clear(); s_coroutines.Clear(); s_timers.Clear(); s_destroys.Clear(); s_fixedQueue.Clear(); s_eofQueue.Clear();
 			s_queuedScene = null; s_queuedOp = null; s_scene = "";
+			Input.Fingers.Clear(); Input.NextFrame();
 			s_time = s_unscaled = s_levelLoad = 0; s_frame = 0;
 			Time.timeScale = 1f; Time.fixedDeltaTime = 0.02f; s_dt = FrameTime;
 		}

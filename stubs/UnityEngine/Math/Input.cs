@@ -1,4 +1,7 @@
-// Stand-in for Unity's Screen, Input, Touch, KeyCode and RuntimePlatform (UnityEngine): a fixed 1280x720 screen and no input.
+// Stand-in for Unity's Screen, Input, Touch, KeyCode and RuntimePlatform (UnityEngine): a fixed 1280x720 screen; the only input is
+// the touches a host queues in Input.Fingers, one frame's touches each, which Engine.Step hands out frame by frame.
+using System.Collections.Generic;
+
 namespace UnityEngine
 {
 	public static class Screen
@@ -11,8 +14,11 @@ namespace UnityEngine
 	public static class Input
 	{
 		public static bool multiTouchEnabled { get; set; } = true;
-		public static int touchCount => 0;
-		public static Touch[] touches => new Touch[0];
+		public static readonly Queue<Touch[]> Fingers = new Queue<Touch[]>();
+		static Touch[] s_touches = new Touch[0];
+		internal static void NextFrame() { s_touches = Fingers.Count > 0 ? Fingers.Dequeue() : new Touch[0]; }
+		public static int touchCount => s_touches.Length;
+		public static Touch[] touches => s_touches;
 		public static Touch GetTouch(int index) => touches[index];
 		public static Vector3 mousePosition => Vector3.zero;
 		public static bool GetMouseButton(int button) => false;
