@@ -82,14 +82,15 @@ public class RunTests
 		InEndlessRun(() =>
 		{
 			WaitForTheStart();
-			RoleControl.m_pIns.DispatchCommand(ROLE_ACTION.ACTION_MOVE_LEFT);
+			Engine.Step(); // the run's first frame restarts the run animation, which drops a touch begun in it
+			Program.Command("swipe left", Console.Out);
 			Assert.Equal(ROW_TYPE.LEFT, RoleControl.m_pIns.TargetRowType);
 			Engine.Run(0.8f);
 			Assert.Equal(ROW_TYPE.LEFT, RoleControl.m_pIns.CurRowType);
 			Assert.InRange(RoleControl.m_pIns.transform.position.x, -2.05f, -1.9f);
 
 			Assert.Empty(UnityEngine.Object.FindObjectsOfType<Weapon>());
-			RoleControl.m_pIns.DispatchCommand(ROLE_ACTION.ACTION_ATTACK);
+			Program.Command("touch", Console.Out);
 			Assert.Contains(UnityEngine.Object.FindObjectsOfType<Weapon>(), _weapon => _weapon.name == "BigHeadWeapon(Clone)");
 		});
 	}
