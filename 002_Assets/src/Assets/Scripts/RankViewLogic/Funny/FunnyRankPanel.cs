@@ -216,7 +216,8 @@ public class FunnyRankPanel : RankPanel
         {
             FunnyRankViewManager.m_pIns.ShowMailInfo(Singleton<FunnyRankLogic>.Instance.LastRankManager.ItemLst);
         }
-        ownFunnyRankInfoObj.Init(Singleton<FunnyRankLogic>.Instance.OwnLastRankInfo);
+        if (Singleton<FunnyRankLogic>.Instance.LastRankSeasonInfo != null)
+            ownFunnyRankInfoObj.Init(Singleton<FunnyRankLogic>.Instance.OwnLastRankInfo);
         attendRankBtn.gameObject.SetActive(false);
         int rankNum = Singleton<FunnyRankLogic>.Instance.OwnLastRankInfo.CurRank;
         if (rankNum < 0)
