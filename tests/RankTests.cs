@@ -40,6 +40,40 @@ public class RankTests
 	}
 
 	[Fact]
+	public void ARunThatPassesAnotherPlayerOpensTheRankUpPanelWithTheNewPlacesAward()
+	{
+		try
+		{
+			P6Play.Boot();
+			GameServer.Server.Answer("/Regist?name=%E5%BF%AB%E4%B9%90%E5%B0%8F%E7%86%8A10&icon=Head_Dad"); // 快乐小熊10 joined first
+			P6Play.Home();
+			P6Play.Tap("UI Root/InitPanel/Invoke_EnterRankModel");
+			for (int i = 0; i < 50 && !P6Play.Screen().Contains("userNameTxt: "); i++) Program.Wait(0.1f);
+			P6Play.Tap("UI Root/RegistPanel/Invoke_Regist");
+			for (int i = 0; i < 50 && UILogic.m_pIns.CurPanelName != PANEL_NAME.RANKLST_PANEL; i++) Program.Wait(0.1f);
+			ClientRankLogic rank = Singleton<ClientRankLogic>.Instance;
+			Assert.Equal(2, rank.OwnCurRankInfo.CurRank);
+
+			P6Play.Home();
+			rank.UpdateServerRankInfo(500, GameRunningData.m_pIns.CurHeroType, 1, "1"); // a run's score, sent at its end
+			Program.Wait(0.5f);
+			P6Play.Tap("UI Root/InitPanel/Invoke_EnterRankModel");
+			for (int i = 0; i < 50 && UILogic.m_pIns.CurPanelName != PANEL_NAME.RANKUP_PANEL; i++) Program.Wait(0.1f);
+			Assert.Equal(PANEL_NAME.RANKUP_PANEL, UILogic.m_pIns.CurPanelName);
+			Program.Wait(1f);
+			string screen = P6Play.Screen();
+			Assert.Contains("curRankViewItem/unameTxt: " + UserAccount.Instance.UName, screen);
+			Assert.Contains("curRankViewItem/awardCount: x500", screen);
+			Assert.Contains("lastRankViewItem/unameTxt: 快乐小熊10", screen);
+			P6Play.NoErrors();
+		}
+		finally
+		{
+			P6Play.Stop();
+		}
+	}
+
+	[Fact]
 	public void ARunsScoreClimbsPastTheRobotsItBeatsAndPaysEachOnesAward()
 	{
 		try

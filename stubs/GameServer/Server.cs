@@ -269,7 +269,7 @@ namespace GameServer
 			Join(b, uid);
 			var r = Ranking(b, Current);
 			int i = r.FindIndex(p => p.Key == uid);
-			return new JObject { ["u_rank"] = Item(Current, r, i), ["next_player"] = Item(Current, r, i - 1), ["rank_list"] = Top(Current, r) };
+			return new JObject { ["u_rank"] = Item(Current, r, i), ["next_player"] = Item(Current, r, i + 1), ["rank_list"] = Top(Current, r) };
 		}
 
 		string Detail(Board b, string uid, int season)

@@ -26,7 +26,7 @@ public class EnterFunnyRankLogic : IFunnyRank
 		{
 			UnityEngine.Debug.LogError("json:\t" + _rankJson);
 			JsonData rankJD = LitJson.JsonMapper.ToObject(_rankJson.Split('|')[1]);
-			Singleton<FunnyRankLogic>.Instance.UpdateCurRankLst(rankJD);
+			Singleton<FunnyRankLogic>.Instance.UpdateCurRankLst(rankJD, true);
 			FunnyRankPanel.m_pIns.Invoke_ShowCurRankLst();
 		}
 		else

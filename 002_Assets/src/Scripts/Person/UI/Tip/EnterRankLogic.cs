@@ -25,7 +25,7 @@ public class EnterRankLogic : IRank
 		if (Singleton<ClientRankLogic>.Instance.BInActivity)
 		{
 			JsonData rankJD = LitJson.JsonMapper.ToObject(_rankJson.Split('|')[1]);
-			Singleton<ClientRankLogic>.Instance.UpdateCurRankLst(rankJD);
+			Singleton<ClientRankLogic>.Instance.UpdateCurRankLst(rankJD, true);
 			RankPanel.m_pIns.Invoke_ShowCurRankLst();
 		}
 		else
