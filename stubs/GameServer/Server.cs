@@ -373,11 +373,14 @@ namespace GameServer
 			if (t < 0 || t > 2) return Fail(-803);
 			string key = "W" + season + ":" + t;
 			int prizeWeight = Left(key, WheelEntityCount) > 0 ? 1 : 0, roll = rnd.Next(prizeWeight + 11 * 10), id = roll < prizeWeight ? 0 : 1 + (roll - prizeWeight) / 10;
+			// Every prize goes to the player by mail, its content as the attachment.
+			JObject award = WheelAward(season, t, id);
 			if (id == 0)
 			{
 				stock[key] = Left(key, WheelEntityCount) - 1;
-				SendMail(uid, "PK转盘大奖", "恭喜您在PK转盘中抽中" + WheelEntityName[t] + "，工作人员将与您联系领取实物奖品。", "");
+				SendMail(uid, "PK转盘大奖", "恭喜您在PK转盘中抽中" + WheelEntityName[t] + "，工作人员将与您联系领取实物奖品。", (string)award["content"]);
 			}
+			else SendMail(uid, "PK转盘奖励", "恭喜您在PK转盘中抽中" + award["name"] + "！", (string)award["content"]);
 			return Ok(new JObject { ["result"] = id });
 		}
 
