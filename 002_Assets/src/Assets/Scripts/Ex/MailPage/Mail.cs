@@ -42,10 +42,22 @@ public class Mail : Item
         }
     }
 
+    //true: 附件已领取（每封邮件只领一次）
+    public bool IsAccepted
+    {
+        get { return LocalInfoLogic.m_pIns.GetInt("MailAccepted" + EmailID, 0) == 1; }
+    }
+
+    public void SetAccepted()
+    {
+        LocalInfoLogic.m_pIns.SetInt("MailAccepted" + EmailID, 1);
+        SetChecked();
+    }
    
     public void Close()
     {
         LocalInfoLogic.m_pIns.DeleteKey("MailChecked" + EmailID);
+        LocalInfoLogic.m_pIns.DeleteKey("MailAccepted" + EmailID);
     }
 
     public override void Init(JsonData _json)

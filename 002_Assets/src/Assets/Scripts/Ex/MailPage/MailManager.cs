@@ -36,6 +36,25 @@ public class MailManager : ItemManager<Mail>
     }
 
     /// <summary>
+    /// 领取所有未领的附件（每样经 GameRunningData.AcceptReward），领过的邮件记为已领、已读；有领到的返回 true
+    /// </summary>
+    public bool AcceptAllAttachment()
+    {
+        bool accepted = false;
+        for (int i = 0; i < ItemLst.Count; i++)
+        {
+            if (ItemLst[i].AttachmentMap == null || ItemLst[i].IsAccepted) continue;
+            foreach (KeyValuePair<ChipType, int> pair in ItemLst[i].AttachmentMap)
+            {
+                GameRunningData.m_pIns.AcceptReward(pair);
+            }
+            ItemLst[i].SetAccepted();
+            accepted = true;
+        }
+        return accepted;
+    }
+
+    /// <summary>
     /// 删除所有已读邮件：服务器删除成功后更新列表与显示
     /// </summary>
     public void DeleteAllCheckedMail(Action _successCallback, Action _failCallback)
