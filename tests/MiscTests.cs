@@ -75,6 +75,9 @@ public class MiscTests
 	{
 		MoneyTests.InGame(() =>
 		{
+			//当天的签到在回到主界面时弹出：先让它弹过
+			UILogic.m_pIns.BringIn(PANEL_NAME.INIT_PANEL);
+			Program.Wait(0.1f);
 			UILogic.m_pIns.BringIn(PANEL_NAME.REGIST_PANEL);
 			Program.Wait(0.1f);
 			Assert.True(UICamera.Click(GameObject.Find("UI Root/RegistPanel/Invoke_Regist")));
@@ -99,6 +102,62 @@ public class MiscTests
 			Assert.True(Singleton<MailManager>.Instance.ItemLst[0].IsChecked);
 			Assert.Equal(0, Singleton<MailManager>.Instance.MailNewCount);
 		});
+	}
+	[Fact]
+	public void ASeasonPrizesAttachmentIsTakenOnceThenTheReadMailIsDeletedOnTheServerAndReturnLeaves()
+	{
+		try
+		{
+			MoneyTests.InGame(() =>
+			{
+				//当天的签到在回到主界面时弹出：先让它弹过
+				UILogic.m_pIns.BringIn(PANEL_NAME.INIT_PANEL);
+				Program.Wait(0.1f);
+				UILogic.m_pIns.BringIn(PANEL_NAME.REGIST_PANEL);
+				Program.Wait(0.1f);
+				Assert.True(UICamera.Click(GameObject.Find("UI Root/RegistPanel/Invoke_Regist")));
+				Program.Wait(0.5f);
+				//本期第一名；一期过去，服务器把第一名的奖励（500 宝石）寄来
+				Singleton<ClientRankLogic>.Instance.UpdateServerRankInfo(3000, 1, 5, "1");
+				Program.Wait(0.3f);
+				GameServer.Server.TimeOffset = GameServer.Server.SeasonLength;
+				UILogic.m_pIns.BringIn(PANEL_NAME.INIT_PANEL);
+				Program.Wait(0.1f);
+				Assert.True(UICamera.Click(GameObject.Find("UI Root/InitPanel/Invoke_OpenMailPanel")));
+				Program.Wait(0.5f);
+				Transform attach = UnityEngine.Object.FindObjectOfType<MailViewItem>().transform.Find("attachIconItems1");
+				Assert.Equal("X500", attach.Find("AttachCountTxt").GetComponent<UILabel>().text);
+				Assert.Equal("Gem", attach.Find("AttachIcon").GetComponent<UISprite>().spriteName);
+
+				int gems = (int)GameRunningData.m_pIns.CurrencyInfoMap[CURRENCY_TYPE.GEM].CurrencyValue;
+				Assert.True(UICamera.Click(GameObject.Find("UI Root/MailPanel/Invoke_AcceptAll")));
+				Assert.Equal(gems + 500, (int)GameRunningData.m_pIns.CurrencyInfoMap[CURRENCY_TYPE.GEM].CurrencyValue);
+				Assert.False(attach.gameObject.activeSelf);
+				Assert.True(UICamera.Click(GameObject.Find("UI Root/MailPanel/MailPopTip/receiveAllAwardPop/Invoke_CloseAcceptAllSuccessPop")));
+				//再领、邮件重新取回后再领：都不再给
+				Singleton<MailRefreshLogic>.Instance.RefreshMail();
+				Program.Wait(0.5f);
+				Assert.True(UICamera.Click(GameObject.Find("UI Root/MailPanel/Invoke_AcceptAll")));
+				Assert.Equal(gems + 500, (int)GameRunningData.m_pIns.CurrencyInfoMap[CURRENCY_TYPE.GEM].CurrencyValue);
+				Assert.Null(GameObject.Find("UI Root/MailPanel/MailPopTip/receiveAllAwardPop"));
+
+				//领过即已读：删除已读，服务器上也没有了；返回离开邮箱
+				Assert.True(UICamera.Click(GameObject.Find("UI Root/MailPanel/Invoke_DeleteAllCheckedMail")));
+				Assert.True(UICamera.Click(GameObject.Find("UI Root/MailPanel/MailPopTip/deleteAllReadPop/Invoke_ConfirmDeleteAllCheckedMail")));
+				Program.Wait(0.5f);
+				Assert.Null(GameObject.Find("UI Root/MailPanel/MailPopTip/deleteAllReadPop"));
+				Assert.Empty(Singleton<MailManager>.Instance.ItemLst);
+				Singleton<MailRefreshLogic>.Instance.RefreshMail();
+				Program.Wait(0.5f);
+				Assert.Empty(Singleton<MailManager>.Instance.ItemLst);
+				Assert.True(UICamera.Click(GameObject.Find("UI Root/MailPanel/Invoke_Return")));
+				Assert.Equal(PANEL_NAME.INIT_PANEL, UILogic.m_pIns.CurPanelName);
+			});
+		}
+		finally
+		{
+			GameServer.Server.TimeOffset = TimeSpan.Zero;
+		}
 	}
 	[Fact]
 	public void AFunnyRankRowShowsTheRankIconAndPrizeAndItsDetailButtonOpensThePlayersDetail()
