@@ -21,8 +21,9 @@ namespace GameServer
 		static State state;
 
 		// What a test may change: the clock (to reach a season's end), the season length, and switch values sent to the client.
+		// A start may set the season length in minutes (GAME_SERVER_SEASON_MINUTES; a week when unset) to reach a season's end.
 		public static TimeSpan TimeOffset = TimeSpan.Zero;
-		public static TimeSpan SeasonLength = TimeSpan.FromDays(7);
+		public static TimeSpan SeasonLength = TimeSpan.FromMinutes(double.Parse(Environment.GetEnvironmentVariable("GAME_SERVER_SEASON_MINUTES") ?? "10080", CultureInfo.InvariantCulture));
 		public static readonly Dictionary<string, object> Switches = new Dictionary<string, object>();
 		public static DateTime Now { get { return DateTime.Now + TimeOffset; } }
 
