@@ -1,4 +1,4 @@
-// Stand-in for NGUI's EventDelegate: a callback (or target + method name) kept in lists and run on events.
+// Stand-in for NGUI's EventDelegate: a callback (or target + method name and values for its parameters) kept in lists and run on events.
 using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;
@@ -13,6 +13,22 @@ public class EventDelegate
 	[SerializeField] string mMethodName;
 	public bool oneShot;
 
+	// A value set in the inspector for one parameter of the method (an object reference).
+	[System.Serializable]
+	public class Parameter { public UnityEngine.Object obj; }
+	[SerializeField] Parameter[] mParameters;
+
+	// One per parameter of the target's method, made when first asked.
+	public Parameter[] parameters
+	{
+		get
+		{
+			MethodInfo m = mParameters == null && mTarget != null ? mTarget.GetType().GetMethod(mMethodName) : null;
+			if (m != null) mParameters = System.Array.ConvertAll(m.GetParameters(), _p => new Parameter());
+			return mParameters;
+		}
+	}
+
 	public EventDelegate() { }
 	public EventDelegate(Callback call) { mCallback = call; }
 	public EventDelegate(MonoBehaviour target, string methodName) { mTarget = target; mMethodName = methodName; }
@@ -25,10 +41,11 @@ public class EventDelegate
 	{
 		if (mCallback != null) { mCallback(); return true; }
 		if (mTarget == null || string.IsNullOrEmpty(mMethodName)) return false;
+		object[] args = mParameters == null || mParameters.Length == 0 ? null : System.Array.ConvertAll(mParameters, _p => (object)_p.obj);
 		for (System.Type t = mTarget.GetType(); t != null; t = t.BaseType)
 		{
-			MethodInfo m = t.GetMethod(mMethodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, System.Type.EmptyTypes, null);
-			if (m != null) { m.Invoke(mTarget, null); return true; }
+			MethodInfo m = System.Array.Find(t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly), _m => _m.Name == mMethodName && _m.GetParameters().Length == (args == null ? 0 : args.Length));
+			if (m != null) { m.Invoke(mTarget, args); return true; }
 		}
 		Debug.LogError("EventDelegate: " + mTarget.GetType() + " has no method " + mMethodName + "()");
 		return false;
