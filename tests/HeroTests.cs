@@ -52,7 +52,8 @@ public class HeroTests
 				Assert.True(tip.RoleCandyNotEnoughObj.activeSelf);
 				Assert.Equal("宝石不足，是否花费￥30 购买", tip.CandyNotEnough2Role.text);
 				Assert.Equal("250", tip.CandyNotEnough2RoleCandy.text);
-				Assert.True(UICamera.Click(tip.transform.Find("Invoke_BuyNewRoleNotEnough").gameObject));
+				Assert.False(UICamera.Click(tip.transform.Find("RoleCandyEnoughObj/Invoke_BuyNewRoleEnough").gameObject)); // the enough part's button is hidden
+				Assert.True(UICamera.Click(tip.transform.Find("RoleCandyNotEnoughObj/Invoke_BuyNewRoleNotEnough").gameObject));
 				Program.Wait(0.2f);
 				Assert.Equal(new[] { "9" }, billed);
 				Assert.Equal(HERO_STATE.UNLOCK, State(HeroType.XiaoMei));

@@ -46,7 +46,15 @@ public class HomeTests
 			Tap("UI Root/InitPanel/Invoke_ShowPK");
 			Assert.Equal(PANEL_NAME.INIT_PANEL, UILogic.m_pIns.CurPanelName);
 
-			Tap("UI Root/InitPanel/Invoke_OptionsPanel");
+			// The settings, sign-in, exit, mail and complaint buttons are hidden during the tutorial (and the settings' redeem button);
+			// the settings panel opens as its handler opens it.
+			foreach (string hidden in new[] { "Invoke_OptionsPanel", "Invoke_DailyRewards", "Invoke_ShowExitGameTip", "Invoke_OpenMailPanel", "Invoke_ShowComplainTip" })
+			{
+				Assert.DoesNotContain(" " + hidden, Screen());
+			}
+			InitPanelLogic.m_pIns.Invoke_OptionsPanel();
+			Program.Wait(0.1f);
+			Assert.DoesNotContain(" Invoke_OpenRedeemPanel", Screen());
 			Tap("UI Root/OptionsPanel/Invoke_EnableTutorial");
 			Tap("UI Root/OptionsPanel/Invoke_BringInLastPanel");
 			Assert.True(InitPanelLogic.m_pIns.BackBtn.activeSelf);
@@ -142,7 +150,8 @@ public class HomeTests
 		Start(false);
 		try
 		{
-			Tap("UI Root/InitPanel/Invoke_OptionsPanel");
+			InitPanelLogic.m_pIns.Invoke_OptionsPanel(); // its button is hidden during the tutorial
+			Program.Wait(0.1f);
 			Assert.Equal(PANEL_NAME.OPTIONS_PANEL, UILogic.m_pIns.CurPanelName);
 			Assert.Equal(0.35f, AudioManager.m_pIns.m_MusicVolume);
 			Tap("UI Root/OptionsPanel/Invoke_EnableMusic");

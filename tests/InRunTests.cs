@@ -9,12 +9,10 @@ public class InRunTests
 	[Fact]
 	public void KillsRaiseTheScoreMultiplierByTheLadderAndTheHudShowsTheRatioThatIsApplied()
 	{
-		MoneyTests.InGame(() =>
+		RunTests.InEndlessRun(() =>
 		{
 			MultipleSystem multiple = Singleton<MultipleSystem>.Instance;
-			GameObject hud = new GameObject("MultipleView");
-			MultipleView view = hud.AddComponent<MultipleView>();
-			GameScene.FillPrefab(hud);
+			GameObject hud = GameObject.Find("UI Root/MainPanel/MultipleView"); // on the run screen
 			multiple.Init(1, 0);
 			Assert.Equal(100, multiple.ComputeMultipleScore(100));
 			multiple.BeAttacked();

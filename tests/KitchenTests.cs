@@ -20,7 +20,7 @@ public class KitchenTests
 		{
 			HomeTests.BootToHome();
 			Array.ForEach(rewards, GameRunningData.m_pIns.AcceptReward);
-			InitPanelLogic.m_pIns.GoKitchen();
+			Assert.True(UICamera.Click(GameObject.Find("UI Root/InitPanel/GoKitchen")));
 			Program.Wait(0.2f);
 			Assert.Equal(PANEL_NAME.PAN_KITCHEN, UILogic.m_pIns.CurPanelName);
 			body();
@@ -91,9 +91,10 @@ public class KitchenTests
 			Assert.Equal("-1S", Label("UI Root/panKitchen/_conAddSpeedEff/_addSpeedEff"));
 
 			int gems = GameRunningData.m_pIns.CurrencyInfoMap[CURRENCY_TYPE.GEM].CurrencyValue;
-			Tap("UI Root/panKitchen/_btnNowFinish");
+			Tap("UI Root/panKitchen/_conCreating/_btnNowFinish");
 			Assert.Equal(gems - 5, (int)GameRunningData.m_pIns.CurrencyInfoMap[CURRENCY_TYPE.GEM].CurrencyValue);
 			Assert.Equal("已完成", Label("UI Root/panKitchen/_lblAuto"));
+			Assert.Null(GameObject.Find("UI Root/panKitchen/_conCreating/_btnNowFinish")); // nothing cooks: nothing to finish now
 
 			int exp = Cook.CookExp;
 			Tap("UI Root/panKitchen/_btnCover");
@@ -130,7 +131,7 @@ public class KitchenTests
 		{
 			Tap("UI Root/panKitchen/_btnCookNew");
 			Tap("UI Root/panCreateFood/_btnCreateFood");
-			Tap("UI Root/panKitchen/_btnNowFinish");
+			Tap("UI Root/panKitchen/_conCreating/_btnNowFinish");
 			Tap("UI Root/panKitchen/_btnCover");
 			Program.Wait(1f);
 			Assert.Equal("永久增加3点攻击力", Label("UI Root/panCookFinished/_lblEffect"));
@@ -157,7 +158,7 @@ public class KitchenTests
 		{
 			Tap("UI Root/panKitchen/_btnCookNew");
 			Tap("UI Root/panCreateFood/_btnCreateFood");
-			Tap("UI Root/panKitchen/_btnNowFinish");
+			Tap("UI Root/panKitchen/_conCreating/_btnNowFinish");
 			Tap("UI Root/panKitchen/_btnCover");
 			Program.Wait(1f);
 			Tap("UI Root/panCookFinished/_btnSell");

@@ -37,7 +37,7 @@ public class SuitRoomTests
 	{
 		OnCharacterPanel(() =>
 		{
-			CharacterPanelLogic.m_pIns.GoToFittingRoom();
+			Assert.True(UICamera.Click(GameObject.Find("UI Root/CharacterPanel/GoToFittingRoom")));
 			Program.Wait(0.1f);
 			Assert.Equal(PANEL_NAME.PANFITTINGROOM, UILogic.m_pIns.CurPanelName);
 			Transform suits = GameObject.Find("UI Root/panFittingRoom/_griCloths").transform;

@@ -64,11 +64,13 @@ public class SuitTests
 			Assert.Equal("40 / 50", preview.AdvTimesAndMax.text);
 			Assert.Equal(80, preview.AdvProgressBar.width);
 			Assert.False(preview.AdvUnlockAchieveBtn.activeSelf);
+			Assert.False(UICamera.Click(GameObject.Find("UI Root/CharacterPanel/SuitPreviewLogic/AdvUnlockObj/Invoke_AdvUnlockAchieve")));
+			Assert.False(Singleton<SuitManager>.Instance.SuitIsUnlock(ChipType.BHFatherCloth_S));
 
 			LocalInfoLogic.m_pIns.SetInt("AllVideoAdvSuccessTime", 50);
 			preview.DressThisSuit(HeroType.TTFather, CLOTH_INDEX_TYPE.FOURTH);
 			Assert.True(preview.AdvUnlockAchieveBtn.activeSelf);
-			Assert.True(Program.Command("tap SuitPreviewLogic/Invoke_AdvUnlockAchieve", Console.Out));
+			Assert.True(UICamera.Click(GameObject.Find("UI Root/CharacterPanel/SuitPreviewLogic/AdvUnlockObj/Invoke_AdvUnlockAchieve")));
 			Assert.True(Singleton<SuitManager>.Instance.SuitIsUnlock(ChipType.BHFatherCloth_S));
 			Assert.False(preview.AdvUnlockObj.activeSelf);
 			Assert.Empty(exceptions);
