@@ -153,6 +153,24 @@ public class MoneyTests
 		});
 	}
 	[Fact]
+	public void EachExchangeButtonOfTheShopsGoldPageSwapsItsOwnTierAndATierTooDearForThePurseSwapsNothing()
+	{
+		InGame(() =>
+		{
+			GameRunningData.m_pIns.UpdateGem(100);
+			int gems = Gems, gold = Gold;
+			UILogic.m_pIns.BringIn(PANEL_NAME.POWERUPS_PANEL);
+			Program.Wait(0.1f);
+			Assert.True(UICamera.Click(GameObject.Find("UI Root/PowerupsPanel/Invoke_CoinCard")));
+			Assert.True(UICamera.Click(GameObject.Find("UI Root/PowerupsPanel/OptionItems2/ExchangeBtns2")));
+			Assert.Equal(gems - 60, Gems);
+			Assert.Equal(gold + 25000, Gold);
+			Assert.True(UICamera.Click(GameObject.Find("UI Root/PowerupsPanel/OptionItems2/ExchangeBtns3")));
+			Assert.Equal(gems - 60, Gems);
+			Assert.Equal(gold + 25000, Gold);
+		});
+	}
+	[Fact]
 	public void TheKeNanGiftShowsWhileZhuangZhuangIsLockedAndBuyingItGivesHimWithHisSuit()
 	{
 		InGame(() =>

@@ -60,6 +60,10 @@ public class PKConfigTests
 			Assert.Empty(PKLogic.m_pIns.PKHistoryInfo.HistoryMap);
 			Assert.Equal(string.Empty, LocalInfoLogic.m_pIns.GetString("PKHistoryItem1", string.Empty));
 			Assert.True(PKLogic.m_pIns.PKProgressInfoObj.IsFinish);
+			// The panel's only way out goes back to the rooms.
+			Assert.True(UICamera.Click(UnityEngine.GameObject.Find("UI Root/PKChampionPanel/Restart")));
+			Program.Wait(0.1f);
+			Assert.Equal(PANEL_NAME.PKENTERANCEPANEL, UILogic.m_pIns.CurPanelName);
 			HomeTests.NoException();
 		}
 		finally { Program.Stop(); }

@@ -133,6 +133,56 @@ public class RunTests
 	}
 
 	[Fact]
+	public void TheSuperReviveAnsweredUnpaidLeavesTheHeroDownAndNoButtonOfTheRunScreenRevivesHim()
+	{
+		InEndlessRun(() =>
+		{
+			WaitForTheStart();
+			// The first death's revive is free; the second offers the ¥4 super revive.
+			Assert.True(Engine.RunUntil(() => RoleControl.m_pIns.m_bDead, 3f));
+			Assert.True(Engine.RunUntil(() => HomeTests.Screen().Contains("被打倒了也别怕，点击复活继续比赛！"), 5f));
+			Tap("UI Root/DialogManager/Dialog(Clone)/Mask");
+			Tap("UI Root/DialogManager/Dialog(Clone)/Mask");
+			Tap("UI Root/MainPanel/rescurrectRootTrans/ResurrectTip(Clone)/Invoke_BuyRevive");
+			Assert.True(Engine.RunUntil(() => RoleControl.m_pIns.m_bDead, 8f));
+			Assert.True(Engine.RunUntil(() => HomeTests.Screen().Contains("ResurrectTip(Clone)/Invoke_BuySuperRevive"), 3f));
+
+			Tap("UI Root/MainPanel/rescurrectRootTrans/ResurrectTip(Clone)/Invoke_BuySuperRevive");
+			Engine.Run(0.2f);
+			Assert.True(RoleControl.m_pIns.m_bDead);
+			Assert.Contains("SuperResurrectTxt: ¥4.00可购买", HomeTests.Screen());
+			foreach (string paid in new[] { "Invoke_ResurrectYesSuper", "Invoke_ResurrectYesGoOn", "Invoke_BuyIPShield_Adv_Success" })
+			{
+				Assert.Null(GameObject.Find("UI Root/MainPanel/" + paid));
+			}
+		});
+	}
+
+	[Fact]
+	public void TheShieldSlotsVideoGivesItsItemAndUsesItWhileItsPaidPurchaseAnsweredUnpaidGivesNothing()
+	{
+		InEndlessRun(() =>
+		{
+			WaitForTheStart();
+			MainPanelLogic main = MainPanelLogic.m_pIns;
+			int slotItem = main.IPShieldInShop.CurItemType;
+			Tap("UI Root/MainPanel/Invoke_UseIPShield");
+			Assert.True(main.IPShieldInShop.gameObject.activeSelf); // none owned: the slot's shop opens
+
+			Tap("UI Root/MainPanel/Invoke_BuyIPShield"); // short of gems: billing, answered unpaid
+			Engine.Run(0.1f);
+			Assert.Equal(0, ItemClassManager.m_pIns.GetItemSurplusNumber(slotItem));
+
+			Tap("UI Root/MainPanel/Invoke_BuyIPShield_Adv");
+			Engine.Run(0.1f); // the video is reported watched
+			Assert.False(main.IPShieldInShop.gameObject.activeSelf);
+			Assert.False(main.IPShieldInShop.IsFinish());
+			Assert.Equal(0, ItemClassManager.m_pIns.GetItemSurplusNumber(slotItem));
+			Assert.Equal("0", main.MainSurplusNumber[1].text);
+		});
+	}
+
+	[Fact]
 	public void APkRaceRunsTheHeroAndTheRivalTowardsTheRoomsFinishLine()
 	{
 		AtHome(() =>
