@@ -647,7 +647,7 @@ public class GameUIController : MonoBehaviour
 	{
 	    baolichaping = info.baolichaping;
         startGameAdv = info.startGameAdv;
-		_allowPlayGame = true;
+		allowPlayGame = true;
 	    OpenNewVersionTip = false;
       
         url = info.downloadURL;
