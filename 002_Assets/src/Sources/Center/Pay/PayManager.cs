@@ -543,6 +543,7 @@ public class PayManager : MonoBehaviour
   public void VideoReviveCallBack(string flag)
   {
     Debug.LogError("video--:" + GamePlayerPrefsData.Instance.VideoReviveTimes + ",flag:" + flag);
+    GamePlayerPrefsData.Instance.VideoReviveTimes--;
     MainPanelLogic.m_pIns.Invoke_ResurrectYesGoOn();
   }
 
