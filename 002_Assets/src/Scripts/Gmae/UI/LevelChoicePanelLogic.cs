@@ -984,6 +984,7 @@ public class LevelChoicePanelLogic : BaseWin
 				{
 					tempLevel--;
 				}
+				if(tempLevel < 0) tempLevel = 0;
 				
 				if(levelButtonList.Count > tempLevel && tempLevel <= LEVELCOUNT)
 				{

@@ -190,6 +190,7 @@ public class BoxContentManager
     }
     public DailyBox GetDailyBox(int _levelID,BOX_TYPE _boxType)
     {
+        if (_levelID == 0) _levelID = 1;
         int _chapterId = GetLevelInfo(_levelID).ChapterID;
         for (int i = dailyBoxLst.Count - 1; i >= 0; i--)
         { 
