@@ -17,8 +17,8 @@ public class VipPayTests
 		Assert.Equal("黄金VIP", gold.VipName);
 		Assert.Equal(1, gold.PKFreeCount);
 		IDictionary<ChipType, int> items = vips.GetVipAward(gold);
-		Assert.Equal(2, items[ChipType.IBPlane]);
-		Assert.Equal(2, items[ChipType.IBMoreHP]);
+		//VIP 0 的界面预告黄金VIP每天 1/1/1（VipSystemPanelLogic.OnEnter）
+		Assert.Equal(new Dictionary<ChipType, int> { { ChipType.IBPlane, 1 }, { ChipType.IBMoreHP, 1 }, { ChipType.IBDash, 1 } }, items);
 		Assert.Empty(vips.GetVipAward(vips.GetVipByLevel(0)));
 	}
 
