@@ -1,7 +1,7 @@
 using System;
 using UnityEngine;
 
-// 服务器时间：从 ServerTime 取到的服务器时间起按真实时间推进；联网结果发 OnConnectNetEvent，跨日发 OnDateChangeEvent
+// 服务器时间：从 ServerTime 取到的服务器时间起按真实时间推进；联网结果发 OnConnectNetEvent，跨日（含隔天启动，上次日期存档）发 OnDateChangeEvent
 public class ServerTimeManager
 {
 	public static event Action<DateTime> OnDateChangeEvent;
@@ -39,6 +39,7 @@ public class ServerTimeManager
 		if (today != lastDate)
 		{
 			lastDate = today;
+			LocalInfoLogic.m_pIns.SetString("LastServerDate", lastDate.ToString());
 			if (OnDateChangeEvent != null)
 				OnDateChangeEvent(today);
 		}
@@ -55,7 +56,11 @@ public class ServerTimeManager
 		serverTime = time;
 		receiveTime = Time.realtimeSinceStartup;
 		if (!initialized)
-			lastDate = time.Date;
+		{
+			//上次记下的日期（首次启动记今天）：隔天启动时 Tick 同样发 OnDateChangeEvent
+			lastDate = DateTime.Parse(LocalInfoLogic.m_pIns.GetString("LastServerDate", time.Date.ToString()));
+			LocalInfoLogic.m_pIns.SetString("LastServerDate", lastDate.ToString());
+		}
 		initialized = true;
 		TickEnable = true;
 		if (OnConnectNetEvent != null)
