@@ -34,4 +34,21 @@ public class BootTests
 			Program.Stop();
 		}
 	}
+
+	// The logo step has the server time before "game" opens: the home screen's offline-cooking check (0.5 s after it opens) counts
+	// the five minutes since the auto-cooker began, which give no dish, not an unknown time.
+	[Fact]
+	public void AStartAFewMinutesAfterTheAutoCookerBeganGivesNoOfflineDishes()
+	{
+		SettingsTests.ReturningPlayer();
+		LocalInfoLogic.m_pIns.SetString("AutoCookTime1", DateTime.Now.AddMinutes(-5).ToString("yyyy-MM-dd HH:mm:ss") + "|0|1");
+		try
+		{
+			Program.Boot();
+			Assert.False(ServerTimeManager.ServerTimeNotInitialize());
+			Assert.Null(UILogic.m_pIns.GetPanel(PANEL_NAME.PANLOGINSURPRISE));
+			Assert.Equal(string.Empty, LocalInfoLogic.m_pIns.GetString("AutoFoodList1", string.Empty));
+		}
+		finally { Program.Stop(); }
+	}
 }

@@ -62,6 +62,30 @@ public class BoxOpeningTests
 	}
 
 	[Fact]
+	public void ALockedChestOpenedAtOnceCostsTheGemsOfItsWholeUnlockTime()
+	{
+		OnLevelMap(() =>
+		{
+			LevelBoxColumnView slot = LevelChoicePanelLogic.m_pIns.CurBoxPanelLogic.BoxColumn[0];
+			slot.PutABox(Singleton<BoxContentManager>.Instance.GetLevelBox(1, 3, 1));
+			Tap("LevelChoicePanel/BoxColumn1/Invoke_ClickBoxColumn");
+			//黄金宝箱 480 分钟，每颗宝石抵 6 分钟
+			Assert.Equal("80", Label("PopPackage/CheckLevelBoxTip(Clone)/openGemTxt"));
+			Tap("PopPackage/CheckLevelBoxTip(Clone)/Invoke_OpenImmediately");
+			Assert.Equal(BOX_STATE_TYPE.LOCK, slot.Data.CurState);
+			Assert.Contains("宝石不够了", HomeTests.Screen());
+
+			GameRunningData.m_pIns.UpdateGem(100);
+			int gemsInTheBox;
+			slot.Data.BoxContentMap.TryGetValue(ChipType.Gem, out gemsInTheBox);
+			Tap("PopPackage/CheckLevelBoxTip(Clone)/Invoke_OpenImmediately");
+			Assert.Equal(PANEL_NAME.OPENBOX_PANEL, UILogic.m_pIns.CurPanelName);
+			Assert.Equal(100 - 80 + gemsInTheBox, (int)GameRunningData.m_pIns.CurrencyInfoMap[CURRENCY_TYPE.GEM].CurrencyValue);
+			Assert.False(slot.HaveBox);
+		});
+	}
+
+	[Fact]
 	public void AnOpenedBoxPaysAllAtOnceDropsAnOwnedSuitAndShowsOneCardATap()
 	{
 		OnLevelMap(() =>

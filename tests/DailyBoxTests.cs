@@ -10,12 +10,12 @@ public class DailyBoxTests
 	static DailyBoxTests() { Engine.LogReceived += (type, message) => { if (type == LogType.Exception && message.Contains("DailyBox")) exceptions.Add(message); }; }
 
 	// A returning player (the tutorial and its first level done, the last ad box long past) on the level map, once the server clock is in.
-	static void OpenLevelMap()
+	static void OpenLevelMap(int _levelProgress = 1)
 	{
 		TestSupport.FreshGame();
 		LocalInfoLogic.m_pIns.SetInt("FirstStartGame", 1);
 		LocalInfoLogic.m_pIns.SetInt("TutorialProgress", (int)TUTORIAL_STAGE.FINISH);
-		LocalInfoLogic.m_pIns.SetInt("LevelProgress", 1);
+		LocalInfoLogic.m_pIns.SetInt("LevelProgress", _levelProgress);
 		LocalInfoLogic.m_pIns.SetString("Box_EndTime", DateTime.Now.AddMinutes(-5).ToString());
 		Program.Boot();
 		for (int i = 0; i < 50 && !Singleton<ServerTimeManager>.Instance.TickEnable; i++) Program.Wait(0.1f);
@@ -74,6 +74,20 @@ public class DailyBoxTests
 			GamePlayerPrefsData.Instance.BaoxiangTodayTimes = 10;
 			Tap("UI Root/LevelChoicePanel/DailyBoxAdv/OpenBox");
 			Assert.Contains("您每天最多可以领取10次宝箱", Screen());
+			Assert.Empty(exceptions);
+		}
+		finally { Program.Stop(); }
+	}
+
+	// The tutorial switched off in Options before level 1 is won: the box takes the first chapter's contents, as the pay boxes do.
+	[Fact]
+	public void AtLevelProgressZeroTheFreeBoxOpensWithTheFirstChaptersContents()
+	{
+		OpenLevelMap(0);
+		try
+		{
+			Tap("UI Root/LevelChoicePanel/DailyBoxFree/Invoke_ClickBox");
+			Assert.Equal(PANEL_NAME.OPENBOX_PANEL, UILogic.m_pIns.CurPanelName);
 			Assert.Empty(exceptions);
 		}
 		finally { Program.Stop(); }

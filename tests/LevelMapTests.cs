@@ -41,6 +41,27 @@ public class LevelMapTests
 		finally { Program.Stop(); }
 	}
 
+	// The tutorial switched off before level 1 is won (level progress 0): the first level's bear box is collected and level 1 answers.
+	[Fact]
+	public void AtLevelProgressZeroTheFirstLevelsBearBoxIsCollectedAndLevelOneOpens()
+	{
+		SettingsTests.ReturningPlayer();
+		HomeTests.BootToHome();
+		try
+		{
+			Tap("UI Root/InitPanel/Invoke_CharacterPanel");
+			CharacterPanelLogic.m_pIns.SelectSon();
+			Tap("UI Root/CharacterPanel/Invoke_StartGame");
+			Assert.True(LevelChoicePanelLogic.m_pIns.OrnamentForceClick);
+			Tap("UI Root/LevelChoicePanel/LevelRoot1/LevelBtn(Clone)/littlePointSpr2/BearBox(Clone)/Invoke_Click");
+			Assert.False(LevelChoicePanelLogic.m_pIns.OrnamentForceClick);
+			Tap("UI Root/LevelChoicePanel/LevelRoot1/LevelBtn(Clone)/Invoke_ChoiceThisLevel");
+			Assert.Equal(PANEL_NAME.LEVELINFO_PANEL, UILogic.m_pIns.CurPanelName);
+			HomeTests.NoException();
+		}
+		finally { Program.Stop(); }
+	}
+
 	[Fact]
 	public void TheFirstToReachTheLineOrToFallDecidesTheLevelAndLaterEventsChangeNothing()
 	{

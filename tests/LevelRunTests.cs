@@ -103,4 +103,34 @@ public class LevelRunTests
 			Assert.True(LevelChoicePanelLogic.m_pIns.CurBoxPanelLogic.BoxColumn[0].HaveBox);
 		});
 	}
+
+	// Level 3 races Dad: he runs with the extra-coin skill at the hero's level (XML/Skills) in the suit of the level's row.
+	[Fact]
+	public void LevelThreeStartsWithDadAsTheRivalInTheLevelsSuitAndWithHisSkill()
+	{
+		SettingsTests.ReturningPlayer();
+		LocalInfoLogic.m_pIns.SetInt("LevelProgress", 2);
+		LocalInfoLogic.m_pIns.SetInt("Lv_1_LevelStar", (int)STAR_TYPE.STAR_3);
+		LocalInfoLogic.m_pIns.SetInt("Lv_2_LevelStar", (int)STAR_TYPE.STAR_1);
+		Play(() =>
+		{
+			HomeTests.BootToHome();
+			RunTests.Tap("UI Root/InitPanel/Invoke_CharacterPanel");
+			CharacterPanelLogic.m_pIns.SelectSon();
+			RunTests.Tap("UI Root/CharacterPanel/Invoke_StartGame");
+			RunTests.Tap("UI Root/LevelChoicePanel/LittlePoint3/BearBox(Clone)/Invoke_Click");
+			RunTests.Tap("UI Root/LevelChoicePanel/LevelRoot3/LevelBtn(Clone)/Invoke_ChoiceThisLevel");
+			RunTests.Tap("UI Root/LevelInfoPanel/Invoke_StartGame");
+			Assert.Equal(PANEL_NAME.MAIN_PANEL, UILogic.m_pIns.CurPanelName);
+			PKControl dad = LevelNPCLogic.Instance.CurNPCControl;
+			Assert.True(dad.gameObject.activeSelf);
+			Assert.Equal(SkillType.ExCoin, dad.CurSkill.CurSkillType);
+			Assert.Equal(1f, dad.CurSkill.SkillEV);
+			Assert.Equal(CLOTH_INDEX_TYPE.SECOND, dad.GetComponent<HeroSuitManager>().CurClothIndexType);
+			Talk(() => !GameUIController.m_pIns.m_PauseGame);
+			float z = dad.transform.position.z;
+			Engine.Run(0.5f);
+			Assert.True(dad.transform.position.z > z + 5f);
+		});
+	}
 }

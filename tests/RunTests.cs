@@ -133,6 +133,30 @@ public class RunTests
 	}
 
 	[Fact]
+	public void AVideoReviveTakesOneOfTheDaysVideoRevivesAndAfterTheLastTheReviveIsPaid()
+	{
+		InEndlessRun(() =>
+		{
+			// The revive lesson seen and today's free revive used; one video revive is left.
+			LocalInfoLogic.m_pIns.SetInt("ReviveCount4Tutorial", 1);
+			GamePlayerPrefsData.Instance.SetTodayfreeResurrectValue(1);
+			GamePlayerPrefsData.Instance.VideoReviveTimes = 1;
+			WaitForTheStart();
+			Assert.True(Engine.RunUntil(() => HomeTests.Screen().Contains("ResurrectTip(Clone)/FreeReadVideo_TitleTxt: 观看视频免费复活!"), 8f));
+			Tap("UI Root/MainPanel/rescurrectRootTrans/ResurrectTip(Clone)/Invoke_BuyRevive");
+			Assert.False(RoleControl.m_pIns.m_bDead);
+			Assert.Equal(0, LocalInfoLogic.m_pIns.GetInt("VideoReviveTimes", -1));
+
+			// The next death: no video revive left, the revive goes to billing, which answers unpaid.
+			Assert.True(Engine.RunUntil(() => RoleControl.m_pIns.m_bDead, 8f));
+			Assert.True(Engine.RunUntil(() => HomeTests.Screen().Contains("ResurrectTip(Clone)/Invoke_BuyRevive"), 3f));
+			Tap("UI Root/MainPanel/rescurrectRootTrans/ResurrectTip(Clone)/Invoke_BuyRevive");
+			Engine.Run(0.5f);
+			Assert.True(RoleControl.m_pIns.m_bDead);
+		});
+	}
+
+	[Fact]
 	public void APkRaceRunsTheHeroAndTheRivalTowardsTheRoomsFinishLine()
 	{
 		AtHome(() =>

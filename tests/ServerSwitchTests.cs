@@ -41,6 +41,14 @@ public class ServerSwitchTests
 			Assert.Equal(BILLING_TYPE.SMALL_BILLING, gifts.CurPopBillingType);
 			Assert.Contains("游戏有新版本", Screen());
 			Assert.Equal(0, LocalInfoLogic.m_pIns.GetInt("AllowPlayGame", 1));
+
+			// The next start, where the server no longer asks for the update, opens the gate again in the saves (an offline start reads them).
+			GameServer.Server.Switches.Clear();
+			Program.Stop();
+			Program.Boot();
+			for (int i = 0; i < 50 && ServerControl.m_pIns.m_ServerInfo == null; i++) Program.Wait(0.1f);
+			Assert.Equal(1, LocalInfoLogic.m_pIns.GetInt("AllowPlayGame", 0));
+			Assert.DoesNotContain("游戏有新版本", Screen());
 		}
 		finally
 		{

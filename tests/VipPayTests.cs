@@ -22,6 +22,28 @@ public class VipPayTests
 		Assert.Empty(vips.GetVipAward(vips.GetVipByLevel(0)));
 	}
 
+	// The day of the last start is kept in the saves: a VIP starting on a new day gets the daily VIP items, a second start that day does not.
+	[Fact]
+	public void AVipsFirstStartOfANewDayBringsTheDailyVipItemsAndTheNextStartThatDayNone()
+	{
+		SettingsTests.ReturningPlayer();
+		LocalInfoLogic.m_pIns.SetInt("CurVipLevel", 1);
+		LocalInfoLogic.m_pIns.SetString("LastServerDate", GameServer.Server.Now.Date.AddDays(-1).ToString());
+		try
+		{
+			HomeTests.BootToHome();
+			Assert.Contains("VipDailyGetAwardTip(Clone)\n  DailyGetAwardNums_Text1: 1\n", Screen().Replace("\r", ""));
+			Assert.Equal(1, LocalInfoLogic.m_pIns.GetInt("IBPlaneCount", 0));
+			Program.Stop();
+
+			HomeTests.BootToHome();
+			Assert.DoesNotContain("VipDailyGetAwardTip", Screen());
+			Assert.Equal(1, LocalInfoLogic.m_pIns.GetInt("IBPlaneCount", 0));
+			HomeTests.NoException();
+		}
+		finally { Program.Stop(); }
+	}
+
 	[Fact]
 	public void BuyingVipAsksTheSmsChannelOnlyItsPaidAnswerRaisesTheLevelAndANewDayRefillsFreeEntries()
 	{
