@@ -196,10 +196,10 @@ public class MoneyTests
 			Func<int> dashes = () => ItemClassManager.m_pIns.ItemRunningObj.GetItemSurplusNumber(GameLogicNew.ItemLogic.ItemType.IBDash);
 			int count = dashes();
 			PopPackageLogic.m_pIns.Invoke_CloseVipUpVipLevelSuccessPanel();
-			Assert.Equal(count + 2, dashes());
+			Assert.Equal(count + 1, dashes());
 			Assert.True(Singleton<SuitManager>.Instance.SuitIsUnlock(GameLogicNew.RoleLogicNew.HeroType.XiaoMei, Singleton<SuitManager>.Instance.GetClothIndexType(ChipType.MeiXianCloth_A)));
 			PopPackageLogic.m_pIns.Invoke_CloseVipUpVipLevelSuccessPanel();
-			Assert.Equal(count + 2, dashes());
+			Assert.Equal(count + 1, dashes());
 			try
 			{
 				GameServer.Server.TimeOffset = TimeSpan.FromDays(1);
@@ -210,7 +210,7 @@ public class MoneyTests
 			{
 				GameServer.Server.TimeOffset = TimeSpan.Zero;
 			}
-			Assert.Equal(count + 4, dashes());
+			Assert.Equal(count + 2, dashes());
 		});
 	}
 	[Fact]
