@@ -105,6 +105,26 @@ public class KitchenTests
 	}
 
 	[Fact]
+	public void AfterADishIsFinishedWithGemsAndSoldTheNextOneCooksAtOnce()
+	{
+		InKitchen(() =>
+		{
+			Tap("UI Root/panKitchen/_btnCookNew");
+			Tap("UI Root/panCreateFood/_btnCreateFood");
+			Tap("UI Root/panKitchen/_btnNowFinish");
+			Tap("UI Root/panKitchen/_btnCover");
+			Program.Wait(1f);
+			Tap("UI Root/panCookFinished/_btnSell");
+			Tap("UI Root/panKitchen/_btnCookNew");
+			Tap("UI Root/panCreateFood/_btnCreateFood");
+			Assert.DoesNotContain("当前正在进行其他动作!", HomeTests.Screen());
+			Assert.Equal(PANEL_NAME.PAN_KITCHEN, UILogic.m_pIns.CurPanelName);
+			Assert.True(Stove1.Creating);
+			Assert.Equal(1, Cook.GetMaterialNum(CK_Material.Veget));
+		}, R(ChipType.MeatBall, 1), R(ChipType.Meat, 4), R(ChipType.Veget, 3), R(ChipType.Gem, 100));
+	}
+
+	[Fact]
 	public void AMaterialSellsForFoodCoinsAndIsBoughtForGems()
 	{
 		InKitchen(() =>

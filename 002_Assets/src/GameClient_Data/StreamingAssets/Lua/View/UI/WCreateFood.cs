@@ -636,7 +636,7 @@ public class WCreateFood : BaseWin {
             if (curCookMenuIsEnough) {
                 curCreateFoodInfo = Singleton<CookRunDataManager>.Instance.GetCreateFoodInfo(curStove);
                 if (curCreateFoodInfo != null) {
-                    if ((Singleton<ServerTimeManager>.Instance.CurTime - curCreateFoodInfo.CreateTime).TotalSeconds / 60d >= curCreateFoodInfo.GetUseTime()) {
+                    if (Singleton<ServerTimeManager>.Instance.CurTime >= curCreateFoodInfo.GetFinishTime()) {
                         NFoodInfo tempCreateFood = new NFoodInfo((int)curStove.StoveType, curCookMenu, curChef.ChefType, Singleton<ServerTimeManager>.Instance.CurTime);
                         if (Singleton<CookRunDataManager>.Instance.StartCreateFood(tempCreateFood, curCookFinishFood, null) == true) {
                             Singleton<AchieveCollectManager>.Instance.MonitorCreateFood(tempCreateFood.Menu.Menu);
