@@ -62,4 +62,29 @@ public class AchieveWindowTests
 			Program.Stop();
 		}
 	}
+
+	[Fact]
+	public void TheRightArrowPagesThroughTheNineStagesAndStopsAtTheLast()
+	{
+		SettingsTests.ReturningPlayer();
+		try
+		{
+			HomeTests.BootToHome();
+			Tap("UI Root/InitPanel/Invoke_GoAchieveSystem");
+			for (int stage = 2; stage <= 9; stage++)
+			{
+				Program.Wait(0.8f);
+				Tap(window + "_btnRight");
+			}
+			Assert.Contains("_lblAchTitle: 厨神", HomeTests.Screen());
+			Assert.Contains("_lblTarget: [b87859]任务: 通关总星达到18颗([00ae00]0[-]/18)[-]", HomeTests.Screen());
+			Assert.False(Shown("_btnRight"));
+			Assert.Equal(1, Singleton<AchieveManager>.Instance.CurStage);
+			HomeTests.NoException();
+		}
+		finally
+		{
+			Program.Stop();
+		}
+	}
 }
