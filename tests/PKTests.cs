@@ -195,4 +195,31 @@ public class PKTests
 		}
 		finally { Program.Stop(); }
 	}
+
+	[Fact]
+	public void TheHurtBoxTakesItsShareOffTheRivalsWeaponSoTheHeroSurvivesTheHit()
+	{
+		OpenPKEntranceAfterLottery();
+		try
+		{
+			Tap("UI Root/PKEntrancePanel/RoomInfo1/Invoke_EnterThisRoom");
+			PKLogic.m_pIns.ClientSetCurNPC(1, new[] { PKNPCType.Role1 }, new[] { new Vector3(2f, 0f, 10f) });
+			PKControl rival = PKLogic.m_pIns.CurNPCMap[PKNPCType.Role1].NPC4ThisTurn.GetComponent<PKControl>();
+			// 护身宝盒升到 3 级（伤害减少 30%），本局血量上限加到 10
+			GameRunningData.m_pIns.AcceptReward(ChipType.Coin, 7000);
+			Assert.True(MagicBoxManager.m_pIns.Upgrade(MagicBoxType.MBHurt));
+			Assert.True(MagicBoxManager.m_pIns.Upgrade(MagicBoxType.MBHurt));
+			MagicBoxManager.m_pIns.MBRunningData.ActiveMBType((int)MagicBoxType.MBHurt);
+			RoleRunLogic.m_pIns.AddUpperHP(10 - RoleRunLogic.m_pIns.CurStatisticsInfo.MaxHP);
+
+			rival.Attack();
+			NPCWeapon weapon = rival.GetComponentInChildren<NPCWeapon>();
+			Assert.Equal(11f, weapon.Attack);
+			weapon.OnCollisionEnter(new Collision { collider = RoleControl.m_pIns.GetComponent<CharacterController>() });
+			Assert.Equal(10 - 7, RoleRunLogic.m_pIns.CurStatisticsInfo.HP);
+			Assert.False(RoleControl.m_pIns.m_bDead);
+			Assert.True(Errors.Count == 0, string.Join("\n", Errors));
+		}
+		finally { Program.Stop(); }
+	}
 }

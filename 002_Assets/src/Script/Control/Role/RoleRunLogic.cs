@@ -995,6 +995,7 @@ public class RoleRunLogic : MonoBehaviour
 
 	public void BeAttack(DEATH_TYPE _deathType, int _hitHP, bool _isNpc = false)
 	{
+		_hitHP = MBSystem.m_pIns.GetCurHurt(_hitHP);
 		HPTipManager.m_pIns.SetWorldTrans(ModelLogicObj.CurrentHPTipTrans);
 		HPTipManager.m_pIns.ShowReduce();
 
