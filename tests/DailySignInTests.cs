@@ -5,10 +5,10 @@ using Xunit;
 // Daily sign-in: the sign-in panel pops up once the server's date is in, and the day's award is paid once.
 public class DailySignInTests
 {
-	// A returning player (tutorial done) whose server date is the coming Monday.
-	static void BootOnMonday()
+	// A returning player (tutorial done) whose server date is the coming Monday (or another day).
+	static void BootOnMonday(DayOfWeek _day = DayOfWeek.Monday)
 	{
-		GameServer.Server.TimeOffset = TimeSpan.FromDays(((int)DayOfWeek.Monday - (int)DateTime.Now.DayOfWeek + 7) % 7);
+		GameServer.Server.TimeOffset = TimeSpan.FromDays(((int)_day - (int)DateTime.Now.DayOfWeek + 7) % 7);
 		P6Play.Boot();
 		for (int i = 0; i < 10 && UILogic.m_pIns.CurPanelName != PANEL_NAME.DAILYLOG_PANEL; i++) Program.Wait(0.5f);
 		Assert.Equal(PANEL_NAME.DAILYLOG_PANEL, UILogic.m_pIns.CurPanelName);
@@ -62,6 +62,30 @@ public class DailySignInTests
 			P6Play.Tap("UI Root/DailyLogPanel/Invoke_GetTodayAward");
 			Assert.Equal(100, P6Play.Gems);
 			Assert.Equal(2, LocalInfoLogic.m_pIns.GetInt("ThisWeekSignNumber", 0));
+		}
+		finally
+		{
+			GameServer.Server.TimeOffset = TimeSpan.Zero;
+			P6Play.Stop();
+		}
+	}
+
+	[Fact]
+	public void TuesdaysHeroChipsGoToAPlayerWithoutTheHeroAndItsOwnerIsShownTheOtherAward()
+	{
+		try
+		{
+			BootOnMonday(DayOfWeek.Tuesday);
+			Assert.DoesNotContain("text_DailyNumber1: X2", P6Play.Screen());
+			P6Play.Tap("UI Root/DailyLogPanel/Invoke_GetTodayAward");
+			Assert.Contains("AwardNumber: 图图爸爸碎片X10", P6Play.Screen());
+			Assert.Equal(10, (int)GameRunningData.m_pIns.CollectionManager.PersistantCollectionMap[StudyItemType.FatherChip].ItemCount);
+
+			GameRunningData.m_pIns.LoadedHeroInfoMap[GameLogicNew.RoleLogicNew.HeroType.TTFather].RoleRunningInfoObj.ChangeState(HERO_STATE.ACTIVE);
+			// 拥有图图爸爸：当天显示的是梦想起航 X2
+			DailyLogPanel.m_pIns.ShowDailyLog();
+			Assert.Contains("text_DailyNumber1: X2", P6Play.Screen());
+			P6Play.NoErrors();
 		}
 		finally
 		{

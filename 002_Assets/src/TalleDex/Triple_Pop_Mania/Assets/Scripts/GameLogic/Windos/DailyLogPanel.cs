@@ -295,7 +295,7 @@ public class DailyLogPanel : BaseWin
         IList<int> tHeroTypeList = RolePropertyManager.m_pIns.GetHeroTypeByChipType( tStudyItemType );
         for( int i = 0 ; i < tHeroTypeList.Count ; ++i )
         {
-            if( HERO_STATE.UNLOCK != GameRunningData.m_pIns.LoadedHeroInfoMap[ tHeroTypeList[i] ].RoleRunningInfoObj.HeroState )
+            if( HERO_STATE.UNLOCK == GameRunningData.m_pIns.LoadedHeroInfoMap[ tHeroTypeList[i] ].RoleRunningInfoObj.HeroState )
             {
                 tState = true;
                 break;
