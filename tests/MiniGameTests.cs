@@ -40,6 +40,29 @@ public class MiniGameTests
 		finally { Program.Stop(); }
 	}
 
+	// The quiz box holds the chips of the heroes (壮壮, 小美) that the player still lacks; six draws, then two, cannot unlock one before its box is picked (40 and 50 chips).
+	[Fact]
+	public void TheQuizBoxGivesTheChipsOfTheHeroesThePlayerStillLacks()
+	{
+		Start();
+		try
+		{
+			Tap("UI Root/InitPanel/Invoke_QuestionButton");
+			QuestionPanelLogic quiz = QuestionPanelLogic.m_pIns;
+			var drawn = new System.Collections.Generic.HashSet<string>();
+			for (int i = 0; i < 6; i++) { quiz.GetBoxItem(); drawn.Add(quiz.addRandomItemName.text); }
+			Assert.Subset(new System.Collections.Generic.HashSet<string> { "壮壮碎片", "小美碎片", "金币" }, drawn);
+			Assert.True(drawn.Contains("壮壮碎片") || drawn.Contains("小美碎片"));
+
+			GameRunningData.m_pIns.LoadedHeroInfoMap[QuestionPanelLogic.RoleChipType1].RoleRunningInfoObj.ChangeState(HERO_STATE.ACTIVE);
+			drawn.Clear();
+			for (int i = 0; i < 2; i++) { quiz.GetBoxItem(); drawn.Add(quiz.addRandomItemName.text); }
+			Assert.Subset(new System.Collections.Generic.HashSet<string> { "小美碎片", "金币", "宝石" }, drawn);
+			Assert.True(Errors.Count == 0, string.Join("\n", Errors));
+		}
+		finally { Program.Stop(); }
+	}
+
 	[Fact]
 	public void TheChildsRewardSlotListsTheChildsRewardsSpinsAndShowsTheDrawnOne()
 	{
