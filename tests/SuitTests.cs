@@ -123,6 +123,29 @@ public class SuitTests
 	}
 
 	[Fact]
+	public void ASuitGotByAConditionIsOfferedForItsGemPriceAndNotGivenAwayWithoutGems()
+	{
+		var exceptions = OpenCharacterPanel();
+		try
+		{
+			// 博士装（通关第1关获得）：预览后点购买
+			CharacterPanelLogic.m_pIns.SelectSon();
+			SuitPreviewLogic.m_pIns.DressThisSuit(HeroType.TuTu, CLOTH_INDEX_TYPE.SECOND);
+			Assert.True(Program.Command("tap UI Root/SuitCharacterPanel/Invoke_CharacterPanelBuySuitBtn", Console.Out));
+			Program.Wait(0.1f);
+			string screen = HomeTests.Screen();
+			Assert.Contains("SuitNameTxt: 图图·博士装", screen);
+			Assert.Contains("PriceTxt: x150", screen);
+			Assert.Contains("NotEnoughTxt: 宝石不足，是否花费￥20 购买150宝石", screen);
+			Assert.True(Program.Command("tap UI Root/PopPackage/BuyNewSuitTip(Clone)/Invoke_BuyNewSuit", Console.Out));
+			Program.Wait(0.2f);
+			Assert.False(Singleton<SuitManager>.Instance.SuitIsUnlock(HeroType.TuTu, CLOTH_INDEX_TYPE.SECOND));
+			Assert.Empty(exceptions);
+		}
+		finally { Program.Stop(); }
+	}
+
+	[Fact]
 	public void BuyingAHeroWithEnoughGemsSelectsItAndWithoutGemsOffersAGemPack()
 	{
 		var exceptions = OpenCharacterPanel();
