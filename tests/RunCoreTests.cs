@@ -34,6 +34,33 @@ public class RunCoreTests
 	}
 
 	[Fact]
+	public void TheFirstRoadOfARunHoldsEachKindOfObjectItsRowsListAndItsSceneTriggerSetsTheLook()
+	{
+		try
+		{
+			StartEndlessRun();
+			// 第一条雪地路块：金币、障碍、路边怪、学习物品、道具（四叶草）、四种机关、场景触发、装饰、多层路段、弯路
+			GameObject road = SceneBuilder.m_pIns.m_CurrentRoad.m_Obj;
+			foreach (System.Type kind in new[] { typeof(Coin), typeof(RoadMonsterTypeBase), typeof(StudyItem), typeof(Item_Trigger), typeof(AccelerateTrick), typeof(BounceTrick), typeof(MudTrp), typeof(DecelerateTrick), typeof(RoadOrnamentalBase) })
+				Assert.True(road.GetComponentInChildren(kind) != null, kind.Name);
+			Assert.Equal((int)SceneItemType.Lottery, road.GetComponentInChildren<Item_Trigger>().ItemType);
+			string parts = string.Join(" ", System.Array.ConvertAll(road.GetComponentsInChildren<Transform>(), _t => _t.name));
+			foreach (string part in new[] { "Snowball_big(Clone)", "TRIGGER_ENTER_SNOW(Clone)", "407_SNOW_LEFT(Clone)", "Bend2(Clone)" })
+				Assert.Contains(part, parts);
+
+			// 主角跑进场景触发块：换成雪地的样子
+			Assert.NotEqual(SceneType.Normal, ConditionController.m_pIns.CurSceneType);
+			RoleControl.m_pIns.SendMessage("OnTriggerEnter", road.transform.Find("TRIGGER_ENTER_SNOW(Clone)/Trigger").GetComponent<Collider>());
+			Assert.Equal(SceneType.Normal, ConditionController.m_pIns.CurSceneType);
+			P6Play.NoErrors();
+		}
+		finally
+		{
+			P6Play.Stop();
+		}
+	}
+
+	[Fact]
 	public void AGullyBeforeASectionLengthensTheRoadAndBelongsToThatSection()
 	{
 		RoadInfo road = new RoadInfo(new RoadIndexData { Id = 1, ComplexSectionType = "1,2;-100,6;1,1" });
