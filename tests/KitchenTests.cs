@@ -112,7 +112,7 @@ public class KitchenTests
 		{
 			Tap("UI Root/panKitchen/_btnCookNew");
 			Tap("UI Root/panCreateFood/_btnCreateFood");
-			Tap("UI Root/panKitchen/_btnNowFinish");
+			Tap("UI Root/panKitchen/_conCreating/_btnNowFinish");
 			Tap("UI Root/panKitchen/_btnCover");
 			Program.Wait(1f);
 			Tap("UI Root/panCookFinished/_btnSell");
