@@ -89,6 +89,8 @@ public class KitchenTests
 			Tap("UI Root/panKitchen/_btnAddSpeed");
 			Assert.Equal(finish.AddSeconds(-1), Cook.GetCreateFoodInfo(Stove1).GetFinishTime());
 			Assert.Equal("-1S", Label("UI Root/panKitchen/_conAddSpeedEff/_addSpeedEff"));
+			Tap("UI Root/panKitchen/_btnAddSpeed");
+			Assert.Equal(finish.AddSeconds(-2), Cook.GetCreateFoodInfo(Stove1).GetFinishTime());
 
 			int gems = GameRunningData.m_pIns.CurrencyInfoMap[CURRENCY_TYPE.GEM].CurrencyValue;
 			Tap("UI Root/panKitchen/_btnNowFinish");
