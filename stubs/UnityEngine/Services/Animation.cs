@@ -63,6 +63,7 @@ namespace UnityEngine
 	public class Animation : Behaviour
 	{
 		readonly List<AnimationState> states = new List<AnimationState>();
+		List<AnimationClip> clips = new List<AnimationClip>(); // the clips it holds, which a copy (Instantiate) keeps as Unity's serialized clip list
 		AnimationClip defaultClip;
 
 		public AnimationClip clip
@@ -84,7 +85,9 @@ namespace UnityEngine
 		AnimationState Find(string name)
 		{
 			foreach (AnimationState s in states) if (s.name == name) return s;
-			return null;
+			AnimationClip c = clips.Find(_c => _c.name == name);
+			if (c != null) states.Add(new AnimationState { name = name, clip = c });
+			return c != null ? states[states.Count - 1] : null;
 		}
 
 		public void AddClip(AnimationClip clip, string newName)
@@ -92,10 +95,11 @@ namespace UnityEngine
 			AnimationState s = Find(newName);
 			if (s == null) { s = new AnimationState { name = newName }; states.Add(s); }
 			s.clip = clip;
+			if (!clips.Contains(clip)) clips.Add(clip);
 		}
 
 		public AnimationClip GetClip(string name) { AnimationState s = Find(name); return s != null ? s.clip : null; }
-		public int GetClipCount() => states.Count;
+		public int GetClipCount() => clips.Count;
 
 		public bool isPlaying { get { foreach (AnimationState s in states) if (s.isPlaying) return true; return false; } }
 		public bool IsPlaying(string name) { AnimationState s = Find(name); return s != null && s.isPlaying; }
