@@ -50,6 +50,13 @@ public class TrickTests : IClassFixture<RoleSelectTests.Booted>
 		Assert.Equal(10f, hero.m_runSpeed);
 		Assert.False(BounceTrickLogic.m_pIns.BInBounceState);
 
+		// A de-bounce pad bounces the hero too, and plays its own animation.
+		BounceTrick pad = (BounceTrick)UnityEngine.Object.Instantiate(PrefabInterface.m_pIns.DeBounceTrickPrefab);
+		hero.gameObject.SendMessage("OnTriggerEnter", pad.GetComponent<Collider>());
+		Assert.True(BounceTrickLogic.m_pIns.BInBounceState);
+		BounceTrickLogic.m_pIns.StopBounce();
+		HomeTests.NoException();
+
 		MudTrp mud = (MudTrp)UnityEngine.Object.Instantiate(PrefabInterface.m_pIns.MudTrickPrefab);
 		mud.Init(TrickConfig.Instance.MudTrickInfoMap[MudTrpType.MudTrp2]);
 		hero.gameObject.SendMessage("OnTriggerEnter", mud.GetComponent<Collider>());
