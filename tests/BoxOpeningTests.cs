@@ -75,16 +75,16 @@ public class BoxOpeningTests
 			Assert.Equal(gold + 300, Gold);
 			Assert.Equal(2, (int)GameRunningData.m_pIns.CollectionManager.PersistantCollectionMap[StudyItemType.LANTERN].ItemCount);
 
-			//开箱动画、翻牌动画的事件
-			box.AcceptFirstAward();
-			box.ShowAward();
+			//箱子出现、翻牌的动画播完（动画事件）才亮出第一件奖品，之前的点击不算
+			Tap("OpenBoxPanel/Invoke_ClickAcceptNext");
+			Program.Wait(1.5f);
 			Assert.Equal("金币", Label("OpenBoxPanel/awardName"));
 			Assert.Equal("+300", Label("OpenBoxPanel/awardNumber"));
 			Assert.Equal((gold + 300).ToString(), Label("OpenBoxPanel/itemNumber"));
 			Assert.Equal("1", Label("OpenBoxPanel/lastNumber"));
 
 			Tap("OpenBoxPanel/Invoke_ClickAcceptNext");
-			box.ShowAward();
+			Program.Wait(0.5f);
 			Assert.Equal("小萝卜", Label("OpenBoxPanel/awardName"));
 			Assert.Equal("0", Label("OpenBoxPanel/lastNumber"));
 			Tap("OpenBoxPanel/Invoke_ClickAcceptNext");
