@@ -151,6 +151,43 @@ public class PKTests
 	}
 
 	[Fact]
+	public void ALostRaceEndsWithItsPrizesTakenAndTheNextRaceStartsWithTheRivalReset()
+	{
+		OpenPKEntranceAfterLottery();
+		try
+		{
+			GameRunningData.m_pIns.AcceptReward(ChipType.Coin, 500);
+			Tap("UI Root/PKEntrancePanel/RoomInfo1/Invoke_EnterThisRoom");
+			Tap("UI Root/PKTreeViewPanel/Invoke_StartPKGame");
+			CharacterPanelLogic.m_pIns.SelectSon();
+			Tap("UI Root/CharacterPanel/Invoke_StartGame");
+			Tap("UI Root/ItemBeginPanel/Invoke_StartGame");
+			Assert.Equal(PANEL_NAME.MAIN_PANEL, UILogic.m_pIns.CurPanelName);
+
+			// The rival reaches the line first, as the race reports its position.
+			PKProgressbar.m_pIns.UpdateNPCPos(new Vector3(0, 0, PKRunningLogic.m_pIns.EndPointDis));
+			Tap("UI Root/PopPackage/PKEndTip(Clone)/Invoke_PKGameOverOK");
+			Tap("UI Root/PKContrastPanel/Invoke_Continue");
+			Assert.Equal("X100", PKLoseOrGiveUpPanelLogic.m_pIns.TournamentAwardTxt[0].text);
+			Tap("UI Root/PKLoseOrGiveUpPanel/Invoke_RestartPK");
+			Assert.Equal(PANEL_NAME.PKENTERANCEPANEL, UILogic.m_pIns.CurPanelName);
+			Assert.Equal(600, (int)GameRunningData.m_pIns.CurrencyInfoMap[CURRENCY_TYPE.GOLD].CurrencyValue);
+
+			// Room 1 is free once a day: the next race there costs its fee.
+			Tap("UI Root/PKEntrancePanel/RoomInfo1/Invoke_EnterThisRoom");
+			Tap("UI Root/PKTreeViewPanel/Invoke_StartPKGame");
+			CharacterPanelLogic.m_pIns.SelectSon();
+			Tap("UI Root/CharacterPanel/Invoke_StartGame");
+			Tap("UI Root/ItemBeginPanel/Invoke_StartGame");
+			Assert.Equal(PANEL_NAME.MAIN_PANEL, UILogic.m_pIns.CurPanelName);
+			Assert.Equal(GAME_MODE.PK_MODE, Singleton<GameModeControl>.Instance.CurGameMode);
+			Assert.Equal(100, (int)GameRunningData.m_pIns.CurrencyInfoMap[CURRENCY_TYPE.GOLD].CurrencyValue);
+			Assert.Equal(0, (int)Assert.Single(PKLogic.m_pIns.NPCLst).CurStatisticsInfo.Length);
+		}
+		finally { Program.Stop(); }
+	}
+
+	[Fact]
 	public void AGoldTicketSpinsTheGoldWheelUntilTheServersPrizeShows()
 	{
 		OpenPKEntrance();
