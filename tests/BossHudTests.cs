@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 using static P3Play;
 
-// The chasing boss's head-up display, and the chest monsters' table.
+// The chasing boss's head-up display, its fight in an endless run and the chest monster it sends, and the chest monsters' table.
 public class BossHudTests
 {
 	[Fact]
@@ -28,9 +28,55 @@ public class BossHudTests
 			Assert.Equal(2.5f, hud.HPSprite.transform.parent.localScale.x);
 			hud.ShowHP(0f, 1f);
 			Assert.False(hud.HPSprite.transform.parent.gameObject.activeSelf);
+			Assert.True(hud.gameObject.activeSelf);
+			ChestMonsterViewLogic.m_pIns.HideHP();
+			Assert.True(ChestMonsterViewLogic.m_pIns.gameObject.activeSelf);
 			Assert.True(Errors.Count == 0, string.Join("\n", Errors));
 		}
 		finally { Program.Stop(); }
+	}
+
+	// The hero's weapon hitting the boss or the chest monster: the collision the engine would send.
+	static void Hit(Collider _target)
+	{
+		RoleControl.m_pIns.DispatchCommand(ROLE_ACTION.ACTION_ATTACK);
+		Object.FindObjectOfType<Weapon>().SendMessage("OnCollisionEnter", new Collision { collider = _target });
+		Engine.Step();
+	}
+
+	[Fact]
+	public void TheEndlessBossHitDropsItsRewardThrowsBombsAndAtItsDeathSendsTheChestMonster()
+	{
+		RunTests.InEndlessRun(() =>
+		{
+			RunTests.WaitForTheStart();
+			// The boss catches up (its own steps once the run has covered its distance); the camera shows it, then the run goes on.
+			BossLogic boss = BossLogicManager.m_pIns.CurBossLogic;
+			boss.StartAppear();
+			boss.Appear();
+			Assert.True(Engine.RunUntil(() => !GameUIController.m_pIns.m_PauseGame, 5f));
+			boss.RealAppear();
+
+			float hp = boss.CurHP;
+			Hit(DeathControl.m_pIns.GetComponent<Collider>());
+			Assert.True(boss.CurHP < hp);
+			Assert.StartsWith("-", BossViewLogic.m_pIns.HPTipTxt.text);
+			Assert.Contains(BossLogicManager.m_pIns.RewardPrefabLst, _reward => GameObject.Find(_reward.name + "(Clone)") != null);
+			BossAttackInfoManager.m_pIns.innerCallAttack(0.3f);
+			Engine.Run(0.6f);
+			Assert.NotNull(Object.FindObjectOfType<BossWeapon>());
+
+			boss.BeAttack((int)boss.AllHP * 2);
+			Assert.Equal(BossLogic.BossStatus.Dead, boss.BStatus);
+			ChestMonsterLogic chest = ChestMonsterLogicManager.m_pIns.CurChestMonsterLogic;
+			chest.DriveStartAppear(400f);
+			Engine.Step();
+			Assert.Equal(ChestMonsterState.ConstantRate, chest.CurState);
+			Assert.True(ChestMonsterViewLogic.m_pIns.HPSprite.transform.parent.gameObject.activeSelf);
+			for (int i = 0; i < 20 && chest.CurState != ChestMonsterState.Dead; i++) Hit(ChestMonsterLogicManager.m_pIns.GetComponent<Collider>());
+			Assert.Equal(ChestMonsterState.Dead, chest.CurState);
+			Assert.False(ChestMonsterViewLogic.m_pIns.HPSprite.transform.parent.gameObject.activeSelf);
+		});
 	}
 
 	[Fact]
