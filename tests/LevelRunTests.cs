@@ -103,4 +103,32 @@ public class LevelRunTests
 			Assert.True(LevelChoicePanelLogic.m_pIns.CurBoxPanelLogic.BoxColumn[0].HaveBox);
 		});
 	}
+
+	[Fact]
+	public void TheSixthLevelsWolfComesAfterItsWarningWithItsHpBarAndTheBossTimer()
+	{
+		SettingsTests.ReturningPlayer();
+		LocalInfoLogic.m_pIns.SetInt("LevelProgress", 5);
+		for (int i = 1; i <= 5; i++) LocalInfoLogic.m_pIns.SetInt("Lv_" + i + "_LevelStar", (int)STAR_TYPE.STAR_1);
+		Play(() =>
+		{
+			HomeTests.BootToHome();
+			RunTests.Tap("UI Root/InitPanel/Invoke_CharacterPanel");
+			CharacterPanelLogic.m_pIns.SelectSon();
+			RunTests.Tap("UI Root/CharacterPanel/Invoke_StartGame");
+			RunTests.Tap("UI Root/LevelChoicePanel/LittlePoint10/BearBox(Clone)/Invoke_Click");
+			RunTests.Tap("UI Root/LevelChoicePanel/LevelRoot6/LevelBtn(Clone)/Invoke_ChoiceThisLevel");
+			RunTests.Tap("UI Root/LevelInfoPanel/Invoke_StartGame");
+			Talk(() => !GameUIController.m_pIns.m_PauseGame);
+
+			// The run reaches the boss's distance (100 m): a warning, then the wolf.
+			RoleRunLogic.m_pIns.CurStatisticsInfo.Length = 100;
+			Assert.True(Engine.RunUntil(() => LevelBossManager.Instance.CurLevelBoss != null, 3f));
+			Character wolf = LevelBossManager.Instance.CurLevelBoss;
+			Assert.Equal("LevelBoss_Wolf", wolf.AnimaCtrl.name);
+			Assert.True(Engine.RunUntil(() => HomeTests.Screen().Contains("bossTimeTxt: 120s"), 2f));
+			Assert.True(wolf.CharacterHeadCtrl.HealthSlider.gameObject.activeSelf);
+			Assert.Equal(800, wolf.CurHealth);
+		});
+	}
 }
