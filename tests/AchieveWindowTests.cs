@@ -6,7 +6,7 @@ using Xunit;
 // The achievement window (WAchieveWindow): nine targets a stage, a reached one claimed once, all nine raise the stage.
 public class AchieveWindowTests
 {
-	static void Tap(string path) { Assert.True(Program.Command("tap " + path, Console.Out), path); Program.Wait(0.1f); }
+	static void Tap(string path) { TestSupport.Tap(path); Program.Wait(0.1f); }
 	static int Gems { get { return GameRunningData.m_pIns.CurrencyInfoMap[CURRENCY_TYPE.GEM].CurrencyValue; } }
 	const string window = "UI Root/panAchieveWindow/";
 	static bool Shown(string _path) { return GameObject.Find("UI Root/panAchieveWindow").transform.Find(_path).gameObject.activeSelf; }

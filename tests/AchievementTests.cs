@@ -26,7 +26,7 @@ public class AchievementTests
 			achievements.ReceiveRewards(AchieveType.Achieve_Anser_Correct, 0, paid.Add);
 			Program.Wait(0.2f);
 			Assert.Empty(paid);
-			Assert.True(Program.Command("tap UI Root/PopPackage/panReceiveReward(Clone)/_btnConfirm", Console.Out));
+			TestSupport.Tap("UI Root/PopPackage/panReceiveReward(Clone)/_btnConfirm");
 			Program.Wait(0.2f);
 			Assert.Equal(ChipType.Gem, Assert.Single(paid));
 			Assert.Equal(gems + 5, (int)GameRunningData.m_pIns.CurrencyInfoMap[CURRENCY_TYPE.GEM].CurrencyValue);

@@ -7,7 +7,7 @@ using Xunit;
 // (OpenBoxPanelLogic), and the star box (DailyBoxViewStar).
 public class BoxOpeningTests
 {
-	static void Tap(string path) { Assert.True(Program.Command("tap " + path, Console.Out), path); Program.Wait(0.1f); }
+	static void Tap(string path) { TestSupport.Tap(path); Program.Wait(0.1f); }
 	static int Gold { get { return GameRunningData.m_pIns.CurrencyInfoMap[CURRENCY_TYPE.GOLD].CurrencyValue; } }
 	static Transform Find(string _path) { return GameObject.Find("UI Root").transform.Find(_path); }
 	static string Label(string _path) { return Find(_path).GetComponent<UILabel>().text; }

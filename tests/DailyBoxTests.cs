@@ -26,7 +26,7 @@ public class DailyBoxTests
 
 	static string Screen() { var o = new System.IO.StringWriter(); Program.Show(o); return o.ToString(); }
 
-	static void Tap(string path) { Assert.True(Program.Command("tap " + path, Console.Out)); Program.Wait(0.1f); }
+	static void Tap(string path) { TestSupport.Tap(path); Program.Wait(0.1f); }
 
 	[Fact]
 	public void TheFreeBoxIsReadyAtTheFirstVisitOpensOnceAndThenTellsHowOftenItComes()

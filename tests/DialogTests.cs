@@ -26,7 +26,7 @@ public class DialogTests
 			Program.Wait(0.1f);
 			Assert.Equal("这一关的路上有好多鸡蛋和牛奶。", Text());
 			Assert.Equal("Dialog_Son1", Portrait());
-			Assert.True(Program.Command("tap UI Root/DialogManager/Dialog(Clone)/Mask", Console.Out));
+			TestSupport.Tap("UI Root/DialogManager/Dialog(Clone)/Mask");
 			Program.Wait(0.1f);
 			Assert.Equal("收集起来，回家给你做番茄炒蛋。", Text());
 			Assert.Equal("Dialog_Mother", Portrait());

@@ -15,7 +15,7 @@ public class GiftCountdownTests
 		HomeTests.BootToHome();
 		try
 		{
-			Assert.True(Program.Command("tap UI Root/InitPanel/Invoke_CharacterPanel", Console.Out));
+			TestSupport.Tap("UI Root/InitPanel/Invoke_CharacterPanel");
 			CharacterPanelLogic panel = CharacterPanelLogic.m_pIns;
 			panel.UpdateSummerPackageShow(true);
 			GameObject button = (GameObject)Field(panel, "summerPackageObj");

@@ -9,9 +9,7 @@ public class GrandPrixTests
 {
 	static void Tap(string path)
 	{
-		var o = new StringWriter();
-		Program.Command("tap " + path, o);
-		Assert.True(o.ToString().Length == 0, o.ToString());
+		TestSupport.Tap(path);
 		Program.Wait(0.3f);
 	}
 

@@ -32,7 +32,7 @@ public class HomeTests
 	internal static void NoException() { Assert.True(exceptions.Count == 0, string.Join("\n", exceptions)); }
 	internal static void ForgetExceptions() { exceptions.Clear(); }
 
-	static void Tap(string path) { Assert.True(Program.Command("tap " + path, Console.Out)); Program.Wait(0.1f); }
+	static void Tap(string path) { TestSupport.Tap(path); Program.Wait(0.1f); }
 
 	internal static string Screen() { var o = new System.IO.StringWriter(); Program.Show(o); return o.ToString(); }
 

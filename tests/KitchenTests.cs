@@ -7,7 +7,7 @@ using Xunit;
 // finishing it with gems, opening the lid, selling the dish, and the food shop that takes the food coins.
 public class KitchenTests
 {
-	static void Tap(string path) { Assert.True(Program.Command("tap " + path, Console.Out), path); Program.Wait(0.2f); }
+	static void Tap(string path) { TestSupport.Tap(path); Program.Wait(0.2f); }
 
 	// A returning player at home, holding the given rewards, with the kitchen open; the body runs there and must log no exception.
 	static void InKitchen(Action body, params KeyValuePair<ChipType, int>[] rewards)

@@ -6,7 +6,7 @@ using Xunit;
 // Level mode around the runs: the level map (LevelChoicePanelLogic), the judge of a level's end (LevelFinishLogic), the in-level items (LevelIBItemManager) and box contents.
 public class LevelMapTests
 {
-	static void Tap(string path) { Assert.True(Program.Command("tap " + path, Console.Out)); Program.Wait(0.2f); }
+	static void Tap(string path) { TestSupport.Tap(path); Program.Wait(0.2f); }
 
 	[Fact]
 	public void TheMapOpensTheLevelAfterTheLastStarredOneOnceTheNewOrnamentIsCollected()

@@ -39,7 +39,7 @@ public class LevelRecordTests
 			Assert.Equal(1, LocalInfoLogic.m_pIns.GetInt("BearBox2", 0));
 			Program.Wait(2f);
 			Assert.True(UnityEngine.Object.FindObjectOfType<MarsTip>().gameObject.activeSelf);
-			UICamera.Click(bear.transform.Find("Invoke_BoxClick").gameObject);
+			Assert.True(UICamera.Click(bear.transform.Find("Invoke_BoxClick").gameObject));
 			Assert.Equal(gold + 500, Gold);
 		}, PassedTwoLevels);
 	}

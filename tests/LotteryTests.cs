@@ -26,7 +26,7 @@ public class LotteryTests
 		UILogic.m_pIns.BringIn(PANEL_NAME.MAIN_PANEL);
 		Program.Wait(0.1f);
 		exceptions.Clear();
-		Assert.True(Program.Command("tap UI Root/MainPanel/Invoke_ResurrectNoReturn", Console.Out));
+		TestSupport.Tap("UI Root/MainPanel/Invoke_ResurrectNoReturn");
 		Assert.True(LotteryView.m_pIns.gameObject.activeInHierarchy);
 		Assert.False(MainPanelLogic.m_pIns.gameObject.activeSelf);
 		return LotteryView.m_pIns;
@@ -45,7 +45,7 @@ public class LotteryTests
 			Assert.Equal("X1", slot.LotteryCountLeft.text);
 			Assert.Equal("正在抽奖，祝你好运！", slot.LotteryResultDesc.text);
 
-			Assert.True(Program.Command("tap UI Root/LotteryPanel/Invoke_End_Lottery_Anim", Console.Out));
+			TestSupport.Tap("UI Root/LotteryPanel/Invoke_End_Lottery_Anim");
 			LotteryItemType won = slot.m_SpinResult;
 			Assert.NotEqual(LotteryItemType.Revive, won);
 			Engine.Run(0.6f);
@@ -71,13 +71,13 @@ public class LotteryTests
 		try
 		{
 			Engine.Run(2.1f);
-			Assert.True(Program.Command("tap UI Root/LotteryPanel/Invoke_SlotAll", Console.Out));
+			TestSupport.Tap("UI Root/LotteryPanel/Invoke_SlotAll");
 			Assert.Equal(0, (int)LotteryManager.m_pIns.LRunningData.LotteryCount);
 			Assert.True(GameObject.Find("UI Root/LotteryPanel/ExistRewardDialog").activeSelf);
 			string screen = Screen();
 			Assert.True(screen.Contains("NameTxt: ") && screen.Contains("CountDescTxt: "), screen);
 
-			Assert.True(Program.Command("tap UI Root/LotteryPanel/Invoke_CloseLotteryAllPanel", Console.Out));
+			TestSupport.Tap("UI Root/LotteryPanel/Invoke_CloseLotteryAllPanel");
 			Assert.False(slot.gameObject.activeInHierarchy);
 			Assert.True(exceptions.Count == 0, string.Join("\n", exceptions));
 		}

@@ -76,7 +76,7 @@ public class MoneyTests
 			Program.Wait(0.1f);
 			Assert.True(tip.Time1.gameObject.activeSelf);
 			Assert.Equal("1", tip.first1.text);
-			UICamera.Click(tip.transform.Find("Invoke_GetMoreCoinCandyAdv").gameObject);
+			Assert.True(UICamera.Click(tip.transform.Find("Invoke_GetMoreCoinCandyAdv").gameObject));
 			Program.Wait(0.2f);
 			Assert.Equal(before + 1000, Gold);
 			Assert.Equal(1, LocalInfoLogic.m_pIns.GetInt("Gold1000AdvTime", 0));

@@ -29,10 +29,7 @@ static class P3Play
 	// The click a player gives; fails with the screen when the object is not on it.
 	public static void Tap(string path)
 	{
-		var o = new StringWriter();
-		Program.Command("tap " + path, o);
-		if (o.ToString().Length > 0) Program.Show(o);
-		Assert.True(o.ToString().Length == 0, o.ToString());
+		TestSupport.Tap(path);
 		Program.Wait(0.1f);
 		Assert.True(Errors.Count == 0, path + ": " + string.Join("\n", Errors));
 	}

@@ -41,10 +41,7 @@ static class P6Play
 
 	public static void Tap(string path)
 	{
-		var o = new StringWriter();
-		Program.Command("tap " + path, o);
-		if (o.ToString().Length > 0) Program.Show(o);
-		Assert.True(o.ToString().Length == 0, o.ToString());
+		TestSupport.Tap(path);
 		NoErrors(path);
 	}
 

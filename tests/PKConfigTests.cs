@@ -76,24 +76,24 @@ public class PKConfigTests
 		HomeTests.BootToHome();
 		try
 		{
-			Assert.True(Program.Command("tap UI Root/InitPanel/Invoke_ShowPK", Console.Out));
+			TestSupport.Tap("UI Root/InitPanel/Invoke_ShowPK");
 			Program.Wait(0.3f);
-			Assert.True(Program.Command("tap UI Root/RegistPanel/Invoke_Regist", Console.Out));
+			TestSupport.Tap("UI Root/RegistPanel/Invoke_Regist");
 			Program.Wait(0.5f);
 			Assert.Equal(PANEL_NAME.PKENTERANCEPANEL, UILogic.m_pIns.CurPanelName);
-			Assert.True(Program.Command("tap UI Root/PKEntrancePanel/Invoke_EnterPKLottery", Console.Out));
+			TestSupport.Tap("UI Root/PKEntrancePanel/Invoke_EnterPKLottery");
 			Program.Wait(0.2f);
 			PKLotteryPanel wheel = PKLotteryPanel.m_pIns;
 			CurrencyTypeValuePair gems = GameRunningData.m_pIns.CurrencyInfoMap[CURRENCY_TYPE.GEM];
 			Assert.Equal(-1, Singleton<PKLotteryManager>.Instance.CanPKLotteryOnce(TICKET_TYPE.Au));
 
-			Assert.True(Program.Command("tap UI Root/PKLotteryPanel/Invoke_Lottery", Console.Out));
+			TestSupport.Tap("UI Root/PKLotteryPanel/Invoke_Lottery");
 			Program.Wait(0.2f);
 			Assert.Contains("NeedDesc: 奖券不足", HomeTests.Screen());
 			Assert.True(wheel.CanClick);
 
 			GameRunningData.m_pIns.UpdateGem(100);
-			Assert.True(Program.Command("tap UI Root/PKLotteryPanel/Invoke_Lottery", Console.Out));
+			TestSupport.Tap("UI Root/PKLotteryPanel/Invoke_Lottery");
 			Program.Wait(0.2f);
 			Assert.False(wheel.CanClick);
 			Assert.Equal(100 - (int)TICKET_TYPE.Au.GetTicketPrice().CurrencyValue, (int)gems.CurrencyValue);

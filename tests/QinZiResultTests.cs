@@ -24,8 +24,8 @@ public class QinZiResultTests
 			for (int i = 0; i < 50 && !(Singleton<ServerTimeManager>.Instance.TickEnable && !Singleton<DailyLogLogic>.Instance.NeedPopup); i++) Program.Wait(0.1f);
 			UILogic.m_pIns.BringIn(PANEL_NAME.INIT_PANEL);
 			Program.Wait(0.1f);
-			Assert.True(Program.Command("tap UI Root/InitPanel/Invoke_StartQinZi", Console.Out));
-			Assert.True(Program.Command("tap UI Root/QinZiPanel/Invoke_StartQinZiGame", Console.Out));
+			TestSupport.Tap("UI Root/InitPanel/Invoke_StartQinZi");
+			TestSupport.Tap("UI Root/QinZiPanel/Invoke_StartQinZiGame");
 			exceptions.Clear();
 
 			// Both runs are over: the child (TuTu) reached the same result as his father in a shorter run.
@@ -53,7 +53,7 @@ public class QinZiResultTests
 			Engine.Run(0.8f);
 			Assert.Equal(before + 2, panel.childCount);
 
-			Assert.True(Program.Command("tap UI Root/QinZiResultPanel/Invoke_StartQinZiLottory", Console.Out));
+			TestSupport.Tap("UI Root/QinZiResultPanel/Invoke_StartQinZiLottory");
 			Assert.True(UILogic.m_pIns.GetQZLotteryPanel().activeSelf);
 			Assert.False(tutu.activeSelf || dad.activeSelf);
 			Assert.True(exceptions.Count == 0, string.Join("\n", exceptions));

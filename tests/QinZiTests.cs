@@ -4,7 +4,7 @@ using Xunit;
 // The parent-child mode (QinZiPanelLogic with QinZiLogic): rules, the drawn goal, the return button and the result of two runs.
 public class QinZiTests
 {
-	static void Tap(string path) { Assert.True(Program.Command("tap " + path, Console.Out)); Program.Wait(0.2f); }
+	static void Tap(string path) { TestSupport.Tap(path); Program.Wait(0.2f); }
 
 	[Fact]
 	public void TheModeDrawsAGoalForTheFirstRunAndATieGoesToTheShorterRun()

@@ -23,7 +23,7 @@ public class QuizTests
 			int right = Array.FindIndex(quiz.PreWarQuesOptions, o => o.thisOptionIsRight);
 			Assert.Equal(question.QOptionInfo[0].Trim(), quiz.PreWarQuesOptions[right].OptionTxt.text.Trim());
 
-			Assert.True(Program.Command("tap UI Root/PreAnswerPanel/PreWarAnsPanel/Option" + (right + 1) + "/Invoke_ChoiceOption", Console.Out));
+			TestSupport.Tap("UI Root/PreAnswerPanel/PreWarAnsPanel/Option" + (right + 1) + "/Invoke_ChoiceOption");
 			Program.Wait(3.5f);
 			Assert.False(quiz.PreWarAnsPanel.activeSelf);
 			Assert.DoesNotContain("UI Root/PreAnswerPanel", HomeTests.Screen()); // the question and its options close with it
@@ -33,7 +33,7 @@ public class QuizTests
 			quiz.OnEnter(null);
 			Program.Wait(0.2f);
 			int wrong = Array.FindIndex(quiz.PreWarQuesOptions, o => !o.thisOptionIsRight && o.gameObject.activeSelf);
-			Assert.True(Program.Command("tap UI Root/PreAnswerPanel/PreWarAnsPanel/Option" + (wrong + 1) + "/Invoke_ChoiceOption", Console.Out));
+			TestSupport.Tap("UI Root/PreAnswerPanel/PreWarAnsPanel/Option" + (wrong + 1) + "/Invoke_ChoiceOption");
 			Program.Wait(3.5f);
 			Assert.Equal(-1, MagicBoxManager.m_pIns.MBRunningData.CurActiveMB);
 			Assert.Equal(1, GamePlayerPrefsData.Instance.PreWarAnswerChance);

@@ -20,7 +20,7 @@ public class RoleSelectTests : IClassFixture<RoleSelectTests.Booted>
 	static GameRunningData Data { get { return GameRunningData.m_pIns; } }
 	static CharacterPanelLogic Panel { get { return CharacterPanelLogic.m_pIns; } }
 
-	static void Tap(string path) { Assert.True(Program.Command("tap " + path, Console.Out)); Program.Wait(0.1f); }
+	static void Tap(string path) { TestSupport.Tap(path); Program.Wait(0.1f); }
 
 	// From the home screen into the endless mode's role screen, showing TuTu.
 	static void OpenRoleScreen()

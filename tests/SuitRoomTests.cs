@@ -6,7 +6,7 @@ using Xunit;
 // From the character panel: the fitting room (WFittingRoom) and the role's property rows on the upgrade panel (PropertyViewManager).
 public class SuitRoomTests
 {
-	static void Tap(string path) { Assert.True(Program.Command("tap " + path, Console.Out), path); Program.Wait(0.1f); }
+	static void Tap(string path) { TestSupport.Tap(path); Program.Wait(0.1f); }
 
 	// A returning player on the character panel, showing TuTu; no exception may be logged.
 	static void OnCharacterPanel(Action body)

@@ -110,12 +110,12 @@ public class SuitTests
 		{
 			SuitCharacterPanel panel = SuitCharacterPanel.m_pInstance;
 			panel.ShowBuyNewSuitPop(HeroType.TuTu, CLOTH_INDEX_TYPE.FOURTH);
-			Assert.True(Program.Command("tap UI Root/SuitCharacterPanel/Invoke_BuyNewSuitBtn", Console.Out));
+			TestSupport.Tap("UI Root/SuitCharacterPanel/Invoke_BuyNewSuitBtn");
 			Program.Wait(0.2f);
 			Assert.False(Singleton<SuitManager>.Instance.SuitIsUnlock(HeroType.TuTu, CLOTH_INDEX_TYPE.FOURTH));
 
 			GameRunningData.m_pIns.AcceptReward(ChipType.Gem, 1000);
-			Assert.True(Program.Command("tap UI Root/SuitCharacterPanel/Invoke_BuyNewSuitBtn", Console.Out));
+			TestSupport.Tap("UI Root/SuitCharacterPanel/Invoke_BuyNewSuitBtn");
 			Assert.Equal(1000 - 680, (int)Gems);
 			Assert.Equal((int)(CLOTH_INDEX_TYPE.FIRST | CLOTH_INDEX_TYPE.FOURTH), LocalInfoLogic.m_pIns.GetInt("1AllSuit", 0));
 			Assert.Equal(CLOTH_INDEX_TYPE.FOURTH, Singleton<SuitManager>.Instance.NowDressSuit(HeroType.TuTu));
@@ -133,13 +133,13 @@ public class SuitTests
 			// 博士装（通关第1关获得）：预览后点购买
 			CharacterPanelLogic.m_pIns.SelectSon();
 			SuitPreviewLogic.m_pIns.DressThisSuit(HeroType.TuTu, CLOTH_INDEX_TYPE.SECOND);
-			Assert.True(Program.Command("tap UI Root/SuitCharacterPanel/Invoke_CharacterPanelBuySuitBtn", Console.Out));
+			TestSupport.Tap("UI Root/SuitCharacterPanel/Invoke_CharacterPanelBuySuitBtn");
 			Program.Wait(0.1f);
 			string screen = HomeTests.Screen();
 			Assert.Contains("SuitNameTxt: 图图·博士装", screen);
 			Assert.Contains("PriceTxt: x150", screen);
 			Assert.Contains("NotEnoughTxt: 宝石不足，是否花费￥20 购买150宝石", screen);
-			Assert.True(Program.Command("tap UI Root/PopPackage/BuyNewSuitTip(Clone)/Invoke_BuyNewSuit", Console.Out));
+			TestSupport.Tap("UI Root/PopPackage/BuyNewSuitTip(Clone)/Invoke_BuyNewSuit");
 			Program.Wait(0.2f);
 			Assert.False(Singleton<SuitManager>.Instance.SuitIsUnlock(HeroType.TuTu, CLOTH_INDEX_TYPE.SECOND));
 			Assert.Empty(exceptions);

@@ -66,6 +66,15 @@ static class TestSupport
 		return false;
 	}
 
+	// The player's tap; fails, with the screen, when the path reaches no active object.
+	public static void Tap(string path)
+	{
+		var o = new StringWriter();
+		Program.Command("tap " + path, o);
+		if (o.ToString().Length > 0) Program.Show(o);
+		Assert.True(o.ToString().Length == 0, o.ToString());
+	}
+
 	// A second copy of a game singleton, built the way Singleton<T> builds one (private constructor), as the next start of the game would.
 	public static T NextStart<T>() where T : class { return (T)Activator.CreateInstance(typeof(T), true); }
 }

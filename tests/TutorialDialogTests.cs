@@ -12,9 +12,9 @@ public class TutorialDialogTests
 	// Two taps on the dialog: the first shows the whole line, the second goes on.
 	static void Next()
 	{
-		Assert.True(Program.Command("tap UI Root/DialogManager/Dialog(Clone)/Mask", Console.Out));
+		TestSupport.Tap("UI Root/DialogManager/Dialog(Clone)/Mask");
 		Program.Wait(0.1f);
-		Assert.True(Program.Command("tap UI Root/DialogManager/Dialog(Clone)/Mask", Console.Out));
+		TestSupport.Tap("UI Root/DialogManager/Dialog(Clone)/Mask");
 		Program.Wait(0.3f);
 	}
 

@@ -16,12 +16,12 @@ public class TutorialTests
 			Program.Wait(1f);
 			UILabel line = GameObject.Find("UI Root/DialogManager/Dialog(Clone)/Content").GetComponent<UILabel>();
 			Assert.StartsWith("爸爸妈", line.text);
-			UICamera.Click(GameObject.Find("UI Root/DialogManager/Dialog(Clone)/Mask"));
+			Assert.True(UICamera.Click(GameObject.Find("UI Root/DialogManager/Dialog(Clone)/Mask")));
 			Program.Wait(0.1f);
 			Assert.Equal("爸爸妈妈，今天我们去哪里玩呀？", line.text);
 			for (int i = 0; i < 40 && UILogic.m_pIns.CurPanelName != PANEL_NAME.MAIN_PANEL; i++)
 			{
-				UICamera.Click(GameObject.Find("UI Root/DialogManager/Dialog(Clone)/Mask"));
+				Assert.True(UICamera.Click(GameObject.Find("UI Root/DialogManager/Dialog(Clone)/Mask")));
 				Program.Wait(0.3f);
 			}
 			Assert.Equal(PANEL_NAME.MAIN_PANEL, UILogic.m_pIns.CurPanelName);

@@ -24,7 +24,7 @@ public class VipPanelTests
 			UILogic.m_pIns.BringIn(PANEL_NAME.INIT_PANEL);
 			Program.Wait(0.1f);
 			exceptions.Clear();
-			Assert.True(Program.Command("tap UI Root/InitPanel/Invoke_EnterVipSystemPanel", Console.Out));
+			TestSupport.Tap("UI Root/InitPanel/Invoke_EnterVipSystemPanel");
 			Assert.Equal(PANEL_NAME.VIPSYSTEM_PANEL, UILogic.m_pIns.CurPanelName);
 			VipSystemPanelLogic vip = VipSystemPanelLogic.m_pIns;
 			Assert.Equal(Singleton<GameRunningInfo>.Instance.ViplevelTagMap[0], vip.ViplevelLogoSprite.spriteName);
@@ -33,11 +33,11 @@ public class VipPanelTests
 			Assert.False(vip.VIpEffect_Objs[1].activeSelf);
 			Assert.Equal(20, PriceLabel(vip).fontSize);
 
-			Assert.True(Program.Command("tap UI Root/VIPInfoPannel/Invoke_Buy", Console.Out));
+			TestSupport.Tap("UI Root/VIPInfoPannel/Invoke_Buy");
 			Program.Wait(0.2f);
 			Assert.Equal(0, Singleton<VipRunningData>.Instance.CurVipLevel);
 
-			Assert.True(Program.Command("tap UI Root/VIPInfoPannel/Invoke_CloseVipinfoPanel", Console.Out));
+			TestSupport.Tap("UI Root/VIPInfoPannel/Invoke_CloseVipinfoPanel");
 			Assert.Equal(PANEL_NAME.INIT_PANEL, UILogic.m_pIns.CurPanelName);
 			Assert.False(vip.m_bIsVipInfoPanel);
 
