@@ -99,6 +99,14 @@ public class AccountRankTests
 			Assert.Equal(funny.CurRankSeasonInfo.RankName, GameObject.Find("UI Root/CurFunnyRankPanel/themeName").GetComponent<UILabel>().text);
 			Assert.Equal("暂无排名", GameObject.Find("UI Root/CurFunnyRankPanel/ownFunnyRankInfoObj/uRankTxt").GetComponent<UILabel>().text);
 
+			// The first season has no past one: the past list opens with the own row empty, and the list opens again after it.
+			Tap("UI Root/CurFunnyRankPanel/Invoke_ShowLastRankLst");
+			Assert.Equal("暂无排名", GameObject.Find("UI Root/CurFunnyRankPanel/ownFunnyRankInfoObj/uRankTxt").GetComponent<UILabel>().text);
+			Tap("UI Root/CurFunnyRankPanel/Invoke_Return");
+			Tap("UI Root/InitPanel/Invoke_EnterFunnyRankModel");
+			Program.Wait(0.5f);
+			Assert.Equal(PANEL_NAME.FUNNYRANKLST_PANEL, UILogic.m_pIns.CurPanelName);
+
 			Tap("UI Root/CurFunnyRankPanel/btnEvent");
 			Assert.Equal(PANEL_NAME.CHARACTER_PANEL, UILogic.m_pIns.CurPanelName);
 			Assert.True(funny.IsFromFunnyRankPanel);

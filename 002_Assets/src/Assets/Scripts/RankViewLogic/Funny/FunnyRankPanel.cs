@@ -44,6 +44,7 @@ public class FunnyRankPanel : RankPanel
         themeName.SetText(string.Empty);
         if (Singleton<FunnyRankLogic>.Instance.OwnCurRankInfo != null)
         {
+            Singleton<FunnyRankLogic>.Instance.IsCurFunnyRankLst = true;
             ownFunnyRankInfoObj.Init(Singleton<FunnyRankLogic>.Instance.OwnCurRankInfo);
         }
     }
