@@ -188,6 +188,37 @@ public class PKTests
 	}
 
 	[Fact]
+	public void ARaceGivenUpAtOnceIsReplayedForItsFeeAgainstTheSameRival()
+	{
+		OpenPKEntranceAfterLottery();
+		try
+		{
+			GameRunningData.m_pIns.AcceptReward(ChipType.Coin, 500);
+			Tap("UI Root/PKEntrancePanel/RoomInfo1/Invoke_EnterThisRoom");
+			Tap("UI Root/PKTreeViewPanel/Invoke_StartPKGame");
+			CharacterPanelLogic.m_pIns.SelectSon();
+			Tap("UI Root/CharacterPanel/Invoke_StartGame");
+			Tap("UI Root/ItemBeginPanel/Invoke_StartGame");
+			GameObject rival = Assert.Single(PKLogic.m_pIns.NPCLst).NPC4ThisTurn;
+
+			// Given up as soon as the race can be paused, while the rival still rides the start's paper plane, and replayed at once.
+			Assert.True(Engine.RunUntil(() => CameraFocus.GameStartTruly, 5f));
+			Tap("UI Root/MainPanel/Invoke_Return");
+			Tap("UI Root/PausePanel/Invoke_BringLastPanelIn");
+			Tap("UI Root/PopPackage/PKExitInGameTip(Clone)/Invoke_ExitInGamePopOK");
+			Tap("UI Root/PKLoseOrGiveUpPanel/Invoke_RestartThisTurn");
+			CharacterPanelLogic.m_pIns.SelectSon();
+			Tap("UI Root/CharacterPanel/Invoke_StartGame");
+			Tap("UI Root/ItemBeginPanel/Invoke_StartGame");
+			Assert.Equal(PANEL_NAME.MAIN_PANEL, UILogic.m_pIns.CurPanelName);
+			Assert.Equal(300, (int)GameRunningData.m_pIns.CurrencyInfoMap[CURRENCY_TYPE.GOLD].CurrencyValue);
+			Assert.Same(rival, Assert.Single(PKLogic.m_pIns.NPCLst).NPC4ThisTurn);
+			Assert.True(rival.activeInHierarchy);
+		}
+		finally { Program.Stop(); }
+	}
+
+	[Fact]
 	public void AGoldTicketSpinsTheGoldWheelUntilTheServersPrizeShows()
 	{
 		OpenPKEntrance();

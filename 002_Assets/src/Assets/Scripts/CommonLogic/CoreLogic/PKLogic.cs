@@ -124,6 +124,7 @@ public class PKLogic {
     /// <param name="_obj">回收目标</param>
     public void RecycleNPC(PKNPCType _npc, GameObject _obj) {
         _obj.SetActive(false);
+        _obj.transform.parent = null;
 
         if (cacheMap.ContainsKey(_npc)) {
             if (cacheMap[_npc] != null) {
@@ -180,6 +181,7 @@ public class PKLogic {
         for (int i = 0; i < _npcArr.Length; i++) {
             var _rivalNPC = _npcArr[i];
             if (CurNPCMap.ContainsKey(_rivalNPC)) {
+                NPCLst.Remove(CurNPCMap[_rivalNPC]);
                 RecycleNPC(CurNPCMap[_rivalNPC]);
                 CurNPCMap[_rivalNPC] = null;
                 CurNPCMap.Remove(_rivalNPC);
