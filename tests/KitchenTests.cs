@@ -107,16 +107,22 @@ public class KitchenTests
 		}, meatBallAndMaterials);
 	}
 
+	// The first dish cooked, finished at once with gems and its cover lifted.
+	static void CookADishAndFinishItWithGems()
+	{
+		Tap("UI Root/panKitchen/_btnCookNew");
+		Tap("UI Root/panCreateFood/_btnCreateFood");
+		Tap("UI Root/panKitchen/_conCreating/_btnNowFinish");
+		Tap("UI Root/panKitchen/_btnCover");
+		Program.Wait(1f);
+	}
+
 	[Fact]
 	public void AfterADishIsFinishedWithGemsAndSoldTheNextOneCooksAtOnce()
 	{
 		InKitchen(() =>
 		{
-			Tap("UI Root/panKitchen/_btnCookNew");
-			Tap("UI Root/panCreateFood/_btnCreateFood");
-			Tap("UI Root/panKitchen/_conCreating/_btnNowFinish");
-			Tap("UI Root/panKitchen/_btnCover");
-			Program.Wait(1f);
+			CookADishAndFinishItWithGems();
 			Tap("UI Root/panCookFinished/_btnSell");
 			Tap("UI Root/panKitchen/_btnCookNew");
 			Tap("UI Root/panCreateFood/_btnCreateFood");
@@ -151,11 +157,7 @@ public class KitchenTests
 	{
 		InKitchen(() =>
 		{
-			Tap("UI Root/panKitchen/_btnCookNew");
-			Tap("UI Root/panCreateFood/_btnCreateFood");
-			Tap("UI Root/panKitchen/_conCreating/_btnNowFinish");
-			Tap("UI Root/panKitchen/_btnCover");
-			Program.Wait(1f);
+			CookADishAndFinishItWithGems();
 			Assert.Equal("永久增加3点攻击力", Label("UI Root/panCookFinished/_lblEffect"));
 			Tap("UI Root/panCookFinished/_btnEat");
 			Tap("UI Root/panCookFinished/_btnConfirm");
@@ -178,11 +180,7 @@ public class KitchenTests
 	{
 		InKitchen(() =>
 		{
-			Tap("UI Root/panKitchen/_btnCookNew");
-			Tap("UI Root/panCreateFood/_btnCreateFood");
-			Tap("UI Root/panKitchen/_conCreating/_btnNowFinish");
-			Tap("UI Root/panKitchen/_btnCover");
-			Program.Wait(1f);
+			CookADishAndFinishItWithGems();
 			Tap("UI Root/panCookFinished/_btnSell");
 			Assert.Equal(PANEL_NAME.PAN_KITCHEN, UILogic.m_pIns.CurPanelName);
 			Assert.Equal(10, FoodCoins);

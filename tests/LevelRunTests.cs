@@ -73,8 +73,8 @@ public class LevelRunTests
 		});
 	}
 
-	[Fact]
-	public void ALevelChosenOnTheMapIsWonAtItsFinishLineWithAStarAndABox()
+	// A returning player who has won levels 1 and 2 goes from home to the level map with the son; the body runs there.
+	static void OnTheLevelMapWithTwoLevelsWon(Action body)
 	{
 		SettingsTests.ReturningPlayer();
 		LocalInfoLogic.m_pIns.SetInt("LevelProgress", 2);
@@ -86,6 +86,15 @@ public class LevelRunTests
 			RunTests.Tap("UI Root/InitPanel/Invoke_CharacterPanel");
 			CharacterPanelLogic.m_pIns.SelectSon();
 			RunTests.Tap("UI Root/CharacterPanel/Invoke_StartGame");
+			body();
+		});
+	}
+
+	[Fact]
+	public void ALevelChosenOnTheMapIsWonAtItsFinishLineWithAStarAndABox()
+	{
+		OnTheLevelMapWithTwoLevelsWon(() =>
+		{
 			RunTests.Tap("UI Root/LevelChoicePanel/LevelRoot2/LevelBtn(Clone)/Invoke_ChoiceThisLevel");
 			Assert.Contains("levelName: 高地冲刺", HomeTests.Screen());
 			RunTests.Tap("UI Root/LevelInfoPanel/Invoke_StartGame");
@@ -108,16 +117,8 @@ public class LevelRunTests
 	[Fact]
 	public void LevelThreeStartsWithDadAsTheRivalInTheLevelsSuitAndWithHisSkill()
 	{
-		SettingsTests.ReturningPlayer();
-		LocalInfoLogic.m_pIns.SetInt("LevelProgress", 2);
-		LocalInfoLogic.m_pIns.SetInt("Lv_1_LevelStar", (int)STAR_TYPE.STAR_3);
-		LocalInfoLogic.m_pIns.SetInt("Lv_2_LevelStar", (int)STAR_TYPE.STAR_1);
-		Play(() =>
+		OnTheLevelMapWithTwoLevelsWon(() =>
 		{
-			HomeTests.BootToHome();
-			RunTests.Tap("UI Root/InitPanel/Invoke_CharacterPanel");
-			CharacterPanelLogic.m_pIns.SelectSon();
-			RunTests.Tap("UI Root/CharacterPanel/Invoke_StartGame");
 			RunTests.Tap("UI Root/LevelChoicePanel/LittlePoint3/BearBox(Clone)/Invoke_Click");
 			RunTests.Tap("UI Root/LevelChoicePanel/LevelRoot3/LevelBtn(Clone)/Invoke_ChoiceThisLevel");
 			RunTests.Tap("UI Root/LevelInfoPanel/Invoke_StartGame");

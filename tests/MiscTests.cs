@@ -70,18 +70,22 @@ public class MiscTests
 			Assert.False(doll.Find("buyBtn").gameObject.activeSelf);
 		});
 	}
+	//当天的签到在回到主界面时弹出：先让它弹过，再注册
+	static void RegisterOnceTheDaysSignInHasShown()
+	{
+		UILogic.m_pIns.BringIn(PANEL_NAME.INIT_PANEL);
+		Program.Wait(0.1f);
+		UILogic.m_pIns.BringIn(PANEL_NAME.REGIST_PANEL);
+		Program.Wait(0.1f);
+		Assert.True(UICamera.Click(GameObject.Find("UI Root/RegistPanel/Invoke_Regist")));
+		Program.Wait(0.5f);
+	}
 	[Fact]
 	public void ANewMailIsCountedUntilItIsOpenedAndStaysReadWhenTheListComesAgain()
 	{
 		MoneyTests.InGame(() =>
 		{
-			//当天的签到在回到主界面时弹出：先让它弹过
-			UILogic.m_pIns.BringIn(PANEL_NAME.INIT_PANEL);
-			Program.Wait(0.1f);
-			UILogic.m_pIns.BringIn(PANEL_NAME.REGIST_PANEL);
-			Program.Wait(0.1f);
-			Assert.True(UICamera.Click(GameObject.Find("UI Root/RegistPanel/Invoke_Regist")));
-			Program.Wait(0.5f);
+			RegisterOnceTheDaysSignInHasShown();
 			//服务器为兑换到的实物发一封邮件
 			Singleton<ServerLogic>.Instance.ExchangeEntity(UserAccount.Instance.UID, 1, (ChipType)10003, 100, _ok => { }, _fail => { });
 			Program.Wait(0.5f);
@@ -110,13 +114,7 @@ public class MiscTests
 		{
 			MoneyTests.InGame(() =>
 			{
-				//当天的签到在回到主界面时弹出：先让它弹过
-				UILogic.m_pIns.BringIn(PANEL_NAME.INIT_PANEL);
-				Program.Wait(0.1f);
-				UILogic.m_pIns.BringIn(PANEL_NAME.REGIST_PANEL);
-				Program.Wait(0.1f);
-				Assert.True(UICamera.Click(GameObject.Find("UI Root/RegistPanel/Invoke_Regist")));
-				Program.Wait(0.5f);
+				RegisterOnceTheDaysSignInHasShown();
 				//本期第一名；一期过去，服务器把第一名的奖励（500 宝石）寄来
 				Singleton<ClientRankLogic>.Instance.UpdateServerRankInfo(3000, 1, 5, "1");
 				Program.Wait(0.3f);

@@ -150,6 +150,16 @@ public class PKTests
 		finally { Program.Stop(); }
 	}
 
+	// Room 1 entered and its race started with the son, as the player taps through.
+	static void StartRaceInRoomOne()
+	{
+		Tap("UI Root/PKEntrancePanel/RoomInfo1/Invoke_EnterThisRoom");
+		Tap("UI Root/PKTreeViewPanel/Invoke_StartPKGame");
+		CharacterPanelLogic.m_pIns.SelectSon();
+		Tap("UI Root/CharacterPanel/Invoke_StartGame");
+		Tap("UI Root/ItemBeginPanel/Invoke_StartGame");
+	}
+
 	[Fact]
 	public void ALostRaceEndsWithItsPrizesTakenAndTheNextRaceStartsWithTheRivalReset()
 	{
@@ -157,11 +167,7 @@ public class PKTests
 		try
 		{
 			GameRunningData.m_pIns.AcceptReward(ChipType.Coin, 500);
-			Tap("UI Root/PKEntrancePanel/RoomInfo1/Invoke_EnterThisRoom");
-			Tap("UI Root/PKTreeViewPanel/Invoke_StartPKGame");
-			CharacterPanelLogic.m_pIns.SelectSon();
-			Tap("UI Root/CharacterPanel/Invoke_StartGame");
-			Tap("UI Root/ItemBeginPanel/Invoke_StartGame");
+			StartRaceInRoomOne();
 			Assert.Equal(PANEL_NAME.MAIN_PANEL, UILogic.m_pIns.CurPanelName);
 
 			// The rival reaches the line first, as the race reports its position.
@@ -174,11 +180,7 @@ public class PKTests
 			Assert.Equal(600, (int)GameRunningData.m_pIns.CurrencyInfoMap[CURRENCY_TYPE.GOLD].CurrencyValue);
 
 			// Room 1 is free once a day: the next race there costs its fee.
-			Tap("UI Root/PKEntrancePanel/RoomInfo1/Invoke_EnterThisRoom");
-			Tap("UI Root/PKTreeViewPanel/Invoke_StartPKGame");
-			CharacterPanelLogic.m_pIns.SelectSon();
-			Tap("UI Root/CharacterPanel/Invoke_StartGame");
-			Tap("UI Root/ItemBeginPanel/Invoke_StartGame");
+			StartRaceInRoomOne();
 			Assert.Equal(PANEL_NAME.MAIN_PANEL, UILogic.m_pIns.CurPanelName);
 			Assert.Equal(GAME_MODE.PK_MODE, Singleton<GameModeControl>.Instance.CurGameMode);
 			Assert.Equal(100, (int)GameRunningData.m_pIns.CurrencyInfoMap[CURRENCY_TYPE.GOLD].CurrencyValue);
@@ -194,11 +196,7 @@ public class PKTests
 		try
 		{
 			GameRunningData.m_pIns.AcceptReward(ChipType.Coin, 500);
-			Tap("UI Root/PKEntrancePanel/RoomInfo1/Invoke_EnterThisRoom");
-			Tap("UI Root/PKTreeViewPanel/Invoke_StartPKGame");
-			CharacterPanelLogic.m_pIns.SelectSon();
-			Tap("UI Root/CharacterPanel/Invoke_StartGame");
-			Tap("UI Root/ItemBeginPanel/Invoke_StartGame");
+			StartRaceInRoomOne();
 			GameObject rival = Assert.Single(PKLogic.m_pIns.NPCLst).NPC4ThisTurn;
 
 			// Given up as soon as the race can be paused, while the rival still rides the start's paper plane, and replayed at once.
