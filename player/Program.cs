@@ -1,6 +1,6 @@
-// The player: does Unity's part of starting the game and nothing more. It starts the game server stand-in on 127.0.0.1
-// and points the server setting at it, loads the first scene (built by the game's GameScene), runs frames in real time,
-// and reads commands from standard input (see Usage).
+// The player: does Unity's part of starting the game and nothing more. It points the server setting at GAME_SERVER_URL,
+// else starts the game server stand-in on 127.0.0.1 and points it there, loads the first scene (built by the game's
+// GameScene), runs frames in real time, and reads commands from standard input (see Usage) until the game quits.
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -16,14 +16,15 @@ public static class Program
 	{
 		Engine.LogOutput = Console.Out;
 		Boot();
-		for (string line; (line = Console.ReadLine()) != null && Command(line.Trim(), Console.Out);) { }
+		for (string line; !Application.quitRequested && (line = Console.ReadLine()) != null && Command(line.Trim(), Console.Out);) { }
+		if (Application.quitRequested) Console.WriteLine("the game quit");
 		return 0;
 	}
 
-	// Server stand-in, scenes, prefabs; then the logo scene, which loads "game"; returns once the game scene has run two seconds (its first server replies are in).
+	// The server (GAME_SERVER_URL, else a stand-in started here), scenes, prefabs; then the logo scene, which loads "game"; returns once the game scene has run two seconds (its first server replies are in).
 	public static void Boot()
 	{
-		ServerLogic.ServerURL = GameServer.Server.Start(0);
+		ServerLogic.ServerURL = string.IsNullOrEmpty(ServerSetting) ? GameServer.Server.Start(0) : ServerSetting;
 		Engine.Scenes[GameScene.LOGO] = GameScene.Logo;
 		Engine.Scenes[GameScene.GAME] = GameScene.Game;
 		Resources.PlaceholderCreated += GameScene.FillPrefab;
@@ -32,10 +33,13 @@ public static class Program
 		Wait(2f);
 	}
 
+	static string ServerSetting => Environment.GetEnvironmentVariable("GAME_SERVER_URL");
+
+	// Ends the start; a server of its own stops with it, one named by GAME_SERVER_URL goes on.
 	public static void Stop()
 	{
 		Resources.PlaceholderCreated -= GameScene.FillPrefab;
-		GameServer.Server.Stop();
+		if (string.IsNullOrEmpty(ServerSetting)) GameServer.Server.Stop();
 		Engine.Reset();
 	}
 
@@ -51,7 +55,7 @@ public static class Program
 
 	public static void Wait(float seconds)
 	{
-		for (int i = 0; i < Math.Round(seconds / Engine.FrameTime); i++) Frame();
+		for (int i = 0; i < Math.Round(seconds / Engine.FrameTime) && !Application.quitRequested; i++) Frame();
 	}
 
 	const string Usage = "commands: tap <object path> | type <object path> <text> | swipe left|right|up|down | touch | wait <seconds> | show | quit";
@@ -147,15 +151,18 @@ public static class Program
 			o.WriteLine("hero " + RoleControl.m_pIns.CurRowType + " lane" + (weapon != null ? ", weapon out: " + weapon.name : ""));
 		var panels = new HashSet<GameObject>();
 		foreach (PANEL_NAME p in Enum.GetValues(typeof(PANEL_NAME))) if (UILogic.m_pIns.GetPanel(p) != null) panels.Add(UILogic.m_pIns.GetPanel(p).gameObject);
-		foreach (Transform w in root.transform) ShowWindow(w, panels.Contains(w.gameObject), o);
 		Transform pop = root.transform.Find("PopPackage");
-		if (pop != null) foreach (Transform w in pop) ShowWindow(w, false, o);
+		foreach (Transform w in root.transform) if (w != pop) ShowWindow(w, panels.Contains(w.gameObject), o);
+		if (pop == null) return;
+		ShowWindow(pop, false, o);
+		foreach (Transform w in pop) if (w.GetComponent<UIButton>() == null) ShowWindow(w, false, o);
 	}
 
-	// A panel is always listed; another window only when it has text to read or a field to type into.
+	// A panel is always listed; another window when it has text to read, a field to type into or a button. The pop-up root
+	// holds the windows that pop up (listed on their own) and its own buttons.
 	static void ShowWindow(Transform w, bool panel, TextWriter o)
 	{
-		if (!w.gameObject.activeInHierarchy || w.name == "PopPackage") return;
+		if (!w.gameObject.activeInHierarchy) return;
 		var labels = new StringWriter();
 		string buttons = "", inputs = "";
 		foreach (UILabel l in w.GetComponentsInChildren<UILabel>())
@@ -164,7 +171,7 @@ public static class Program
 			if (Seen(b.transform, w)) buttons += " " + PathOf(b.transform, w);
 		foreach (UIInput i in w.GetComponentsInChildren<UIInput>())
 			if (Seen(i.transform, w)) inputs += " " + PathOf(i.transform, w);
-		if (!panel && labels.ToString().Length == 0 && inputs.Length == 0) return;
+		if (!panel && labels.ToString().Length == 0 && inputs.Length == 0 && buttons.Length == 0) return;
 		o.WriteLine(PathOf(w, null));
 		o.Write(labels);
 		if (inputs.Length > 0) o.WriteLine("  input fields:" + inputs);
@@ -173,6 +180,7 @@ public static class Program
 
 	static bool Seen(Transform t, Transform top)
 	{
+		if (top.name == "PopPackage" && t.parent != top) return false; // inside a window that popped up
 		for (; t != null && t != top.parent; t = t.parent) if (t.localPosition.sqrMagnitude >= 5000f * 5000f) return false;
 		return true;
 	}
@@ -180,6 +188,7 @@ public static class Program
 	static string PathOf(Transform t, Transform top)
 	{
 		string p = Indexed(t);
+		if (t == top) return p;
 		for (t = t.parent; t != null && t != top; t = t.parent) p = Indexed(t) + "/" + p;
 		return p;
 	}

@@ -74,6 +74,34 @@ public class RankTests
 	}
 
 	[Fact]
+	public void PlayersStartedOneAfterTheOtherOnTheServerOfGameServerUrlMeetInItsList()
+	{
+		System.Environment.SetEnvironmentVariable("GAME_SERVER_URL", GameServer.Server.Start(0));
+		try
+		{
+			string earlier = null;
+			for (int start = 0; start < 2; start++)
+			{
+				P6Play.Boot(); // a new save folder: another player
+				P6Play.Home();
+				P6Play.Tap("UI Root/InitPanel/Invoke_EnterRankModel");
+				for (int i = 0; i < 50 && !P6Play.Screen().Contains("userNameTxt: "); i++) Program.Wait(0.1f);
+				P6Play.Tap("UI Root/RegistPanel/Invoke_Regist");
+				for (int i = 0; i < 50 && UILogic.m_pIns.CurPanelName != PANEL_NAME.RANKLST_PANEL; i++) Program.Wait(0.1f);
+				if (earlier != null) Assert.Contains("uiGridObj/viewItemPrefab/unameTxt: " + earlier, P6Play.Screen());
+				earlier = UserAccount.Instance.UName;
+				P6Play.Stop();
+			}
+		}
+		finally
+		{
+			System.Environment.SetEnvironmentVariable("GAME_SERVER_URL", null);
+			P6Play.Stop();
+			GameServer.Server.Stop();
+		}
+	}
+
+	[Fact]
 	public void ARunsScoreClimbsPastTheRobotsItBeatsAndPaysEachOnesAward()
 	{
 		try

@@ -101,7 +101,7 @@ namespace GameServer
 		static void Main(string[] args)
 		{
 			Console.WriteLine(Start(args.Length > 0 ? int.Parse(args[0]) : 0));
-			Console.ReadLine();
+			if (Console.ReadLine() == null) Thread.Sleep(Timeout.Infinite); // Enter stops it; with no console it serves until killed
 			Stop();
 		}
 	}

@@ -69,7 +69,7 @@ namespace UnityEngine
 			s_objects.RemoveAll(g => g.m_destroyed);
 		}
 
-		// Destroys every scene object at once (no callbacks), drops coroutines, timers and queued loads, and puts Time back to 0.
+		// Destroys every scene object at once (no callbacks), drops coroutines, timers and queued loads, puts Time back to 0 and forgets a quit request.
 		public static void Reset()
 		{
 			foreach (var g in s_objects)
@@ -81,6 +81,7 @@ namespace UnityEngine
 			Input.Fingers.Clear(); Input.NextFrame();
 			s_time = s_unscaled = s_levelLoad = 0; s_frame = 0;
 			Time.timeScale = 1f; Time.fixedDeltaTime = 0.02f; s_dt = FrameTime;
+			Application.quitRequested = false;
 		}
 
 		// ---- state ----

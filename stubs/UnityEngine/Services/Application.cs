@@ -13,7 +13,7 @@ namespace UnityEngine
 		public static RuntimePlatform platform { get; set; } = DesktopPlatform();
 		public static bool isPlaying => true;
 		public static NetworkReachability internetReachability { get; set; } = NetworkReachability.ReachableViaLocalAreaNetwork;
-		public static bool quitRequested { get; private set; }
+		public static bool quitRequested { get; internal set; }
 		public static event Action quitting;
 
 		static RuntimePlatform DesktopPlatform()
