@@ -3,8 +3,8 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-// The kitchen (WKitchen, WCreateFood, WCookFinished, WFoodShop): cooking a menu from its materials, speeding it up,
-// finishing it with gems, opening the lid, selling the dish, and the food shop that takes the food coins.
+// The kitchen (WKitchen, WCreateFood, WCookFinished, WFoodShop, WKitchenUpgrade): cooking a menu from its materials, speeding it up,
+// finishing it with gems, opening the lid, selling the dish, the food shop that takes the food coins, and the pan upgrade.
 public class KitchenTests
 {
 	static void Tap(string path) { TestSupport.Tap(path); Program.Wait(0.2f); }
@@ -165,6 +165,28 @@ public class KitchenTests
 			Assert.Equal("8", Label("UI Root/panCookFinished/_lblShowEffAfter"));
 			Assert.Equal(3, Singleton<NRoleFoodEffMgr>.Instance.GetEffectByRoleID(1).AttackAdd);
 		}, meatBallAndMaterials);
+	}
+
+	[Fact]
+	public void TheKitchenUpgradePaysForTheNextPanWhichTheKitchenShowsAndRefusesWhenShort()
+	{
+		InKitchen(() =>
+		{
+			Tap("UI Root/panKitchen/_btnUpKitchen");
+			Assert.Equal("不粘铁锅", Label("UI Root/panKitchenUpgrade/_lblPanName"));
+			Assert.Equal("2000金币", Label("UI Root/panKitchenUpgrade/_lblPrice"));
+			Tap("UI Root/panKitchenUpgrade/_btnUpgrade");
+			Assert.Equal(PANEL_NAME.PAN_KITCHEN, UILogic.m_pIns.CurPanelName);
+			Assert.Equal(1000, (int)GameRunningData.m_pIns.CurrencyInfoMap[CURRENCY_TYPE.GOLD].CurrencyValue);
+			Assert.Equal("不粘铁锅", Label("UI Root/panKitchen/Pans/Pan1/_icoPan/_lblPanDes"));
+
+			//精钢炒锅要 5000 金币：不够
+			Tap("UI Root/panKitchen/_btnUpKitchen");
+			Tap("UI Root/panKitchenUpgrade/_btnUpgrade");
+			Assert.Contains("金币不够了……", HomeTests.Screen());
+			Assert.Equal(2, Cook.CurKitchenwareLevel);
+			Assert.Equal(1000, (int)GameRunningData.m_pIns.CurrencyInfoMap[CURRENCY_TYPE.GOLD].CurrencyValue);
+		}, R(ChipType.Coin, 3000));
 	}
 
 	// The shop rows in order; a row's button, as the player taps it.
