@@ -26,7 +26,9 @@ public class AchieveWindowTests
 		try
 		{
 			HomeTests.BootToHome();
-			//拥有两个角色（图图与默认的一个）：首页提示有成就可领
+			//只有图图时没有可领的成就；解锁第二个角色后首页提示有成就可领
+			Assert.False(WAchieveWindow.MonitorAnyArrived());
+			GameRunningData.m_pIns.LoadedHeroInfoMap[GameLogicNew.RoleLogicNew.HeroType.TTMother].RoleRunningInfoObj.ChangeState(HERO_STATE.ACTIVE);
 			Assert.True(WAchieveWindow.MonitorAnyArrived());
 			Tap("UI Root/InitPanel/Invoke_GoAchieveSystem");
 			Assert.Equal(PANEL_NAME.PANACHIEVEWINDOW, UILogic.m_pIns.CurPanelName);

@@ -32,9 +32,7 @@ public class MiscTests
 			AchieveItem rockets = Singleton<AchieveManager>.Instance.GetItemByType(AchieveType.Achieve_Use_Prop_IPDash, 0);
 			Assert.Equal(3, rockets.Current);
 			Assert.True(rockets.Arrived);
-			//到达窗口按到达的先后逐个显示
-			Program.Wait(0.1f);
-			Assert.True(UICamera.Click(GameObject.Find("UI Root/PopPackage/panAchieveArrive(Clone)/_btnConfirm")));
+			//到达窗口（只有图图时没有先到的"拥有2个角色"）
 			Program.Wait(0.1f);
 			Assert.Contains("_lblDes: 累计使用3个火箭推进器道具", HomeTests.Screen());
 		});
