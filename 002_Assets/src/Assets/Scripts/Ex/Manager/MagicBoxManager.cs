@@ -91,7 +91,7 @@ public class MagicBoxManager : MonoBehaviour
     {
         CurrencyTypeValuePair[] cnArr = MBConfig.MBConfigInfo.MBConfigMap[MagicBoxType.MBCoin].Map[MBRunningData.CommonCurLevel].PPArr;
 
-        MagicBoxType mbType = (MagicBoxType)UnityEngine.Random.Range(1, Enum.GetNames(typeof(MagicBoxType)).Length);
+        MagicBoxType mbType = (MagicBoxType)UnityEngine.Random.Range(1, Enum.GetNames(typeof(MagicBoxType)).Length+1);
         MBRunningData.ActiveMBType((int)mbType);
         SoundController.m_pIns.PlaySoundByName("GetProp", false);
         GameObject effectObj = EffectFactory.m_pInstance.CreateEffect(EFFECT_TYPE.EFFECT_MYSTERIOUSBOX, false);
