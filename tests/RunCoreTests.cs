@@ -123,6 +123,26 @@ public class RunCoreTests
 	}
 
 	[Fact]
+	public void TheHerosThrownWeaponReachingARoadsideMonsterKillsIt()
+	{
+		RunTests.InEndlessRun(() =>
+		{
+			RunTests.WaitForTheStart();
+			Engine.Step(); // the run's first frame restarts the run animation, which drops a touch begun in it
+			GameObject hen = Object.Instantiate(PrefabInterface.m_pIns.m_RoadSideMonsterLst[(int)RoadSideMonsterType.HEN]);
+			hen.GetComponent<RoadMonsterTypeBase>().Init(MonsterAIType.STAND);
+			int monsters = Singleton<MultipleSystem>.Instance.CurMonsterCount;
+			Program.Command("touch", System.Console.Out);
+			// No physics: the monster's trigger gets the thrown weapon's collider, as the collision would give it.
+			hen.SendMessage("OnTriggerEnter", Object.FindObjectOfType<Weapon>().GetComponent<Collider>());
+			Assert.Equal(1, RoleRunLogic.m_pIns.CurStatisticsInfo.MonsterKill);
+			Assert.Equal(monsters + 1, Singleton<MultipleSystem>.Instance.CurMonsterCount);
+			Assert.True(hen.GetComponent<RoadMonsterTypeBase>().isFlayAway);
+			Assert.True(hen.GetComponent<Animation>().IsPlaying("Fly"));
+		});
+	}
+
+	[Fact]
 	public void AHitSwapsTheHerosTextureForEightTenthsOfASecondButNotDuringADash()
 	{
 		try
