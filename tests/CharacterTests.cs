@@ -48,4 +48,29 @@ public class CharacterTests
 		}
 		finally { Program.Stop(); }
 	}
+
+	// 图图妈妈 bought once with gems at the unlock button; shown again, she is owned: the button is gone and the gems stay.
+	[Fact]
+	public void AnOwnedHeroHasNoUnlockButtonSoItsGemsAreNotSpentAgain()
+	{
+		Start();
+		try
+		{
+			GameRunningData.m_pIns.UpdateGem(1000);
+			Tap("UI Root/InitPanel/Invoke_CharacterPanel");
+			CharacterPanelLogic.m_pIns.SelectSon();
+			Tap("UI Root/CharacterPanel/Invoke_NextPresentShowRole");
+			Tap("UI Root/CharacterPanel/Invoke_NextPresentShowRole");
+			Tap("UI Root/CharacterPanel/Invoke_UnlockCharacter");
+			int gems = (int)GameRunningData.m_pIns.CurrencyInfoMap[CURRENCY_TYPE.GEM].CurrencyValue;
+			Assert.True(gems < 1000);
+			Assert.NotEqual(HERO_STATE.UNLOCK, GameRunningData.m_pIns.LoadedHeroInfoMap[GameLogicNew.RoleLogicNew.HeroType.TTMother].RoleRunningInfoObj.HeroState);
+
+			Tap("UI Root/CharacterPanel/Invoke_LastPresentShowRole");
+			Tap("UI Root/CharacterPanel/Invoke_NextPresentShowRole");
+			Assert.False(UICamera.Click(GameObject.Find("UI Root/CharacterPanel/Invoke_UnlockCharacter")));
+			Assert.Equal(gems, (int)GameRunningData.m_pIns.CurrencyInfoMap[CURRENCY_TYPE.GEM].CurrencyValue);
+		}
+		finally { Program.Stop(); }
+	}
 }

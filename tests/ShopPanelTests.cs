@@ -15,6 +15,7 @@ public class ShopPanelTests
 			P6Play.Home();
 			GameRunningData.m_pIns.AcceptReward(ChipType.Coin, 1200);
 			P6Play.Tap("UI Root/InitPanel/Invoke_CharacterPanel");
+			CharacterPanelLogic.m_pIns.SelectSon();
 			P6Play.Tap("UI Root/CharacterPanel/Invoke_Upgrade");
 			string screen = P6Play.Screen();
 			Assert.Contains("CurLevelTxt: Lv.1", screen);
