@@ -48,8 +48,8 @@ public class SuitRoomTests
 			Assert.True(UICamera.Click(suits.GetChild(0).Find("_btnChooseCloth").gameObject));
 			Program.Wait(0.1f);
 			Assert.Equal("试穿中", Label("UI Root/panFittingRoom/_lblCurState"));
-			Assert.Equal("博士装", Label("UI Root/panFittingRoom/_lblClothName"));
-			Assert.Equal("通关第1关获得", Label("UI Root/panFittingRoom/_lblClothFrom"));
+			Assert.Equal("博士装", Label("UI Root/panFittingRoom/_conShowInfo/_lblClothName"));
+			Assert.Equal("通关第1关获得", Label("UI Root/panFittingRoom/_conShowInfo/_lblClothFrom"));
 			Assert.Equal(CLOTH_INDEX_TYPE.SECOND, Singleton<SuitManager>.Instance.PreviewSuit(GameLogicNew.RoleLogicNew.HeroType.TuTu));
 
 			GameRunningData.m_pIns.AcceptReward(ChipType.SonCloth_B, 1);
