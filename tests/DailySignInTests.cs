@@ -54,7 +54,7 @@ public class DailySignInTests
 			Assert.Contains("AwardNumber: 金币X10000", P6Play.Screen());
 
 			// back home; the game comes back to the front on Wednesday: Wednesday's 100 gems, not doubled
-			P6Play.Tap("UI Root/DailyLogPanel/Invoke_LogAwardOK");
+			P6Play.Tap("UI Root/DailyLogPanel/LogAward/Invoke_LogAwardOK");
 			UILogic.m_pIns.BringPanelIn(PANEL_NAME.INIT_PANEL);
 			GameServer.Server.TimeOffset += TimeSpan.FromDays(2);
 			Engine.BroadcastAll("OnApplicationFocus", true);
