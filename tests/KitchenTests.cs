@@ -123,7 +123,7 @@ public class KitchenTests
 		InKitchen(() =>
 		{
 			CookADishAndFinishItWithGems();
-			Tap("UI Root/panCookFinished/_btnSell");
+			Tap("UI Root/panCookFinished/_conDispose/_btnSell");
 			Tap("UI Root/panKitchen/_btnCookNew");
 			Tap("UI Root/panCreateFood/_btnCreateFood");
 			Assert.DoesNotContain("当前正在进行其他动作!", HomeTests.Screen());
@@ -159,10 +159,10 @@ public class KitchenTests
 		{
 			CookADishAndFinishItWithGems();
 			Assert.Equal("永久增加3点攻击力", Label("UI Root/panCookFinished/_lblEffect"));
-			Tap("UI Root/panCookFinished/_btnEat");
-			Tap("UI Root/panCookFinished/_btnConfirm");
-			Assert.Equal("攻击力: 5", Label("UI Root/panCookFinished/_lblShowEff"));
-			Assert.Equal("8", Label("UI Root/panCookFinished/_lblShowEffAfter"));
+			Tap("UI Root/panCookFinished/_conDispose/_btnEat");
+			Tap("UI Root/panCookFinished/_conEat/_btnConfirm");
+			Assert.Equal("攻击力: 5", Label("UI Root/panCookFinished/_conEatFinish/_conShowEffRoot/_lblShowEff"));
+			Assert.Equal("8", Label("UI Root/panCookFinished/_conEatFinish/_conShowEffRoot/_lblShowEffAfter"));
 			Assert.Equal(3, Singleton<NRoleFoodEffMgr>.Instance.GetEffectByRoleID(1).AttackAdd);
 		}, meatBallAndMaterials);
 	}
@@ -181,7 +181,7 @@ public class KitchenTests
 		InKitchen(() =>
 		{
 			CookADishAndFinishItWithGems();
-			Tap("UI Root/panCookFinished/_btnSell");
+			Tap("UI Root/panCookFinished/_conDispose/_btnSell");
 			Assert.Equal(PANEL_NAME.PAN_KITCHEN, UILogic.m_pIns.CurPanelName);
 			Assert.Equal(10, FoodCoins);
 			Assert.True(Stove1.Idle);
