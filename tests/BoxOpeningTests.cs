@@ -102,14 +102,14 @@ public class BoxOpeningTests
 			//箱子出现、翻牌的动画播完（动画事件）才亮出第一件奖品，之前的点击不算
 			Tap("OpenBoxPanel/Invoke_ClickAcceptNext");
 			Program.Wait(1.5f);
-			Assert.Equal("金币", Label("OpenBoxPanel/awardName"));
-			Assert.Equal("+300", Label("OpenBoxPanel/awardNumber"));
-			Assert.Equal((gold + 300).ToString(), Label("OpenBoxPanel/itemNumber"));
+			Assert.Equal("金币", Label("OpenBoxPanel/noSuitObj/awardName"));
+			Assert.Equal("+300", Label("OpenBoxPanel/noSuitObj/awardNumber"));
+			Assert.Equal((gold + 300).ToString(), Label("OpenBoxPanel/noSuitObj/itemNumber"));
 			Assert.Equal("1", Label("OpenBoxPanel/lastNumber"));
 
 			Tap("OpenBoxPanel/Invoke_ClickAcceptNext");
 			Program.Wait(0.5f);
-			Assert.Equal("小萝卜", Label("OpenBoxPanel/awardName"));
+			Assert.Equal("小萝卜", Label("OpenBoxPanel/noSuitObj/awardName"));
 			Assert.Equal("0", Label("OpenBoxPanel/lastNumber"));
 			Tap("OpenBoxPanel/Invoke_ClickAcceptNext");
 			Assert.Equal(PANEL_NAME.CHOICELEVEL_PANEL, UILogic.m_pIns.CurPanelName);
