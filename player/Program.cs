@@ -173,6 +173,7 @@ public static class Program
 
 	static bool Seen(Transform t, Transform top)
 	{
+		if (UICamera.ScaledAway(t)) return false;
 		for (; t != null && t != top.parent; t = t.parent) if (t.localPosition.sqrMagnitude >= 5000f * 5000f) return false;
 		return true;
 	}

@@ -44,6 +44,12 @@ public class UICamera : MonoBehaviour
 	void Awake() { if (!list.Contains(this)) list.Add(this); }
 	void OnDestroy() { list.Remove(this); }
 
+	public static bool ScaledAway(Transform t)
+	{
+		for (; t != null; t = t.parent) if (t.localScale.x == 0f || t.localScale.y == 0f) return true;
+		return false;
+	}
+
 	public static void Notify(GameObject go, string funcName, object obj)
 	{
 		if (go == null || !go.activeInHierarchy) return;
@@ -53,10 +59,11 @@ public class UICamera : MonoBehaviour
 
 	// The host's tap: what NGUI sends when a finger goes down and up on `go` (OnPress(true), OnPress(false), OnClick).
 	// UIButton/UIPlayTween and the game's own button classes run their click handlers from the OnClick message.
-	// Returns false (and sends nothing) when `go` is missing or not active in the hierarchy.
+	// Returns false (and sends nothing) when `go` is missing, not active in the hierarchy, or scaled to nothing (it or a parent
+	// has a zero scale, as the game hides a part by scale: NGUI's ray hits no collider there).
 	public static bool Click(GameObject go)
 	{
-		if (go == null || !go.activeInHierarchy) return false;
+		if (go == null || !go.activeInHierarchy || ScaledAway(go.transform)) return false;
 		UICamera before = current;
 		MouseOrTouch touchBefore = currentTouch;
 		int idBefore = currentTouchID;
