@@ -127,12 +127,12 @@ public class HomeTests
 		{
 			Tap("UI Root/InitPanel/Invoke_ShowExitGameTip");
 			Assert.True(InitPanelLogic.m_pIns.IsGameExitTipShow());
-			Tap("UI Root/InitPanel/Invoke_ExitGameTipNo");
+			Tap("UI Root/PopPackage/GameExitTip(Clone)/Invoke_ExitGameTipNo");
 			Assert.False(InitPanelLogic.m_pIns.IsGameExitTipShow());
 			Assert.DoesNotContain("uploadUserInfoExit(0,0)", calls);
 
 			Tap("UI Root/InitPanel/Invoke_ShowExitGameTip");
-			Tap("UI Root/InitPanel/Invoke_ExitGameTipYes");
+			Tap("UI Root/PopPackage/GameExitTip(Clone)/Invoke_ExitGameTipYes");
 			Assert.True(Application.quitRequested);
 			Assert.Contains("uploadUserInfoExit(0,0)", calls);
 			NoException();

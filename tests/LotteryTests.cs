@@ -26,7 +26,8 @@ public class LotteryTests
 		UILogic.m_pIns.BringIn(PANEL_NAME.MAIN_PANEL);
 		Program.Wait(0.1f);
 		exceptions.Clear();
-		TestSupport.Tap("UI Root/MainPanel/Invoke_ResurrectNoReturn");
+		MainPanelLogic.m_pIns.ShowResurrectTipReal();
+		TestSupport.Tap("UI Root/MainPanel/rescurrectRootTrans/ResurrectTip(Clone)/Invoke_ResurrectNoReturn");
 		Assert.True(LotteryView.m_pIns.gameObject.activeInHierarchy);
 		Assert.False(MainPanelLogic.m_pIns.gameObject.activeSelf);
 		return LotteryView.m_pIns;
