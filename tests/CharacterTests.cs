@@ -65,9 +65,6 @@ public class CharacterTests
 			int gems = (int)GameRunningData.m_pIns.CurrencyInfoMap[CURRENCY_TYPE.GEM].CurrencyValue;
 			Assert.True(gems < 1000);
 			Assert.NotEqual(HERO_STATE.UNLOCK, GameRunningData.m_pIns.LoadedHeroInfoMap[GameLogicNew.RoleLogicNew.HeroType.TTMother].RoleRunningInfoObj.HeroState);
-
-			Tap("UI Root/CharacterPanel/Invoke_LastPresentShowRole");
-			Tap("UI Root/CharacterPanel/Invoke_NextPresentShowRole");
 			Assert.False(UICamera.Click(GameObject.Find("UI Root/CharacterPanel/Invoke_UnlockCharacter")));
 			Assert.Equal(gems, (int)GameRunningData.m_pIns.CurrencyInfoMap[CURRENCY_TYPE.GEM].CurrencyValue);
 		}

@@ -572,6 +572,7 @@ public class CharacterPanelLogic : BaseWin {
 	public void Invoke_UnlockCharacter()
 	{
 		GameRunningData.m_pIns.UnlockHero(PreSeeRoleType);
+		ShowUnlockPanel(PreSeeRoleType);
 	}
 	
 	public void HandUnlockHero()
