@@ -55,7 +55,7 @@ public class HomeTests
 			InitPanelLogic.m_pIns.Invoke_OptionsPanel();
 			Program.Wait(0.1f);
 			Assert.DoesNotContain(" Invoke_OpenRedeemPanel", Screen());
-			Tap("UI Root/OptionsPanel/Invoke_EnableTutorial");
+			Tap("UI Root/OptionsPanel/SystemSettings_Obj/Invoke_EnableTutorial");
 			Tap("UI Root/OptionsPanel/Invoke_BringInLastPanel");
 			Assert.True(InitPanelLogic.m_pIns.BackBtn.activeSelf);
 
@@ -154,14 +154,14 @@ public class HomeTests
 			Program.Wait(0.1f);
 			Assert.Equal(PANEL_NAME.OPTIONS_PANEL, UILogic.m_pIns.CurPanelName);
 			Assert.Equal(0.35f, AudioManager.m_pIns.m_MusicVolume);
-			Tap("UI Root/OptionsPanel/Invoke_EnableMusic");
-			Tap("UI Root/OptionsPanel/Invoke_EnableTutorial");
+			Tap("UI Root/OptionsPanel/SystemSettings_Obj/Invoke_EnableMusic");
+			Tap("UI Root/OptionsPanel/SystemSettings_Obj/Invoke_EnableTutorial");
 			Assert.Equal(0f, AudioManager.m_pIns.m_MusicVolume);
 			Assert.False(OptionPanelLogic.m_pIns.MusicOn.activeSelf);
 			Assert.False(Singleton<TutorialControl>.Instance.IsTutorialEnable);
 			Assert.Equal(0, LocalInfoLogic.m_pIns.GetInt("MusicState", 1));
 			Assert.Equal(0, LocalInfoLogic.m_pIns.GetInt("TutorialState", 1));
-			Tap("UI Root/OptionsPanel/Invoke_EnableMusic");
+			Tap("UI Root/OptionsPanel/SystemSettings_Obj/Invoke_EnableMusic");
 			Assert.Equal(0.35f, AudioManager.m_pIns.m_MusicVolume);
 			NoException();
 		}

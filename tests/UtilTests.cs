@@ -13,7 +13,7 @@ public class UtilTests
 		try
 		{
 			Tap("UI Root/InitPanel/Invoke_OptionsPanel");
-			Tap("UI Root/OptionsPanel/Invoke_EnableSound");
+			Tap("UI Root/OptionsPanel/SystemSettings_Obj/Invoke_EnableSound");
 			Assert.Equal(1f, AudioManager.m_pIns.m_SoundVolume);
 			AudioSource[] channels = SoundPlayerController.m_pIns.GetComponents<AudioSource>();
 			AudioClip line = SoundPlayerController.m_pIns.PlaySoundByName("BigHead_PickUp1");
