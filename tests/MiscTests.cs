@@ -199,12 +199,13 @@ public class MiscTests
 			MagicBoxManager box = MagicBoxManager.m_pIns;
 			PreWarAnswerPanelLogic quiz = PreWarAnswerPanelLogic.m_pInstance;
 			GamePlayerPrefsData.Instance.SetPreWarAnswerChanceValue(0);
-			box.Invoke_RandomMB();
+			UILogic.m_pIns.BringIn(PANEL_NAME.ITEMBEGIN_PANEL); // the quiz is asked from the item panel before a run
+			TestSupport.Tap("UI Root/ItemBeginPanel/Invoke_PrewarAnswer");
 			Program.Wait(0.2f);
 			Assert.False(quiz.PreWarAnsPanel.activeInHierarchy);
 
 			GameRunningData.m_pIns.UpdateGold(2500);
-			box.Invoke_RandomMB();
+			TestSupport.Tap("UI Root/ItemBeginPanel/Invoke_PrewarAnswer");
 			Program.Wait(0.2f);
 			Assert.True(quiz.PreWarAnsPanel.activeInHierarchy);
 			CurrencyTypeValuePair gold = GameRunningData.m_pIns.CurrencyInfoMap[CURRENCY_TYPE.GOLD];

@@ -14,7 +14,8 @@ public class QuizTests
 		{
 			GamePlayerPrefsData.Instance.SetPreWarAnswerChanceValue(3);
 			PreWarAnswerPanelLogic quiz = PreWarAnswerPanelLogic.m_pInstance;
-			quiz.OnEnter(null);
+			UILogic.m_pIns.BringIn(PANEL_NAME.ITEMBEGIN_PANEL); // the quiz is asked from the item panel before a run
+			TestSupport.Tap("UI Root/ItemBeginPanel/Invoke_PrewarAnswer");
 			Program.Wait(0.2f);
 			Assert.Equal(2, GamePlayerPrefsData.Instance.PreWarAnswerChance);
 			Assert.True(quiz.PreWarAnsPanel.activeSelf);
@@ -30,7 +31,7 @@ public class QuizTests
 			Assert.NotEqual(-1, MagicBoxManager.m_pIns.MBRunningData.CurActiveMB);
 
 			MagicBoxManager.m_pIns.Reset();
-			quiz.OnEnter(null);
+			TestSupport.Tap("UI Root/ItemBeginPanel/Invoke_PrewarAnswer");
 			Program.Wait(0.2f);
 			int wrong = Array.FindIndex(quiz.PreWarQuesOptions, o => !o.thisOptionIsRight && o.gameObject.activeSelf);
 			TestSupport.Tap("UI Root/PreAnswerPanel/PreWarAnsPanel/Option" + (wrong + 1) + "/Invoke_ChoiceOption");
