@@ -19,7 +19,7 @@ public class MiniGameTests
 			int chances = GamePlayerPrefsData.Instance.TodayAnswerChance;
 			int gold = (int)GameRunningData.m_pIns.CurrencyInfoMap[CURRENCY_TYPE.GOLD].CurrencyValue;
 			int gems = (int)GameRunningData.m_pIns.CurrencyInfoMap[CURRENCY_TYPE.GEM].CurrencyValue;
-			Tap("UI Root/QuestionPanel/Invoke_StartAnswerBtn");
+			Tap("UI Root/QuestionPanel/QuestionThreeState1/Invoke_StartAnswerBtn");
 			Assert.Equal(chances - 1, GamePlayerPrefsData.Instance.TodayAnswerChance);
 			Assert.Equal((chances - 1 - 7).ToString(), quiz.RemainChance.text);
 
@@ -28,7 +28,7 @@ public class MiniGameTests
 				string label = quiz.QuestionLabel.text;
 				for (int i = 0; i < 80 && (quiz.QuestionLabel.text == label || !quiz.OptionsObj.All(o => o.activeSelf)); i++) Program.Wait(0.1f);
 				QuesOptionsLogic right = quiz.QuestionOption.Single(o => o.thisOptionIsRight);
-				Tap("UI Root/QuestionPanel/Option" + (int)right.ThisOption + "/Invoke_ChoiceOption");
+				Tap("UI Root/QuestionPanel/QuestionThreeState2/Option" + (int)right.ThisOption + "/Invoke_ChoiceOption");
 			}
 			for (int i = 0; i < 50 && quiz.FinishIntroduce.text.Length == 0; i++) Program.Wait(0.1f);
 			Assert.Equal("恭喜您答对5题", quiz.FinishIntroduce.text);
