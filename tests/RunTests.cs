@@ -127,7 +127,7 @@ public class RunTests
 			Assert.Equal(PANEL_NAME.FINISH_PANEL, UILogic.m_pIns.CurPanelName);
 			int score = RoleRunLogic.m_pIns.CurStatisticsInfo.Score;
 			Assert.True(score > 0);
-			Assert.Contains("FinishPanel\n  CoinNumText: 1\n", HomeTests.Screen().Replace("\r", ""));
+			Assert.Matches("UI Root/FinishPanel\n(  .*\n)*  CoinNumText: 1\n", HomeTests.Screen().Replace("\r", ""));
 			Assert.Equal(score, (int)GameRunningData.m_pIns.SingleStatisticsInfo.Score);
 			Assert.Equal(gold + 1, (int)GameRunningData.m_pIns.CurrencyInfoMap[CURRENCY_TYPE.GOLD].CurrencyValue);
 		});
