@@ -170,11 +170,11 @@ public class RunTests
 			Tap("UI Root/MainPanel/Invoke_UseIPShield");
 			Assert.True(main.IPShieldInShop.gameObject.activeSelf); // none owned: the slot's shop opens
 
-			Tap("UI Root/MainPanel/Invoke_BuyIPShield"); // short of gems: billing, answered unpaid
+			Tap("UI Root/MainPanel/IPShieldInShop/Invoke_BuyIPShield"); // short of gems: billing, answered unpaid
 			Engine.Run(0.1f);
 			Assert.Equal(0, ItemClassManager.m_pIns.GetItemSurplusNumber(slotItem));
 
-			Tap("UI Root/MainPanel/Invoke_BuyIPShield_Adv");
+			Tap("UI Root/MainPanel/IPShieldInShop/Invoke_BuyIPShield_Adv");
 			Engine.Run(0.1f); // the video is reported watched
 			Assert.False(main.IPShieldInShop.gameObject.activeSelf);
 			Assert.False(main.IPShieldInShop.IsFinish());
