@@ -261,7 +261,7 @@ public class MoneyTests
 		{
 			UILogic.m_pIns.BringIn(PANEL_NAME.POWERUPS_PANEL);
 			Program.Wait(0.1f);
-			Transform box = UILogic.m_pIns.GetPanel(PANEL_NAME.POWERUPS_PANEL).transform.Find("gemPayBoxView");
+			Transform box = UILogic.m_pIns.GetPanel(PANEL_NAME.POWERUPS_PANEL).transform.Find("OptionItems3/gemPayBoxView");
 			Assert.Equal("钻石宝箱", box.Find("BoxNameTxt").GetComponent<UILabel>().text);
 			Assert.Equal("x120购买", box.Find("BoxCostTxt").GetComponent<UILabel>().text);
 			Assert.True(UICamera.Click(box.Find("Invoke_CheckPayBox").gameObject));
