@@ -25,7 +25,7 @@ public class QinZiResultTests
 			UILogic.m_pIns.BringIn(PANEL_NAME.INIT_PANEL);
 			Program.Wait(0.1f);
 			TestSupport.Tap("UI Root/InitPanel/Invoke_StartQinZi");
-			TestSupport.Tap("UI Root/QinZiPanel/Invoke_StartQinZiGame");
+			TestSupport.Tap("UI Root/QinZiPanel/QinZiTreeStateObj1/Invoke_StartQinZiGame");
 			exceptions.Clear();
 
 			// Both runs are over: the child (TuTu) reached the same result as his father in a shorter run.

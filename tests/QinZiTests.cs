@@ -19,7 +19,7 @@ public class QinZiTests
 			Assert.Equal(GAME_MODE.QINZI_MODE, Singleton<GameModeControl>.Instance.CurGameMode);
 			Assert.True(panel.QinZiTreeStateObj[(int)QinZiState.REGULATION - 1].activeSelf);
 
-			Tap("UI Root/QinZiPanel/Invoke_StartQinZiGame");
+			Tap("UI Root/QinZiPanel/QinZiTreeStateObj1/Invoke_StartQinZiGame");
 			Assert.True(panel.QinZiTreeStateObj[(int)QinZiState.GOAL - 1].activeSelf);
 			Assert.Equal("第一局", panel.GameNumberTxt.text);
 			Assert.Equal(QinZiConfig.GoalDescMap[QinZiLogic.m_pIns.ChildInfo.CurGoal].GoalStr, panel.GoalTxt.text);
