@@ -127,7 +127,7 @@ public class RunTests
 			Assert.Equal(PANEL_NAME.FINISH_PANEL, UILogic.m_pIns.CurPanelName);
 			int score = RoleRunLogic.m_pIns.CurStatisticsInfo.Score;
 			Assert.True(score > 0);
-			Assert.Contains("FinishPanel\n  CoinNumText: 1\n", HomeTests.Screen().Replace("\r", ""));
+			Assert.Matches("UI Root/FinishPanel\n(  .*\n)*  CoinNumText: 1\n", HomeTests.Screen().Replace("\r", ""));
 			Assert.Equal(score, (int)GameRunningData.m_pIns.SingleStatisticsInfo.Score);
 			Assert.Equal(gold + 1, (int)GameRunningData.m_pIns.CurrencyInfoMap[CURRENCY_TYPE.GOLD].CurrencyValue);
 		});
@@ -170,11 +170,11 @@ public class RunTests
 			Tap("UI Root/MainPanel/Invoke_UseIPShield");
 			Assert.True(main.IPShieldInShop.gameObject.activeSelf); // none owned: the slot's shop opens
 
-			Tap("UI Root/MainPanel/Invoke_BuyIPShield"); // short of gems: billing, answered unpaid
+			Tap("UI Root/MainPanel/IPShieldInShop/Invoke_BuyIPShield"); // short of gems: billing, answered unpaid
 			Engine.Run(0.1f);
 			Assert.Equal(0, ItemClassManager.m_pIns.GetItemSurplusNumber(slotItem));
 
-			Tap("UI Root/MainPanel/Invoke_BuyIPShield_Adv");
+			Tap("UI Root/MainPanel/IPShieldInShop/Invoke_BuyIPShield_Adv");
 			Engine.Run(0.1f); // the video is reported watched
 			Assert.False(main.IPShieldInShop.gameObject.activeSelf);
 			Assert.False(main.IPShieldInShop.IsFinish());
