@@ -110,12 +110,13 @@ public class SuitTests
 		{
 			SuitCharacterPanel panel = SuitCharacterPanel.m_pInstance;
 			panel.ShowBuyNewSuitPop(HeroType.TuTu, CLOTH_INDEX_TYPE.FOURTH);
-			TestSupport.Tap("UI Root/SuitCharacterPanel/Invoke_BuyNewSuitBtn");
+			TestSupport.Tap("UI Root/PopPackage/BuyNewSuitTip(Clone)/Invoke_BuyNewSuit");
 			Program.Wait(0.2f);
 			Assert.False(Singleton<SuitManager>.Instance.SuitIsUnlock(HeroType.TuTu, CLOTH_INDEX_TYPE.FOURTH));
 
 			GameRunningData.m_pIns.AcceptReward(ChipType.Gem, 1000);
-			TestSupport.Tap("UI Root/SuitCharacterPanel/Invoke_BuyNewSuitBtn");
+			panel.ShowBuyNewSuitPop(HeroType.TuTu, CLOTH_INDEX_TYPE.FOURTH);
+			TestSupport.Tap("UI Root/PopPackage/BuyNewSuitTip(Clone)/Invoke_BuyNewSuit");
 			Assert.Equal(1000 - 680, (int)Gems);
 			Assert.Equal((int)(CLOTH_INDEX_TYPE.FIRST | CLOTH_INDEX_TYPE.FOURTH), LocalInfoLogic.m_pIns.GetInt("1AllSuit", 0));
 			Assert.Equal(CLOTH_INDEX_TYPE.FOURTH, Singleton<SuitManager>.Instance.NowDressSuit(HeroType.TuTu));
@@ -133,7 +134,7 @@ public class SuitTests
 			// 博士装（通关第1关获得）：预览后点购买
 			CharacterPanelLogic.m_pIns.SelectSon();
 			SuitPreviewLogic.m_pIns.DressThisSuit(HeroType.TuTu, CLOTH_INDEX_TYPE.SECOND);
-			TestSupport.Tap("UI Root/SuitCharacterPanel/Invoke_CharacterPanelBuySuitBtn");
+			TestSupport.Tap("UI Root/CharacterPanel/SuitPreviewLogic/SuitAccessConditionObj/suitBtn");
 			Program.Wait(0.1f);
 			string screen = HomeTests.Screen();
 			Assert.Contains("SuitNameTxt: 图图·博士装", screen);
