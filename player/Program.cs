@@ -140,7 +140,7 @@ public static class Program
 
 	// What a player reads: the current panel (in a run, the hero's lane and the weapon in its hand), then each active panel or
 	// window under the UI root (and its pop-up root) with its label texts, input fields and buttons. Objects moved far off
-	// screen (how the game hides dialogs) are not seen.
+	// screen (how the game hides dialogs) or scaled to nothing are not seen.
 	public static void Show(TextWriter o)
 	{
 		GameObject root = GameObject.Find("/UI Root");
