@@ -49,7 +49,7 @@ public class CharacterTests
 		finally { Program.Stop(); }
 	}
 
-	// 图图妈妈 bought once with gems at the unlock button; shown again, she is owned: the button is gone and the gems stay.
+	// 图图妈妈 bought once with gems at the unlock button: she is owned at once, the button is gone and the gems stay.
 	[Fact]
 	public void AnOwnedHeroHasNoUnlockButtonSoItsGemsAreNotSpentAgain()
 	{
