@@ -49,8 +49,8 @@ public class KitchenTests
 		{
 			Tap("UI Root/panKitchen/_btnCookNew");
 			Assert.Equal(PANEL_NAME.PANCREATEFOOD, UILogic.m_pIns.CurPanelName);
-			Assert.Equal("五彩肉丸", Label("UI Root/panCreateFood/_lblMenuName"));
-			Tap("UI Root/panCreateFood/_btnCreateFood");
+			Assert.Equal("五彩肉丸", Label("UI Root/panCreateFood/_conMenu/_lblMenuName"));
+			Tap("UI Root/panCreateFood/_conMenu/_btnCreateFood");
 
 			Assert.Equal(PANEL_NAME.PAN_KITCHEN, UILogic.m_pIns.CurPanelName);
 			Assert.True(Stove1.Creating);
@@ -67,13 +67,13 @@ public class KitchenTests
 		InKitchen(() =>
 		{
 			Tap("UI Root/panKitchen/_btnCookNew");
-			Tap("UI Root/panCreateFood/_btnCreateFood");
+			Tap("UI Root/panCreateFood/_conMenu/_btnCreateFood");
 			Assert.Equal(PANEL_NAME.PANCREATEFOOD, UILogic.m_pIns.CurPanelName);
 			Assert.False(Stove1.Creating);
 			Assert.Equal(2, Cook.GetMaterialNum(CK_Material.Meat));
 			Assert.Equal(1, Cook.GetMaterialNum(CK_Material.Veget));
 			Assert.True(GameRunningData.m_pIns.CurrencyInfoMap[CURRENCY_TYPE.GEM].CurrencyValue < 100);
-			Tap("UI Root/panCreateFood/_btnCreateFood");
+			Tap("UI Root/panCreateFood/_conMenu/_btnCreateFood");
 			Assert.True(Stove1.Creating);
 		}, R(ChipType.MeatBall, 1), R(ChipType.Gem, 100));
 	}
@@ -84,7 +84,7 @@ public class KitchenTests
 		InKitchen(() =>
 		{
 			Tap("UI Root/panKitchen/_btnCookNew");
-			Tap("UI Root/panCreateFood/_btnCreateFood");
+			Tap("UI Root/panCreateFood/_conMenu/_btnCreateFood");
 			DateTime finish = Cook.GetCreateFoodInfo(Stove1).GetFinishTime();
 			Tap("UI Root/panKitchen/_btnAddSpeed");
 			Assert.Equal(finish.AddSeconds(-1), Cook.GetCreateFoodInfo(Stove1).GetFinishTime());
@@ -111,7 +111,7 @@ public class KitchenTests
 	static void CookADishAndFinishItWithGems()
 	{
 		Tap("UI Root/panKitchen/_btnCookNew");
-		Tap("UI Root/panCreateFood/_btnCreateFood");
+		Tap("UI Root/panCreateFood/_conMenu/_btnCreateFood");
 		Tap("UI Root/panKitchen/_conCreating/_btnNowFinish");
 		Tap("UI Root/panKitchen/_btnCover");
 		Program.Wait(1f);
@@ -125,7 +125,7 @@ public class KitchenTests
 			CookADishAndFinishItWithGems();
 			Tap("UI Root/panCookFinished/_conDispose/_btnSell");
 			Tap("UI Root/panKitchen/_btnCookNew");
-			Tap("UI Root/panCreateFood/_btnCreateFood");
+			Tap("UI Root/panCreateFood/_conMenu/_btnCreateFood");
 			Assert.DoesNotContain("当前正在进行其他动作!", HomeTests.Screen());
 			Assert.Equal(PANEL_NAME.PAN_KITCHEN, UILogic.m_pIns.CurPanelName);
 			Assert.True(Stove1.Creating);
@@ -141,14 +141,28 @@ public class KitchenTests
 			Tap("UI Root/panKitchen/_btnCookNew");
 			Tap("UI Root/panCreateFood/_btnBag");
 			//蔬菜：卖出得 2 美食币，1 宝石买一份
-			Assert.Equal("拥有数量:3", Label("UI Root/panCreateFood/_lblPlus"));
-			Tap("UI Root/panCreateFood/_btnSell");
+			Assert.Equal("拥有数量:3", Label("UI Root/panCreateFood/_conMatrial/_lblPlus"));
+			Tap("UI Root/panCreateFood/_conMatrial/_btnSell");
 			Assert.Equal(2, Cook.GetMaterialNum(CK_Material.Veget));
 			Assert.Equal(2, FoodCoins);
 			int gems = GameRunningData.m_pIns.CurrencyInfoMap[CURRENCY_TYPE.GEM].CurrencyValue;
-			Tap("UI Root/panCreateFood/_btnBuy");
+			Tap("UI Root/panCreateFood/_conMatrial/_btnBuy");
 			Assert.Equal(3, Cook.GetMaterialNum(CK_Material.Veget));
 			Assert.Equal(gems - 1, (int)GameRunningData.m_pIns.CurrencyInfoMap[CURRENCY_TYPE.GEM].CurrencyValue);
+		}, meatBallAndMaterials);
+	}
+
+	[Fact]
+	public void TheMenuPageShowsNoMaterialBuyWhichThrewWithNoMaterialChosen()
+	{
+		InKitchen(() =>
+		{
+			Tap("UI Root/panKitchen/_btnCookNew");
+			Assert.DoesNotContain("_btnBuy", HomeTests.Screen());
+			Tap("UI Root/panCreateFood/_btnBag");
+			Tap("UI Root/panCreateFood/_btnMenu");
+			Assert.DoesNotContain("_btnBuy", HomeTests.Screen());
+			Assert.Equal(3, Cook.GetMaterialNum(CK_Material.Veget));
 		}, meatBallAndMaterials);
 	}
 
