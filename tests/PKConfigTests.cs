@@ -81,7 +81,7 @@ public class PKConfigTests
 			TestSupport.Tap("UI Root/RegistPanel/Invoke_Regist");
 			Program.Wait(0.5f);
 			Assert.Equal(PANEL_NAME.PKENTERANCEPANEL, UILogic.m_pIns.CurPanelName);
-			TestSupport.Tap("UI Root/PKEntrancePanel/Invoke_EnterPKLottery");
+			TestSupport.Tap("UI Root/PKEntrancePanel/enterPKLotteryBtnObj/Invoke_EnterPKLottery");
 			Program.Wait(0.2f);
 			PKLotteryPanel wheel = PKLotteryPanel.m_pIns;
 			CurrencyTypeValuePair gems = GameRunningData.m_pIns.CurrencyInfoMap[CURRENCY_TYPE.GEM];

@@ -21,7 +21,7 @@ public class PKTests
 	static void OpenPKEntranceAfterLottery()
 	{
 		OpenPKEntrance();
-		Tap("UI Root/PKEntrancePanel/Invoke_EnterPKLottery");
+		Tap("UI Root/PKEntrancePanel/enterPKLotteryBtnObj/Invoke_EnterPKLottery");
 		Tap("UI Root/PKLotteryPanel/Invoke_Return");
 	}
 
@@ -40,19 +40,19 @@ public class PKTests
 
 			// The first visit points at the lottery; rooms wait until the player has been there.
 			Assert.True(PKEntrancePanelLogic.m_pIns.forceIntoLotery);
-			Tap("UI Root/PKEntrancePanel/RoomInfo1/Invoke_EnterThisRoom");
+			Tap("UI Root/PKEntrancePanel/RoomInfo1/NormalBtn/Invoke_EnterThisRoom");
 			Assert.Equal(PANEL_NAME.PKENTERANCEPANEL, UILogic.m_pIns.CurPanelName);
-			Tap("UI Root/PKEntrancePanel/Invoke_EnterPKLottery");
+			Tap("UI Root/PKEntrancePanel/enterPKLotteryBtnObj/Invoke_EnterPKLottery");
 			Assert.Equal(PANEL_NAME.PKLOTTERY_PANEL, UILogic.m_pIns.CurPanelName);
 			Assert.Equal(1, LocalInfoLogic.m_pIns.GetInt("HaveForceIntoPKLottery", 0));
 			Tap("UI Root/PKLotteryPanel/Invoke_Return");
 			Assert.Equal(PANEL_NAME.PKENTERANCEPANEL, UILogic.m_pIns.CurPanelName);
 
 			// Room 2 with an empty purse: nothing happens.
-			Tap("UI Root/PKEntrancePanel/RoomInfo2/Invoke_EnterThisRoom");
+			Tap("UI Root/PKEntrancePanel/RoomInfo2/NormalBtn/Invoke_EnterThisRoom");
 			Assert.Equal(PANEL_NAME.PKENTERANCEPANEL, UILogic.m_pIns.CurPanelName);
 
-			Tap("UI Root/PKEntrancePanel/RoomInfo1/Invoke_EnterThisRoom");
+			Tap("UI Root/PKEntrancePanel/RoomInfo1/NormalBtn/Invoke_EnterThisRoom");
 			Assert.Equal(PANEL_NAME.PKTREEVIEWPANEL, UILogic.m_pIns.CurPanelName);
 			Assert.Equal(0, GamePlayerPrefsData.Instance.TodayFirstEntryPKRoom1);
 			Assert.Equal(1, PKRunningLogic.m_pIns.CurModelID);
@@ -68,7 +68,7 @@ public class PKTests
 		OpenPKEntranceAfterLottery();
 		try
 		{
-			Tap("UI Root/PKEntrancePanel/RoomInfo1/Invoke_EnterThisRoom");
+			Tap("UI Root/PKEntrancePanel/RoomInfo1/NormalBtn/Invoke_EnterThisRoom");
 			Tap("UI Root/PKTreeViewPanel/Invoke_BringLastPanelIn");
 			Tap("UI Root/PopPackage/PKExitTip(Clone)/Invoke_ExitPKPopOK");
 			Assert.Equal(PANEL_NAME.INIT_PANEL, UILogic.m_pIns.CurPanelName);
@@ -113,7 +113,7 @@ public class PKTests
 		OpenPKEntranceAfterLottery();
 		try
 		{
-			Tap("UI Root/PKEntrancePanel/RoomInfo1/Invoke_EnterThisRoom");
+			Tap("UI Root/PKEntrancePanel/RoomInfo1/NormalBtn/Invoke_EnterThisRoom");
 			PKNPCType rival = PKLogic.m_pIns.PKHistoryInfo.HistoryMap[4].NPCType;
 			Assert.Equal("Role" + (int)rival, PKTreeViewPanelLogic.m_pIns.NPCInfo[3].RoleIconTex.spriteName);
 			Assert.Equal("ICON_Random1", PKTreeViewPanelLogic.m_pIns.NPCInfo[2].RoleIconTex.spriteName);
@@ -153,7 +153,7 @@ public class PKTests
 	// Room 1 entered and its race started with the son, as the player taps through.
 	static void StartRaceInRoomOne()
 	{
-		Tap("UI Root/PKEntrancePanel/RoomInfo1/Invoke_EnterThisRoom");
+		Tap("UI Root/PKEntrancePanel/RoomInfo1/NormalBtn/Invoke_EnterThisRoom");
 		Tap("UI Root/PKTreeViewPanel/Invoke_StartPKGame");
 		CharacterPanelLogic.m_pIns.SelectSon();
 		Tap("UI Root/CharacterPanel/Invoke_StartGame");
@@ -222,7 +222,7 @@ public class PKTests
 		OpenPKEntrance();
 		try
 		{
-			Tap("UI Root/PKEntrancePanel/Invoke_EnterPKLottery");
+			Tap("UI Root/PKEntrancePanel/enterPKLotteryBtnObj/Invoke_EnterPKLottery");
 			GameRunningData.m_pIns.AcceptReward(ChipType.Au, 1);
 			Assert.Equal(1, Singleton<PKLotteryManager>.Instance.CanPKLotteryOnce(TICKET_TYPE.Au));
 			Tap("UI Root/PKLotteryPanel/Invoke_Lottery");
@@ -241,7 +241,7 @@ public class PKTests
 		OpenPKEntranceAfterLottery();
 		try
 		{
-			Tap("UI Root/PKEntrancePanel/RoomInfo1/Invoke_EnterThisRoom");
+			Tap("UI Root/PKEntrancePanel/RoomInfo1/NormalBtn/Invoke_EnterThisRoom");
 			PKLogic.m_pIns.ClientSetCurNPC(1, new[] { PKNPCType.Role1 }, new[] { new Vector3(2f, 0f, 10f) });
 			PKControl rival = PKLogic.m_pIns.CurNPCMap[PKNPCType.Role1].NPC4ThisTurn.GetComponent<PKControl>();
 			int hp = rival.CurPropety.NPCHP;
@@ -268,7 +268,7 @@ public class PKTests
 		OpenPKEntranceAfterLottery();
 		try
 		{
-			Tap("UI Root/PKEntrancePanel/RoomInfo1/Invoke_EnterThisRoom");
+			Tap("UI Root/PKEntrancePanel/RoomInfo1/NormalBtn/Invoke_EnterThisRoom");
 			PKLogic.m_pIns.ClientSetCurNPC(1, new[] { PKNPCType.Role1 }, new[] { new Vector3(2f, 0f, 10f) });
 			PKControl rival = PKLogic.m_pIns.CurNPCMap[PKNPCType.Role1].NPC4ThisTurn.GetComponent<PKControl>();
 			// 护身宝盒升到 3 级（伤害减少 30%），本局血量上限加到 10

@@ -216,9 +216,9 @@ public class RunTests
 			WaitForTheServersName();
 			Tap("UI Root/RegistPanel/Invoke_Regist");
 			for (int i = 0; i < 50 && UILogic.m_pIns.CurPanelName != PANEL_NAME.PKENTERANCEPANEL; i++) Program.Wait(0.1f);
-			Tap("UI Root/PKEntrancePanel/Invoke_EnterPKLottery");
+			Tap("UI Root/PKEntrancePanel/enterPKLotteryBtnObj/Invoke_EnterPKLottery");
 			Tap("UI Root/PKLotteryPanel/Invoke_Return");
-			Tap("UI Root/PKEntrancePanel/RoomInfo1/Invoke_EnterThisRoom");
+			Tap("UI Root/PKEntrancePanel/RoomInfo1/NormalBtn/Invoke_EnterThisRoom");
 			Tap("UI Root/PKTreeViewPanel/Invoke_StartPKGame");
 			StartWithTuTu();
 
