@@ -20,7 +20,7 @@ public class ItemShopTests
 			P6Play.Tap("UI Root/ItemBeginPanel/IBDashInShop/Invoke_UseBeginItem");
 			Assert.Equal(500, P6Play.Gold);
 			Assert.Equal(1, ItemClassManager.m_pIns.GetItemSurplusNumber(ItemType.IBDash));
-			Assert.Contains("itemDesc: 开局冲刺X秒", P6Play.Screen());
+			Assert.Contains("itemDesc: 开局冲刺5~9秒（等级越高越久）", P6Play.Screen());
 
 			// not enough gold for a second item: nothing is taken, the shortage tip comes up
 			P6Play.Tap("UI Root/ItemBeginPanel/IBPlaneInShop/Invoke_UseBeginItem");
