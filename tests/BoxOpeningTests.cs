@@ -46,8 +46,8 @@ public class BoxOpeningTests
 			Program.Wait(1.1f);
 			Assert.Equal(BOX_STATE_TYPE.TIMING, slot.Data.CurState);
 			Assert.True(slot.BoxColumnStateObj[(int)BOX_STATE_TYPE.TIMING + 1].activeSelf);
-			//黄金宝箱 480 分钟；刚开始计时时立即打开要 80 宝石
-			Assert.Equal("80", slot.OpenImmediatelyCandy.text);
+			//钻石宝箱 720 分钟；刚开始计时时立即打开要 120 宝石
+			Assert.Equal("120", slot.OpenImmediatelyCandy.text);
 
 			slot.UnlockRightNow();
 			Assert.Equal(BOX_STATE_TYPE.UNLOCK, slot.Data.CurState);
@@ -69,18 +69,18 @@ public class BoxOpeningTests
 			LevelBoxColumnView slot = LevelChoicePanelLogic.m_pIns.CurBoxPanelLogic.BoxColumn[0];
 			slot.PutABox(Singleton<BoxContentManager>.Instance.GetLevelBox(1, 3, 1));
 			Tap("LevelChoicePanel/BoxColumn1/Invoke_ClickBoxColumn");
-			//黄金宝箱 480 分钟，每颗宝石抵 6 分钟
-			Assert.Equal("80", Label("PopPackage/CheckLevelBoxTip(Clone)/openGemTxt"));
+			//钻石宝箱 720 分钟，每颗宝石抵 6 分钟
+			Assert.Equal("120", Label("PopPackage/CheckLevelBoxTip(Clone)/openGemTxt"));
 			Tap("PopPackage/CheckLevelBoxTip(Clone)/Invoke_OpenImmediately");
 			Assert.Equal(BOX_STATE_TYPE.LOCK, slot.Data.CurState);
 			Assert.Contains("宝石不够了", HomeTests.Screen());
 
-			GameRunningData.m_pIns.UpdateGem(100);
+			GameRunningData.m_pIns.UpdateGem(150);
 			int gemsInTheBox;
 			slot.Data.BoxContentMap.TryGetValue(ChipType.Gem, out gemsInTheBox);
 			Tap("PopPackage/CheckLevelBoxTip(Clone)/Invoke_OpenImmediately");
 			Assert.Equal(PANEL_NAME.OPENBOX_PANEL, UILogic.m_pIns.CurPanelName);
-			Assert.Equal(100 - 80 + gemsInTheBox, (int)GameRunningData.m_pIns.CurrencyInfoMap[CURRENCY_TYPE.GEM].CurrencyValue);
+			Assert.Equal(150 - 120 + gemsInTheBox, (int)GameRunningData.m_pIns.CurrencyInfoMap[CURRENCY_TYPE.GEM].CurrencyValue);
 			Assert.False(slot.HaveBox);
 		});
 	}

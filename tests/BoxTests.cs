@@ -13,7 +13,7 @@ public class BoxTests
 		BoxRunningInfo slots = new BoxRunningInfo();
 		LevelRewards reward = Singleton<BoxContentManager>.Instance.GetLevelBox(1, 3, 1);
 		BoxData box = slots.GetOneBoxData().Init(slots, BOX_INDEX_TYPE.BOX_INDEX_2, reward.BoxType, reward);
-		Assert.Equal(BOX_TYPE.GOLD, box.CurBoxType);
+		Assert.Equal(BOX_TYPE.JEWEL, box.CurBoxType);
 		Assert.Equal(BOX_STATE_TYPE.LOCK, box.CurState);
 		Assert.InRange(box.BoxContentMap[ChipType.Coin], 300, 500);
 		Assert.Equal("300~500", box.RewardsRangeMap[ChipType.Coin]);
@@ -22,12 +22,12 @@ public class BoxTests
 		DateTime now = new DateTime(2024, 5, 1, 12, 0, 0);
 		int minutes = Singleton<BoxInfoManager>.Instance.BoxConfigInfo.GetTreatureBox(box).BoxUnlockTime;
 		box.ClickTick(now, minutes);
-		Assert.Equal(80, Singleton<BoxInfoManager>.Instance.BoxConfigInfo.GetUnlockGemNeed(box, minutes * 60));
+		Assert.Equal(120, Singleton<BoxInfoManager>.Instance.BoxConfigInfo.GetUnlockGemNeed(box, minutes * 60));
 
 		BoxRunningInfo next = new BoxRunningInfo();
 		BoxData restored = next.GetOwnBox(BOX_INDEX_TYPE.BOX_INDEX_2);
 		Assert.Equal(BOX_STATE_TYPE.TIMING, restored.CurState);
-		Assert.Equal(now.AddMinutes(480), restored.EndTime);
+		Assert.Equal(now.AddMinutes(720), restored.EndTime);
 		Assert.Equal(box.BoxContentMap[ChipType.Coin], restored.BoxContentMap[ChipType.Coin]);
 		Assert.Equal(1, next.GetTimingBoxNum());
 		Assert.Null(next.GetOwnBox(BOX_INDEX_TYPE.BOX_INDEX_1));
