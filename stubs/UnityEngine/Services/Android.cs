@@ -1,4 +1,4 @@
-// Stand-in for Unity's AndroidJavaObject/AndroidJavaClass (UnityEngine): no phone side, so calls return defaults; awaited Java callbacks come next frame (billing unpaid, rewarded video available and watched).
+// Stand-in for Unity's AndroidJavaObject/AndroidJavaClass (UnityEngine): no phone side, so calls return defaults (the app's version name where it is asked); awaited Java callbacks come next frame (billing unpaid, rewarded video available and watched).
 using System;
 using System.Collections.Generic;
 
@@ -8,6 +8,8 @@ namespace UnityEngine
 	{
 		// Every call made on a Java object: method name and arguments (for hosts and tests that watch the bridge).
 		public static event Action<string, object[]> Called;
+		// The installed app's version name, as the phone's package states it (the host that builds the app sets it).
+		public static string VersionName;
 
 		static AndroidJavaObject activity;
 		static string billingObject, billingMethod;
@@ -16,7 +18,13 @@ namespace UnityEngine
 		public AndroidJavaObject(string className, params object[] args) { this.className = className; }
 
 		public void Call(string methodName, params object[] args) { Answer(methodName, args ?? new object[0]); }
-		public T Call<T>(string methodName, params object[] args) { Answer(methodName, args ?? new object[0]); return methodName == "isVideoRevive" && typeof(T) == typeof(bool) ? (T)(object)true : default(T); }
+		public T Call<T>(string methodName, params object[] args)
+		{
+			Answer(methodName, args ?? new object[0]);
+			if (methodName == "isVideoRevive" && typeof(T) == typeof(bool)) return (T)(object)true;
+			if ((methodName == "GetVersionName" || methodName == "GetVersionNameForSetting") && typeof(T) == typeof(string)) return (T)(object)VersionName;
+			return default(T);
+		}
 		public T CallStatic<T>(string methodName, params object[] args) { Answer(methodName, args ?? new object[0]); return default(T); }
 
 		// UnityPlayer.currentActivity is the one Java object the game reaches; any other static is absent.
