@@ -146,9 +146,11 @@ public static class Program
 		GameObject root = GameObject.Find("/UI Root");
 		if (root == null) { o.WriteLine("(no UI)"); return; }
 		o.WriteLine("panel " + UILogic.m_pIns.CurPanelName);
-		Weapon weapon = UnityEngine.Object.FindObjectOfType<Weapon>();
 		if (UILogic.m_pIns.CurPanelName == PANEL_NAME.MAIN_PANEL)
-			o.WriteLine("hero " + RoleControl.m_pIns.CurRowType + " lane" + (weapon != null ? ", weapon out: " + weapon.name : ""));
+		{
+			Weapon weapon = RoleControl.m_pIns.CurHero.WeaponRoot.GetComponentInChildren<Weapon>();
+			o.WriteLine("hero " + RoleControl.m_pIns.CurRowType + " lane" + (weapon != null ? ", weapon in hand: " + weapon.name : ""));
+		}
 		var panels = new HashSet<GameObject>();
 		foreach (PANEL_NAME p in Enum.GetValues(typeof(PANEL_NAME))) if (UILogic.m_pIns.GetPanel(p) != null) panels.Add(UILogic.m_pIns.GetPanel(p).gameObject);
 		Transform pop = root.transform.Find("PopPackage");

@@ -133,8 +133,12 @@ public class RunCoreTests
 			hen.GetComponent<RoadMonsterTypeBase>().Init(MonsterAIType.STAND);
 			int monsters = Singleton<MultipleSystem>.Instance.CurMonsterCount;
 			Program.Command("touch", System.Console.Out);
+			Weapon weapon = RoleControl.m_pIns.CurHero.WeaponRoot.GetComponentInChildren<Weapon>();
+			Engine.Run(0.3f); // the attack clip's event throws it
+			Assert.Null(weapon.transform.parent);
+			Assert.Null(RoleControl.m_pIns.CurHero.WeaponRoot.GetComponentInChildren<Weapon>());
 			// No physics: the monster's trigger gets the thrown weapon's collider, as the collision would give it.
-			hen.SendMessage("OnTriggerEnter", Object.FindObjectOfType<Weapon>().GetComponent<Collider>());
+			hen.SendMessage("OnTriggerEnter", weapon.GetComponent<Collider>());
 			Assert.Equal(1, RoleRunLogic.m_pIns.CurStatisticsInfo.MonsterKill);
 			Assert.Equal(monsters + 1, Singleton<MultipleSystem>.Instance.CurMonsterCount);
 			Assert.True(hen.GetComponent<RoadMonsterTypeBase>().isFlayAway);
