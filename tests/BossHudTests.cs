@@ -65,6 +65,15 @@ public class BossHudTests
 			BossAttackInfoManager.m_pIns.innerCallAttack(0.3f);
 			Engine.Run(0.6f);
 			Assert.NotNull(Object.FindObjectOfType<BossWeapon>());
+			// The hero's weapon takes HP off a bomb (0 HP in endless runs: it explodes); a bomb reaching the hero hurts him.
+			CanBeAttacked bomb = Object.FindObjectOfType<CanBeAttacked>();
+			Hit(bomb.GetComponent<Collider>());
+			Assert.True(bomb.HPValue < 0 && bomb == null);
+			BossAttackInfoManager.m_pIns.innerCallAttack(0.3f);
+			Engine.Run(0.6f);
+			int heroHP = RoleRunLogic.m_pIns.CurStatisticsInfo.HP;
+			RoleControl.m_pIns.SendMessage("OnControllerColliderHit", new ControllerColliderHit { collider = Object.FindObjectOfType<CanBeAttacked>().GetComponent<Collider>() });
+			Assert.Equal(heroHP - 1, RoleRunLogic.m_pIns.CurStatisticsInfo.HP);
 
 			boss.BeAttack((int)boss.AllHP * 2);
 			Assert.Equal(BossLogic.BossStatus.Dead, boss.BStatus);
