@@ -288,4 +288,28 @@ public class PKTests
 		}
 		finally { Program.Stop(); }
 	}
+
+	[Fact]
+	public void ARivalsThrownWeaponKillsARoadsideMonsterForTheRival()
+	{
+		OpenPKEntranceAfterLottery();
+		try
+		{
+			Tap("UI Root/PKEntrancePanel/RoomInfo1/Invoke_EnterThisRoom");
+			PKLogic.m_pIns.ClientSetCurNPC(1, new[] { PKNPCType.Role1 }, new[] { new Vector3(2f, 0f, 10f) });
+			GameObject hen = UnityEngine.Object.Instantiate(PrefabInterface.m_pIns.m_RoadSideMonsterLst[(int)RoadSideMonsterType.HEN]);
+			hen.GetComponent<RoadMonsterTypeBase>().Init(MonsterAIType.STAND);
+			PKControl rival = PKLogic.m_pIns.CurNPCMap[PKNPCType.Role1].NPC4ThisTurn.GetComponent<PKControl>();
+			rival.Attack();
+			NPCWeapon weapon = rival.GetComponentInChildren<NPCWeapon>();
+			Program.Wait(0.3f); // the attack clip's event throws it
+			Assert.Null(weapon.transform.parent);
+			// No physics: the monster's trigger gets the thrown weapon's collider, as the collision would give it.
+			hen.SendMessage("OnTriggerEnter", weapon.GetComponent<Collider>());
+			Assert.Equal(1, PKLogic.m_pIns.CurNPCMap[PKNPCType.Role1].CurStatisticsInfo.MonsterKill);
+			Assert.Equal(0, RoleRunLogic.m_pIns.CurStatisticsInfo.MonsterKill);
+			Assert.True(Errors.Count == 0, string.Join("\n", Errors));
+		}
+		finally { Program.Stop(); }
+	}
 }
