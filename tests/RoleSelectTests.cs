@@ -49,7 +49,7 @@ public class RoleSelectTests : IClassFixture<RoleSelectTests.Booted>
 		Assert.Equal("100", Panel.text_PanelUnlockCost.text);
 		Assert.Equal("10", Panel.text_CurRoleChipNum.text);
 
-		for (int i = 0; i < 6; i++) Tap("UI Root/CharacterPanel/Invoke_NextPresentShowRole");
+		for (int i = 0; i < 4; i++) Tap("UI Root/CharacterPanel/Invoke_NextPresentShowRole");
 		Assert.Equal(HeroType.XiaoMei, Panel.PreSeeRoleType);
 		Assert.False(Panel.NextRoleBtn.activeSelf);
 		Assert.Equal("400", Panel.text_PanelUnlockCost.text);
