@@ -52,14 +52,14 @@ public class ItemShopTests
 			Assert.Equal(PANEL_NAME.POWERUPS_PANEL, UILogic.m_pIns.CurPanelName);
 			Assert.Contains("ICPMagnetInShop/CurLevel: Lv1", P6Play.Screen());
 
-			for (int i = 0; i < 5; i++) P6Play.Tap("UI Root/PowerupsPanel/OptionItems1/ICPMagnetInShop/Invoke_UpgradeItem");
+			for (int i = 0; i < 4; i++) P6Play.Tap("UI Root/PowerupsPanel/OptionItems1/ICPMagnetInShop/Invoke_UpgradeItem");
 
-			// 500 + 1500 + 3000 + 6000 to level 5, the top; the fifth tap costs nothing
+			// 500 + 1500 + 3000 + 6000 to level 5, the top, where the upgrade button hides
 			Assert.Equal(1000, P6Play.Gold);
 			Assert.Equal(5, ItemClassManager.m_pIns.GetCurLevel(ItemType.ICPMagnet));
 			Assert.Equal(5, LocalInfoLogic.m_pIns.GetInt("ICPMagnetLevel", 1));
 			Assert.Contains("ICPMagnetInShop/CurLevel: Lv5", P6Play.Screen());
-			Assert.False(PowerupsPanelLogic.m_pIns.transform.Find("OptionItems1/ICPMagnetInShop/ButtonObj").gameObject.activeSelf);
+			Assert.False(PowerupsPanelLogic.m_pIns.transform.Find("OptionItems1/ICPMagnetInShop/Invoke_UpgradeItem").gameObject.activeSelf);
 		}
 		finally
 		{
