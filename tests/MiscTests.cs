@@ -65,7 +65,7 @@ public class MiscTests
 			Assert.Equal("剩余数量：[ffff00]9[-]/10", doll.Find("countText").GetComponent<UILabel>().text);
 			Assert.True(Singleton<EntityDetailInfoManager>.Instance.EntityExchangeStateArr[0]);
 			Assert.True(TestSupport.NextStart<EntityDetailInfoManager>().EntityExchangeStateArr[0]);
-			Assert.False(doll.Find("buyBtn").gameObject.activeSelf);
+			Assert.False(doll.Find("Invoke_Exchange").gameObject.activeSelf);
 		});
 	}
 	//当天的签到在回到主界面时弹出：先让它弹过，再注册
