@@ -56,8 +56,8 @@ public class KitchenTests
 			Assert.True(Stove1.Creating);
 			Assert.Equal(1, Cook.GetMaterialNum(CK_Material.Meat));
 			Assert.Equal(2, Cook.GetMaterialNum(CK_Material.Veget));
-			Assert.Equal("五彩肉丸", Label("UI Root/panKitchen/_lblCreatingType"));
-			Assert.StartsWith("00:04:", Label("UI Root/panKitchen/_lblTime"));
+			Assert.Equal("五彩肉丸", Label("UI Root/panKitchen/_conCreating/_lblCreatingType"));
+			Assert.StartsWith("00:04:", Label("UI Root/panKitchen/_conCreating/_lblTime"));
 		}, meatBallAndMaterials);
 	}
 
