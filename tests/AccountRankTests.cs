@@ -70,7 +70,7 @@ public class AccountRankTests
 			Tap("UI Root/InitPanel/Invoke_EnterRankModel");
 			Program.Wait(0.5f);
 			Assert.Equal("1200", GameObject.Find("UI Root/CurRankPanel/ownRankInfoObj/uScoreTxt").GetComponent<UILabel>().text);
-			Tap("UI Root/CurRankPanel/ownRankInfoObj/Invoke_Detail");
+			Tap("UI Root/CurRankPanel/ownRankInfoObj/detailObj/Invoke_Detail");
 			Program.Wait(0.5f);
 			Assert.Equal(PANEL_NAME.RANKDETAIL_PANEL, UILogic.m_pIns.CurPanelName);
 			Assert.Contains("highestScoreTxt: 1200", Screen());

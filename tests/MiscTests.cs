@@ -180,7 +180,7 @@ public class MiscTests
 			Assert.True(UICamera.Click(GameObject.Find("UI Root/InitPanel/Invoke_EnterFunnyRankModel")));
 			Program.Wait(0.5f);
 			Assert.Equal(PANEL_NAME.FUNNYRANKLST_PANEL, UILogic.m_pIns.CurPanelName);
-			FunnyRankViewItem row = Array.Find(UnityEngine.Object.FindObjectsOfType<FunnyRankViewItem>(), r => r.transform.Find("unameTxt").GetComponent<UILabel>().text == UserAccount.Instance.UName);
+			FunnyRankViewItem row = Array.Find(UnityEngine.Object.FindObjectsOfType<FunnyRankViewItem>(), r => r.name != "ownFunnyRankInfoObj" && r.transform.Find("unameTxt").GetComponent<UILabel>().text == UserAccount.Instance.UName);
 			Assert.Equal("Icon_Num1", row.transform.Find("uRankIcon").GetComponent<UISprite>().spriteName);
 			RankAwardItem prize = Singleton<FunnyRankLogic>.Instance.CurRankAwardManager.GetAwardByRank(1);
 			Assert.Equal("x" + prize.AwardCount, row.transform.Find("awardCount").GetComponent<UILabel>().text);
