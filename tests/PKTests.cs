@@ -295,7 +295,7 @@ public class PKTests
 		OpenPKEntranceAfterLottery();
 		try
 		{
-			Tap("UI Root/PKEntrancePanel/RoomInfo1/Invoke_EnterThisRoom");
+			Tap("UI Root/PKEntrancePanel/RoomInfo1/NormalBtn/Invoke_EnterThisRoom");
 			PKLogic.m_pIns.ClientSetCurNPC(1, new[] { PKNPCType.Role1 }, new[] { new Vector3(2f, 0f, 10f) });
 			GameObject hen = UnityEngine.Object.Instantiate(PrefabInterface.m_pIns.m_RoadSideMonsterLst[(int)RoadSideMonsterType.HEN]);
 			hen.GetComponent<RoadMonsterTypeBase>().Init(MonsterAIType.STAND);
