@@ -12,7 +12,8 @@ public class CharacterTests
 		try
 		{
 			Tap("UI Root/InitPanel/Invoke_CharacterPanel");
-			Tap("UI Root/CharacterPanel/Invoke_NextPresentShowRole");
+			// The panel may open on the last hero, where the code hides the next button: then the one before it.
+			Tap("UI Root/CharacterPanel/" + (GameObject.Find("UI Root/CharacterPanel/Invoke_NextPresentShowRole") != null ? "Invoke_NextPresentShowRole" : "Invoke_LastPresentShowRole"));
 			int hero = CharacterPanelLogic.m_pIns.PreSeeRoleType;
 			Assert.Equal(hero, CharacterManager.m_pIns.CurShowRoleType);
 			CharacterBase shown = CharacterPanelLogic.m_pIns.GetComponent<CharacterBase>();
