@@ -59,8 +59,7 @@ public class BossHudTests
 
 			float hp = boss.CurHP;
 			Hit(DeathControl.m_pIns.GetComponent<Collider>());
-			Assert.True(boss.CurHP < hp);
-			Assert.StartsWith("-", BossViewLogic.m_pIns.HPTipTxt.text);
+			Assert.Equal("-" + (hp - boss.CurHP), BossViewLogic.m_pIns.HPTipTxt.text); // one hit counts once: the HP taken is the damage shown
 			Assert.Contains(BossLogicManager.m_pIns.RewardPrefabLst, _reward => GameObject.Find(_reward.name + "(Clone)") != null);
 			BossAttackInfoManager.m_pIns.innerCallAttack(0.3f);
 			Engine.Run(0.6f);
