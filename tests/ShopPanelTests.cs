@@ -35,6 +35,20 @@ public class ShopPanelTests
 			P6Play.Tap("UI Root/UpgradePanel/Invoke_UpgradeNormal");
 			Assert.Equal(700, P6Play.Gold);
 			Assert.Contains("CurLevelTxt: Lv.2", P6Play.Screen());
+
+			// Lv5 is the top without suits: no upgrade or price, also with a suit tried on that lifts the level cap
+			GameRunningData.m_pIns.AcceptReward(ChipType.Coin, 20000);
+			for (int i = 0; i < 3; i++) P6Play.Tap("UI Root/UpgradePanel/Invoke_UpgradeNormal");
+			screen = P6Play.Screen();
+			Assert.Contains("CurLevelTxt: Lv.5", screen);
+			Assert.DoesNotContain("Invoke_UpgradeNormal", screen);
+			Assert.DoesNotContain("CurrencyTxt1", screen);
+			P6Play.Tap("UI Root/UpgradePanel/Invoke_Return");
+			P6Play.Tap("UI Root/CharacterPanel/SuitPreviewLogic/SuitButton1/Invoke_ClickSuitBtn");
+			P6Play.Tap("UI Root/CharacterPanel/Invoke_Upgrade");
+			screen = P6Play.Screen();
+			Assert.Contains("MaxLevelTxt: /6", screen);
+			Assert.DoesNotContain("Invoke_UpgradeNormal", screen);
 		}
 		finally
 		{
