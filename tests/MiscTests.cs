@@ -184,7 +184,7 @@ public class MiscTests
 			Assert.Equal("Icon_Num1", row.transform.Find("uRankIcon").GetComponent<UISprite>().spriteName);
 			RankAwardItem prize = Singleton<FunnyRankLogic>.Instance.CurRankAwardManager.GetAwardByRank(1);
 			Assert.Equal("x" + prize.AwardCount, row.transform.Find("awardCount").GetComponent<UILabel>().text);
-			Assert.True(UICamera.Click(row.transform.Find("Invoke_Detail").gameObject));
+			Assert.True(UICamera.Click(row.transform.Find("detailObj/Invoke_Detail").gameObject));
 			Program.Wait(0.5f);
 			Assert.Equal(PANEL_NAME.FUNNYRANKDETAIL_PANEL, UILogic.m_pIns.CurPanelName);
 		});
