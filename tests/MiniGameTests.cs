@@ -1,3 +1,4 @@
+using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -28,7 +29,7 @@ public class MiniGameTests
 				string label = quiz.QuestionLabel.text;
 				for (int i = 0; i < 80 && (quiz.QuestionLabel.text == label || !quiz.OptionsObj.All(o => o.activeSelf)); i++) Program.Wait(0.1f);
 				QuesOptionsLogic right = quiz.QuestionOption.Single(o => o.thisOptionIsRight);
-				Tap("UI Root/QuestionPanel/QuestionThreeState2/Option" + (int)right.ThisOption + "/Invoke_ChoiceOption");
+				Tap("UI Root/QuestionPanel/QuestionThreeState2/AnswerTwoState2/Option" + (int)right.ThisOption + "/Invoke_ChoiceOption");
 			}
 			for (int i = 0; i < 50 && quiz.FinishIntroduce.text.Length == 0; i++) Program.Wait(0.1f);
 			Assert.Equal("恭喜您答对5题", quiz.FinishIntroduce.text);
@@ -36,6 +37,34 @@ public class MiniGameTests
 			Assert.True((int)GameRunningData.m_pIns.CurrencyInfoMap[CURRENCY_TYPE.GOLD].CurrencyValue >= gold + 390);
 			Assert.True((int)GameRunningData.m_pIns.CurrencyInfoMap[CURRENCY_TYPE.GEM].CurrencyValue >= gems + 1);
 			Assert.True(quiz.ItemBoxAnim.activeSelf);
+		}
+		finally { Program.Stop(); }
+	}
+
+	// While the next question is being brought in, the last one's right option is gone: a tap on it counts no answer.
+	[Fact]
+	public void AnOptionTappedBeforeTheNextQuestionShowsCountsNothing()
+	{
+		Start();
+		try
+		{
+			Tap("UI Root/InitPanel/Invoke_QuestionButton");
+			QuestionPanelLogic quiz = QuestionPanelLogic.m_pIns;
+			Tap("UI Root/QuestionPanel/QuestionThreeState1/Invoke_StartAnswerBtn");
+			for (int q = 1; q <= 5; q++)
+			{
+				string label = quiz.QuestionLabel.text;
+				for (int i = 0; i < 80 && (quiz.QuestionLabel.text == label || !quiz.OptionsObj.All(o => o.activeInHierarchy)); i++) Program.Wait(0.1f);
+				QuesOptionsLogic option = quiz.QuestionOption.First(o => o.thisOptionIsRight == (q == 1));
+				Tap("UI Root/QuestionPanel/QuestionThreeState2/AnswerTwoState2/Option" + (int)option.ThisOption + "/Invoke_ChoiceOption");
+				if (q > 1) continue;
+				Program.Wait(3.2f); // the right answer is shown, then the second question's intro begins
+				var o2 = new StringWriter();
+				Program.Command("tap UI Root/QuestionPanel/QuestionThreeState2/AnswerTwoState2/Option" + (int)option.ThisOption + "/Invoke_ChoiceOption", o2);
+				Assert.Contains("no active object", o2.ToString());
+			}
+			for (int i = 0; i < 50 && quiz.FinishIntroduce.text.Length == 0; i++) Program.Wait(0.1f);
+			Assert.Equal("恭喜您答对1题", quiz.FinishIntroduce.text);
 		}
 		finally { Program.Stop(); }
 	}
