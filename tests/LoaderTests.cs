@@ -16,6 +16,11 @@ public class LoaderTests
 		Assert.True(magician.CanChangeRow);
 		Assert.Equal(LEVEL_GOAL_TYPE.DEFEAT_BOSS_NEW, magician.BossDestType);
 		Assert.Equal("Fx_BossDie", magician.DieEffect);
+		// On a device whose locale writes 3,5 the table's 3.5 still reads as three and a half.
+		var culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+		System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+		try { Assert.Equal(3.5f, CSVTools.LoadAndAnalyse<LevelBossConfig>("CSV/LevelBossConfig")[0].Height); }
+		finally { System.Threading.Thread.CurrentThread.CurrentCulture = culture; }
 	}
 
 	[Fact]

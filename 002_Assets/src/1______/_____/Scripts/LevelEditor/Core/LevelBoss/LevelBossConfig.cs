@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 
 /// <summary>
 /// 关卡Boss配置
@@ -269,7 +270,7 @@ public class LevelBossConfig : IClassInit<LevelBossConfig> , ICloneable
 			_ModelName = param[1];
 	        if (!string.IsNullOrEmpty(param[2]))
         	{
-			_Height = float.Parse(param[2]);
+			_Height = float.Parse(param[2], CultureInfo.InvariantCulture);
        		}
 	        if (!string.IsNullOrEmpty(param[3]))
         	{
@@ -312,7 +313,7 @@ public class LevelBossConfig : IClassInit<LevelBossConfig> , ICloneable
        		}
 	        if (!string.IsNullOrEmpty(param[15]))
         	{
-			_CameraMVDistance = float.Parse(param[15]);
+			_CameraMVDistance = float.Parse(param[15], CultureInfo.InvariantCulture);
        		}
 	        if (!string.IsNullOrEmpty(param[16]))
         	{
@@ -320,7 +321,7 @@ public class LevelBossConfig : IClassInit<LevelBossConfig> , ICloneable
        		}
 	        if (!string.IsNullOrEmpty(param[17]))
         	{
-			_OperaterPosY = float.Parse(param[17]);
+			_OperaterPosY = float.Parse(param[17], CultureInfo.InvariantCulture);
        		}
 			_AppearEffect = param[18];
 	        if (!string.IsNullOrEmpty(param[19]))
