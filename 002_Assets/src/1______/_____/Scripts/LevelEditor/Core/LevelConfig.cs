@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 
 /// <summary>
 /// 关卡信息表
@@ -374,11 +375,11 @@ public class LevelConfig : IClassInit<LevelConfig>
 		}
 	        if (!string.IsNullOrEmpty(param[11]))
         	{
-			_initRate = float.Parse(param[11]);
+			_initRate = float.Parse(param[11], CultureInfo.InvariantCulture);
        		}
 	        if (!string.IsNullOrEmpty(param[12]))
         	{
-			_accSpeed = float.Parse(param[12]);
+			_accSpeed = float.Parse(param[12], CultureInfo.InvariantCulture);
        		}
 	        if (!string.IsNullOrEmpty(param[13]))
         	{
@@ -387,7 +388,7 @@ public class LevelConfig : IClassInit<LevelConfig>
 			_tips = param[14];
 	        if (!string.IsNullOrEmpty(param[15]))
         	{
-			_finishDis = float.Parse(param[15]);
+			_finishDis = float.Parse(param[15], CultureInfo.InvariantCulture);
        		}
 	        if (!string.IsNullOrEmpty(param[16]))
         	{
