@@ -27,7 +27,7 @@ public class CurPayBoxInfo
         set
         {
             curLevelProgress = value;
-            LocalInfoLogic.m_pIns.GetInt(curBoxType.ToString() + "LvProgress", curLevelProgress);
+            LocalInfoLogic.m_pIns.SetInt(curBoxType.ToString() + "LvProgress", curLevelProgress);
 
             PayBoxRewards curPayBox = Singleton<BoxContentManager>.Instance.GetOnePayBox(curBoxType, curLevelProgress);
             BoxContentMap = Singleton<BoxContentManager>.Instance.RndPayBoxContent(curPayBox);
