@@ -75,6 +75,12 @@ public class DailyBoxViewFree : DailyBoxView
         ExMethod.SetText(remindTxt, string.Empty);
     }
 
+	public override void OnDestroy()
+	{
+		Singleton<ServerTimeManager>.Instance.OnConnectNetEvent -= onConnectNetHandler;
+		base.OnDestroy();
+	}
+
 	public override void Update()
 	{
 		base.Update();
