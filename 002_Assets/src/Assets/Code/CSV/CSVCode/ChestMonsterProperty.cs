@@ -90,12 +90,12 @@ public class ChestMonsterProperty : IClassInit<ChestMonsterProperty> {
 		_RewardType = splits[4];
 		_Distance = splits[5];
 		if (!string.IsNullOrEmpty(splits[6]))
-			_RunAwayDistance = float.Parse(splits[6]);
+			_RunAwayDistance = float.Parse(splits[6], System.Globalization.CultureInfo.InvariantCulture);
 		_StartRunAwayDropCoin = splits[7];
 		_RateTime = splits[8];
 		_Razz = splits[9];
 		if (!string.IsNullOrEmpty(splits[10]))
-			_RatePro = float.Parse(splits[10]);
+			_RatePro = float.Parse(splits[10], System.Globalization.CultureInfo.InvariantCulture);
 		_DeadReward = splits[11];
 		if (!string.IsNullOrEmpty(splits[12]))
 			_FightMode = int.Parse(splits[12]);
