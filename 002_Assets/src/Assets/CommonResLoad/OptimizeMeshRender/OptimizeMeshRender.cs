@@ -21,6 +21,7 @@ public abstract class OptimizeMeshRender : MonoBehaviour
         if (null != Mat.mainTexture)
         {
             texName = Mat.mainTexture.name;
+            Singleton<OptimizeMeshRenderManager>.Instance.UnloadTex(texName);
         }
     }
 
