@@ -221,6 +221,8 @@ public class EffectFactory : MonoBehaviour {
 
 	        if (effectMap.ContainsKey(name))
 	        {
+	            while (effectMap[name].Count > 0 && effectMap[name][0] == null)
+	                effectMap[name].RemoveAt(0);
 	            if (effectMap[name].Count > 0)
 	            {
 	                 effectObj = effectMap[name][0];
