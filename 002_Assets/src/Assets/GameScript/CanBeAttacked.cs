@@ -54,7 +54,7 @@ public class CanBeAttacked : MonoBehaviour
     public void BeHit(int _hitValue = 0, GameObject _weapon = null)
     {
         HPValue -= _hitValue;
-        if (HPValue < 0)
+        if (HPValue <= 0)
         {
             GameObject exEffect = EffectFactory.m_pInstance.CreateEffect(BombExplodeEffect, transform.position, Quaternion.identity, false);
             if (_weapon == null) {
