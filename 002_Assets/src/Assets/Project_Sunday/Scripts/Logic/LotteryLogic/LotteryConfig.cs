@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using System.Xml;
+using System.Globalization;
 
 /// <summary>
 /// 抽奖配置类
@@ -102,7 +103,7 @@ public class LotteryConfig
 			{
 				lid = itemProNds[j] as XmlElement;
 
-				totalPro += float.Parse(lid.GetAttributeValue("Pro", string.Empty));
+				totalPro += float.Parse(lid.GetAttributeValue("Pro", string.Empty), CultureInfo.InvariantCulture);
 				liPro.Add((lid.GetAttributeValue("IT", string.Empty)).Convert2EnumType<LotteryItemType>(), totalPro);
 			}
 
