@@ -594,12 +594,12 @@ public class Character : MonoBehaviour
 
         public void Complete()
         {
-            _levelBossAIDataIndex = (_levelBossAIDataIndex + 1) % _levelBossAIDatas.Count;
-            RandomInterval();
             if (_levelBossAIDatas[_levelBossAIDataIndex].TriggerOnce)
             {
                 _hasIds.Add(_levelBossAIDatas[_levelBossAIDataIndex].Id);
             }
+            _levelBossAIDataIndex = (_levelBossAIDataIndex + 1) % _levelBossAIDatas.Count;
+            RandomInterval();
 
         }
         public void RandomInterval()
@@ -733,13 +733,14 @@ public class Character : MonoBehaviour
                 }
             }
 
+            _AIEvents = new List<AIEventBase>();
             _levelBossAIDatas = DataManager.GetLevelBossAIList(_AIId);
             if (_levelBossAIDatas == null || _levelBossAIDatas.Count == 0)
             {
+                _enable = false;
                 return;
             }
 
-            _AIEvents = new List<AIEventBase>();
             List<LevelBossAIConfig> tempConfigDatas = new List<LevelBossAIConfig>();
             foreach (var v in _levelBossAIDatas)
             {
