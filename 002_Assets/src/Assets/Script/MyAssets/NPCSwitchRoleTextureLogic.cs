@@ -111,6 +111,11 @@ public class NPCSwitchRoleTextureLogic
     /// </summary>
     private void restoreTexture()
     {
+        if( ShaderBackLst.Count > 0 )
+        {
+            return;
+        }
+
         RoleTexture _roleTexture = npc.CurRoleTexture;
         Restore( _roleTexture.GetModelRendererLst() );
     }
@@ -221,7 +226,7 @@ public class NPCSwitchRoleTextureLogic
     /// <param name="_renderLst"></param>
     public void RestoreAll( IList<Renderer> _renderLst )
     {
-        if( TextureBackLst.Count <= 0 )
+        if( TextureBackLst.Count <= 0 || ShaderBackLst.Count <= 0 )
         {
             return;
         }
