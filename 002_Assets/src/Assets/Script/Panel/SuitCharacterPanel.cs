@@ -496,7 +496,11 @@ public class SuitManager
     {
         if (exchangeClothSuccessTipObj.IsInited)//省略带来的Bug修改
         {
-            GetHeroSuitInfo(_role).UnlockOneSuit(_type).DressOneSuit(_type);
+            GetHeroSuitInfo(_role).UnlockOneSuit(_type);
+            if (!_isDress)
+            {
+                GetHeroSuitInfo(_role).DressOneSuit(_type);
+            }
             exchangeClothSuccessTipObj.RegistCallback(_role, _type, _isDress, UnlockOneSuit);
             return;
         }
