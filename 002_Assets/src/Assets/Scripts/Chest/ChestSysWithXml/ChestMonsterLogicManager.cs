@@ -173,9 +173,10 @@ public class ChestMonsterLogicManager : MonoBehaviour
         //传入怪的总数大于1时会不停改变怪
         if (Singleton<GameModeControl>.Instance.IsInLevelMode())
         {
-            chestMonsterId = monstId;
-            if (chestMonsterId == -1)
+            if (monstId == -1)
                 selectChestMonster();
+            else
+                chestMonsterId = monstId;
         }
         else
         {
