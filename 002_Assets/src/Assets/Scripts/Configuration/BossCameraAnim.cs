@@ -29,7 +29,7 @@ public class BossCameraAnim : MonoBehaviour {
 		if (!_move) return;
 		_timing += Time.deltaTime;
 		if(_updateCall != null)
-			_updateCall(_duration);
+			_updateCall(_timing);
 
 	}
 
