@@ -129,6 +129,12 @@ public class LevelStatistic : MonoBehaviour {
             } else {
                 levelStatisticsInfoMap.Add(LEVEL_GOAL_TYPE.COLLECT_ALL_NUM, (Int)_count);
             }
+        } else if (_targetType.IsFruit()) {
+            if (levelStatisticsInfoMap.ContainsKey(LEVEL_GOAL_TYPE.COLLECT_ALL_FRUIT)) {
+                levelStatisticsInfoMap[LEVEL_GOAL_TYPE.COLLECT_ALL_FRUIT] += _count;
+            } else {
+                levelStatisticsInfoMap.Add(LEVEL_GOAL_TYPE.COLLECT_ALL_FRUIT, (Int)_count);
+            }
         } else if (_targetType.IsMonster()) {
             if (levelStatisticsInfoMap.ContainsKey(LEVEL_GOAL_TYPE.ATTACK_ALL_MONSTER)) {
                 levelStatisticsInfoMap[LEVEL_GOAL_TYPE.ATTACK_ALL_MONSTER] += _count;
