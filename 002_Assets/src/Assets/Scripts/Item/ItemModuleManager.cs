@@ -80,6 +80,7 @@ namespace GameLogicNew.ItemLogic
             {
                 ICPShield iCPShield = (tItemBase as ICPShield);
                 iCPShield.OnShieldEnd += new Action(RoleRunLogic.m_pIns.CurSheilAdd.OnShieldEnd);
+                bool exsistSameShieldItem = false;
                 if (RoleRunLogic.m_pIns.BeInShield)
                 {
                     for (int i = 0; i < this.m_ItemList.Count; ++i)
@@ -90,6 +91,7 @@ namespace GameLogicNew.ItemLogic
                             if (!(this.m_ItemList[i] as ICPShield).IsFinish())
                             {
                                 (this.m_ItemList[i] as ICPShield).AddCondition((tItemBase as ICPShield).TimeLong);
+                                exsistSameShieldItem = true;
                                 break;
                             }
                             else
@@ -105,6 +107,7 @@ namespace GameLogicNew.ItemLogic
                             {
                                 float tAddTime = (tItemBase as ICPShield).TimeLong;
                                 MainPanelLogic.m_pIns.IPShieldInShop.AddCondition(tAddTime);
+                                exsistSameShieldItem = true;
                                 break;
                             }
                             else
@@ -113,6 +116,12 @@ namespace GameLogicNew.ItemLogic
                                 --i;
                             }
                         }
+                    }
+
+                    if (!exsistSameShieldItem)
+                    {
+                        tItemBase.BeginItem();
+                        this.m_ItemList.Add(tItemBase);
                     }
                 }
                 else
