@@ -81,6 +81,7 @@ public class ItemRunning
         ItemTypeLevelMap[tType]++;
 
         LocalInfoLogic.m_pIns.SetInt(GameLogicNew.ItemLogic.ItemType.GetNameByType(tType) + "Level", ItemTypeLevelMap[tType]);
+        Singleton<AchieveCollectManager>.Instance.MonitorUpgradeProp(tType);
     }
 
     /// <summary>
