@@ -861,6 +861,7 @@ public class BossLogic : MonoBehaviour
             Anim[_animName].speed = animationSpeed;
             Anim[_animName].wrapMode = WrapMode.Once;
             Anim.CrossFade(_animName);
+            CancelInvoke("playRunAnim");
             Invoke("afterDie", Anim[_animName].clip.length / Anim[_animName].speed);
 
             BossViewLogic.m_pIns.HideAllBossIcon();
