@@ -536,7 +536,7 @@ public class AchieveCollectManager
             {
                 for (int j = 0; j < Singleton<ItemRunning>.Instance.ItemTypeLevelMap[_itemType] - item.GetAchievement().Default; j++)
                 {
-                    UpdateItem(_propType);
+                    AchieveManager.Update(_propType, ids[i], AchieveManager.GetItemByType(_propType, ids[i]).Current + 1);
                 }
             }
         }
@@ -826,14 +826,14 @@ public class AchieveCollectManager
                 int val = 0;
                 break;
             case CK_Effect.AddAtk:
-                val = Singleton<NFoodEffect>.Instance.AttackAdd;
+                val = _effect.AttackAdd;
                 if (val + _food.N2 >= effectLimitValue && val < effectLimitValue)
                 {
                     UpdateItem(AchieveType.Achieve_Addition_Limit_AddAtk);
                 }
                 break;
             case CK_Effect.AddScore:
-                val = Singleton<NFoodEffect>.Instance.ScoreAdd;
+                val = _effect.ScoreAdd;
                 break;
             default:
                 break;
