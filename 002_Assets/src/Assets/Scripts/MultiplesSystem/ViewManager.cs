@@ -101,6 +101,7 @@ public abstract class ViewManager<T, V> : MonoBehaviour where T : Item where V :
                 break;
             }
         }
+        cacheMap.Remove(_id);
         uiGridObj.repositionNow = true;
     }
 
