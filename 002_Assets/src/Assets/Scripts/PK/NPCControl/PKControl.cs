@@ -1349,7 +1349,7 @@ public class PKControl : MonoBehaviour
             return;
         }
 
-        if (_colliderTag != null)
+        if (!clder.gameObject.CompareTag(CommonStr.Instance.PlayerStr))
         {
 
             if (Singleton<GameRunningInfo>.Instance.Contains(_colliderTag) && !_colliderTag.Contains(CommonStr.Instance.BridgeStr)
