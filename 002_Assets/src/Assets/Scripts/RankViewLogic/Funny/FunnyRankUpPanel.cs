@@ -40,7 +40,7 @@ public class FunnyRankUpPanel : RankUpPanel
         confirmBtn.gameObject.SetActive(false);
         rankUpAnim.Rewind();
         Singleton<InvokeManager>.Instance.Invoke(0.9f, changeInfo);
-        Singleton<AchieveCollectManager>.Instance.UpdateItem(AchieveType.Achieve_Rank_Up_TotalNumber, _curRankInfo.CurRank - _curLastRankinfo.CurRank, true);
+        Singleton<AchieveCollectManager>.Instance.UpdateItem(AchieveType.Achieve_Rank_Up_TotalNumber, _curLastRankinfo.CurRank - _curRankInfo.CurRank, true);
         Singleton<AchieveCollectManager>.Instance.CheckSmallAndUpdateItem(AchieveType.Achieve_FunnyRank_Number, _curRankInfo.CurRank);
     }
 
