@@ -47,8 +47,9 @@ public class Weapon : MonoBehaviour
         if (null != Singleton<RoadFollowPointManager>.Instance.CurFollowPoint4Role)
         {
             RoleMoveFollowPoint _pHelpTar = RoleControl.m_pIns.RoleMove as RoleMoveFollowPoint;
-            Vector3 _vecMove = _pHelpTar.RotatePos - RoleControl.m_pIns.transform.transform.position;
-            _angle = (RoleControl.m_pIns.transform.eulerAngles.y + Mathf.Sign(Vector3.Dot(RoleControl.m_pIns.transform.eulerAngles, _vecMove) / RoleControl.m_pIns.transform.eulerAngles.magnitude / _vecMove.magnitude) * Mathf.Acos(Vector3.Dot(RoleControl.m_pIns.transform.eulerAngles, _vecMove) / RoleControl.m_pIns.transform.eulerAngles.magnitude / _vecMove.magnitude)) * 0.017453292f;
+            Vector3 _vecMove = (_pHelpTar.RotatePos - RoleControl.m_pIns.transform.transform.position).SetY(0f);
+            Vector3 _vecForward = RoleControl.m_pIns.transform.forward.SetY(0f);
+            _angle = (RoleControl.m_pIns.transform.eulerAngles.y + Mathf.Sign(Vector3.Cross(_vecForward, _vecMove).y) * Vector3.Angle(_vecForward, _vecMove)) * 0.017453292f;
         }
 
         float _x = (float)(10 * Math.Sin(_angle));
