@@ -105,7 +105,7 @@ public class RoleAnimEvent : MonoBehaviour
             return;
         }
 
-        Vector3 _originEuler = Quaternion.ToEulerAngles(CameraFocus.m_pIns.transform.localRotation);
+        Vector3 _originEuler = CameraFocus.m_pIns.transform.localRotation.eulerAngles;
         if (lastShakeOffset < 0)
         {
             lastShakeOffset = UnityEngine.Random.Range(1f, Singleton<TitanLogicClient>.Instance.ShakeFactor);
