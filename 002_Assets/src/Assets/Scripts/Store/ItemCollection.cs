@@ -21,15 +21,15 @@ public class ItemCollection
     public ItemCollection(StudyItemType _itemType, int _itemCount)
     {
         ItemType = _itemType;
-        ItemCount = _itemCount;
+        ItemCount = 0;
         GetItem(_itemCount, true);
     }
 
     public ItemCollection(string _itemTypeName, string _itemCount)
     {
         ItemType = ExMethod.Convert2EnumType<StudyItemType>(_itemTypeName);
-        ItemCount = int.Parse(_itemCount);
-        GetItem(ItemCount, true);
+        ItemCount = 0;
+        GetItem(int.Parse(_itemCount), true);
     }
 
     public StudyItemType ItemType { get; private set; }
