@@ -288,7 +288,7 @@ public class RankPanel : BaseWin
             rankDownwardTip.SetActive(true);
             ExMethod.SetText(lastRankTipTxt, _lastRankInfo.CurRank);
             ExMethod.SetText(curRankTipTxt, _curRankInfo.CurRank);
-            Singleton<AchieveCollectManager>.Instance.UpdateItem(AchieveType.Achieve_Rank_Down_TotalNumber,_lastRankInfo.CurRank - _curRankInfo.CurRank,true);
+            Singleton<AchieveCollectManager>.Instance.UpdateItem(AchieveType.Achieve_Rank_Down_TotalNumber,_curRankInfo.CurRank - _lastRankInfo.CurRank,true);
         }
     }
 
