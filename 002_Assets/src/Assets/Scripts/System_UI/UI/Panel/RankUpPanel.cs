@@ -29,7 +29,7 @@ public class RankUpPanel : BaseWin
         curRankInfo = _curRankInfo;
         lastRankViewItem.Init(_otherRankInfo);
         curRankViewItem.Init(_curLastRankinfo);
-        Singleton<AchieveCollectManager>.Instance.UpdateItem(AchieveType.Achieve_Rank_Up_TotalNumber, _curRankInfo.CurRank - _curLastRankinfo.CurRank, true);
+        Singleton<AchieveCollectManager>.Instance.UpdateItem(AchieveType.Achieve_Rank_Up_TotalNumber, _curLastRankinfo.CurRank - _curRankInfo.CurRank, true);
         Singleton<AchieveCollectManager>.Instance.CheckSmallAndUpdateItem(AchieveType.Achieve_Rank_Number, _curRankInfo.CurRank);
         confirmBtn.gameObject.SetActive(false);
         rankUpAnim.Rewind();
