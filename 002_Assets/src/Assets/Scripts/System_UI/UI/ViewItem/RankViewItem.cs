@@ -46,6 +46,7 @@ public class RankViewItem : ViewItem<RankItem>
         {
             ExMethod.SetText(unameTxt, string.Empty);
             ExMethod.SetText(uScoreTxt, "0");
+            detailObj.SetActive(false);
             MailAwardIconTools.m_pIns.SetSprite(ref awardIcon, ChipType.None, ATTACHICON_TYPE.RANK_ALONE);
             ExMethod.SetText(awardIconNone, "无");
             ExMethod.SetText(awardCount, string.Empty);
