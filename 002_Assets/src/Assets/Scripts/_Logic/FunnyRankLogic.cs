@@ -239,12 +239,15 @@ public class FunnyRankLogic
     private void getNextSeasonInfoSuccess(string _param)
     {
         Debug.LogError("!!!!!!!!!!!!!!!!!!!!!!getNextSeasonInfoSuccess:\t"+_param);
-        LastRankSeasonInfo.Clone(CurRankSeasonInfo);
+        if (LastRankSeasonInfo == null) { LastRankSeasonInfo = CurRankSeasonInfo; }
+        else { LastRankSeasonInfo.Clone(CurRankSeasonInfo); }
+        if (LastRankAwardManager == null) { LastRankAwardManager = new RankAwardManager(); }
         LastRankAwardManager.Clone(CurRankAwardManager);
         OwnCurRankInfo.CurRank = -1;
         OwnCurRankInfo.CurScore = 0;
 
         JsonData realData = JsonMapper.ToObject(_param.Split('|')[1]);
+        if (LastRankManager == null) { LastRankManager = new FunnyRankItemManager(); }
         LastRankManager.Init(realData["pre_rank"]["rank_list"], null);
         LastRankManager.FillSeasonID(LastRankSeasonInfo.SeasonID);
         OwnLastRankInfo.Init(realData["pre_rank"]["u_rank"]);
