@@ -66,7 +66,8 @@ public class SoundPlayerController : MonoBehaviour
         if (null == tempClip)
             return null;
 
-        PlayerSoundState state = playerSoundStates[_heroType];
+        PlayerSoundState state = null;
+        playerSoundStates.TryGetValue(_heroType, out state);
         if (state != null && state.audioSource != null)
         {
             if (AudioManager.m_pIns != null)
