@@ -21,6 +21,11 @@ public class WaterBuild : MonoBehaviour
 
     public void ChangeWater()
     {
+        Vector3[] oldPos = new Vector3[WaterNumber];
+        for (int i = 0; i < WaterNumber; ++i)
+        {
+            oldPos[i] = m_GridArray[i].transform.position;
+        }
         if (SceneBuilder.m_pIns.CurRoadType == RoadShapeType.ROAD_WALL)
         {
             for (int i = 0; i < WaterNumber; ++i)
@@ -42,6 +47,11 @@ public class WaterBuild : MonoBehaviour
                 m_GridArray[i] = m_GridObjSerilizationArray[i];
 			}
 		}
+        for (int i = 0; i < WaterNumber; ++i)
+        {
+            Vector3 p = m_GridArray[i].transform.position;
+            m_GridArray[i].transform.position = new Vector3(oldPos[i].x, p.y, oldPos[i].z);
+        }
     }
 
 	void ProcessWaterMove()
