@@ -200,7 +200,7 @@ public class MemoryTools : MonoBehaviour
 
     public static string FirstToUpper(string str)
     {
-        string result = string.Empty;
+        string result = str;
         string chart = str;
 
         if (str[0] >= 'a' && str[0] <= 'z')
