@@ -23,7 +23,10 @@ public class TexManager
 		TexInfo tempInfo = this [url];
 		if (tempInfo == null) {
 			cacheRequestMap.Add (url, UnityEngine.Random.Range (10000, 20000));
-			ActivityControl.m_pIns.RequestWWW (url, requestTexSuccess, requestTexFail);
+			ActivityControl.m_pIns.RequestWWW (url, requestTexSuccess, (string _p) => {
+				cacheRequestMap.Remove (url);
+				requestTexFail (_p);
+			});
 		}
 	}
 
