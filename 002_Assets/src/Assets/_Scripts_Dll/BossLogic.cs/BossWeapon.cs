@@ -188,6 +188,10 @@ public class BossWeapon : MonoBehaviour {
     Color Col;
 
     void hideTipAnim() {
+        if (dropTipAnimObj == null) {
+            startHide = false;
+            return;
+        }
         float delta = Time.deltaTime * 5;
         if (Col.a >= delta) {
             Col.a -= delta;
