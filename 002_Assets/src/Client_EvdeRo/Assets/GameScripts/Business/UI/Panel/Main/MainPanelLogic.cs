@@ -588,7 +588,7 @@ public class MainPanelLogic : BaseWin
         }
         hpMaskSpr.width = hpMaskLengthMap[_maxHP];
         HPMaxTxt.SetText(_maxHP);
-        UpdateHPDisplay(_maxHP);
+        UpdateHPDisplay(RoleRunLogic.m_pIns.CurStatisticsInfo.HP);
     }
 
     public void GameStart()
