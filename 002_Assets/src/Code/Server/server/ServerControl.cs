@@ -131,10 +131,21 @@ public partial class ServerControl : MonoBehaviour
             {
                 dataString = s[2];
 
-                ServerInfo info = new ServerInfo(dataString);
-                m_ServerInfo = info;
-                if (OnGetServerControlInfoSuccess != null)
-                    OnGetServerControlInfoSuccess(info);
+                ServerInfo info = null;
+                try
+                {
+                    info = new ServerInfo(dataString);
+                }
+                catch (System.Exception)
+                {
+                    dataString = string.Empty;
+                }
+                if (info != null)
+                {
+                    m_ServerInfo = info;
+                    if (OnGetServerControlInfoSuccess != null)
+                        OnGetServerControlInfoSuccess(info);
+                }
             }
             else
             {
