@@ -671,7 +671,7 @@ public class WKitchen : BaseWin
             // 进度条更新
             fTTtimer -= Time.deltaTime;
             float fMetal1 = fTTtimer / totalTime;
-            fMetal1 = fMetal1 > 1 ? 1 : fMetal1;
+            fMetal1 = fMetal1 > 1 ? 1 : (fMetal1 < 0 ? 0 : fMetal1);
             _icoBar._sp.fillAmount = fMetal1;
 
             cookFinishCost = (int)Math.Ceiling(cookFinishFullCost * fMetal1);
@@ -1488,12 +1488,13 @@ public class WKitchen : BaseWin
                 caozuo = true;
             }
             _conEFBaoqi.Active = true;
-            CKCommon.ChangeAnimSpeed((int)cookRunDataManager.CurCookStove.Chef.ChefType, CommonStr.Instance.str_Cooking, 2.5f);
+            int fullChefType = (int)cookRunDataManager.CurCookStove.Chef.ChefType;
+            CKCommon.ChangeAnimSpeed(fullChefType, CommonStr.Instance.str_Cooking, 2.5f);
             Singleton<InvokeManager>.Instance.Invoke(curTouch.FullTime, () =>
             {
                 curTouch = Singleton<CookConfigDataManager>.Instance.CookTouchMap[2];
                 _conEFBaoqi.Active = false;
-                CKCommon.ChangeAnimSpeed((int)cookRunDataManager.CurCookStove.Chef.ChefType, CommonStr.Instance.str_Cooking, 1);
+                CKCommon.ChangeAnimSpeed(fullChefType, CommonStr.Instance.str_Cooking, 1);
             });
 
             if (!caozuo)
