@@ -166,6 +166,10 @@ public class WFittingRoom : BaseWin
             ls_Items[i]._data = clothLst[i];
             bindItemInfo(ls_Items[i]);
         }
+        for (int i = clothLst.Count; i < ls_Items.Count; i++)
+        {
+            ls_Items[i].Active = false;
+        }
 
         _conShowInfo.Active = !(_cloth == null);
         bool _clothIsUnlock = true;
