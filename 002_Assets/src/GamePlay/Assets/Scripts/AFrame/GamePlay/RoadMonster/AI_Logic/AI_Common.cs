@@ -48,6 +48,7 @@ public class AI_STAND : AIBase
         if (m_Animation[animName] == null)
         {
             Debug.Log("Object Name=============> " + m_Animation.name + "Anim Name is=========> " + animName);
+            return;
         }
         m_Animation[animName].speed = standAnimSpeed;
         m_Animation[animName].wrapMode = WrapMode.PingPong;
