@@ -175,6 +175,11 @@ public class PlayerDataTests : IClassFixture<PlayerDataTests.Booted>
 		Data.PurchaseHeroItem(dash);
 		Assert.Equal(count + 1, ItemClassManager.m_pIns.GetItemSurplusNumber(dash));
 		Assert.Equal(0, (int)Data.CurrencyInfoMap[cost.CurrencyType].CurrencyValue);
+		// At the cap of 99 the buy gives nothing and takes nothing.
+		ItemClassManager.m_pIns.GetItem(dash, ItemRunning.MaxItemCount, true);
+		Data.UpdateCurrencyInfo(new CurrencyTypeValuePair(cost.CurrencyType, cost.CurrencyValue));
+		Data.PurchaseHeroItem(dash);
+		Assert.Equal((int)cost.CurrencyValue, (int)Data.CurrencyInfoMap[cost.CurrencyType].CurrencyValue);
 		NoException();
 	}
 

@@ -321,6 +321,7 @@ public class GameRunningData : MonoBehaviour
         if (!ItemClassManager.m_pIns.GetItem(_curItemType, _itemCount, _forceFlag))
         {
             MyDebug.LogError("!!!!!!!!!Item Count Has Been Max!!!!!!!!!");
+            return;
         }
         CurrencyInfoMap.UseCurrency(_needArr);
     }
