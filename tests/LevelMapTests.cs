@@ -83,6 +83,10 @@ public class LevelMapTests
 		judge.InitLevelInfo();
 		judge.SetRoleBossDead(true);
 		Assert.Equal(LEVEL_FINISH_STATE.DEAD, judge.RoleWinFlag);
+		// A revive gives the level back: the boss's fall then wins it.
+		judge.ResurrectReset();
+		judge.SetRoleBossDead(false);
+		Assert.Equal(LEVEL_FINISH_STATE.WIN, judge.RoleWinFlag);
 		// Outside the level mode nothing is judged.
 		Singleton<GameModeControl>.Instance.CurGameMode = GAME_MODE.ENDLESS_MODE;
 		judge.InitLevelInfo();

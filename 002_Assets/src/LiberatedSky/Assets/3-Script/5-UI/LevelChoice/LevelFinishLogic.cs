@@ -194,5 +194,8 @@ public class LevelFinishLogic {
     /// </summary>
     public void ResurrectReset() {
         haveShow = false;
+        if (RoleWinFlag == LEVEL_FINISH_STATE.DEAD) {
+            RoleWinFlag = LEVEL_FINISH_STATE.INIT;
+        }
     }
 }
