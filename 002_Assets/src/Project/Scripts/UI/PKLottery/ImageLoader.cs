@@ -27,7 +27,7 @@ public class ImageLoader : MonoBehaviour {
             uiAtlas.spriteMaterial = matPK;
         }
 
-        uiAtlas.spriteMaterial.SetTexture(_tex.name, _tex);
+        uiAtlas.spriteMaterial.mainTexture = _tex;
 
         UISpriteData spriteData = new UISpriteData();
         spriteData.name = _tex.name;
