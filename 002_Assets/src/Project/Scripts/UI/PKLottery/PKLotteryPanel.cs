@@ -368,7 +368,7 @@ public class PKLotteryPanel : BaseWin
         }
         else
         {
-            LotteryPrice.SetText("x" + curWheel.CurTicketType.GetTicketPrice().CurrencyValue);
+            LotteryPrice.SetText("x" + _type.GetTicketPrice().CurrencyValue);
             UseIcon.SetSpriteDynamic(ATLAS_TYPE.AT_COMMON_ATLAS, "Store_Gem", true);
 
         }
