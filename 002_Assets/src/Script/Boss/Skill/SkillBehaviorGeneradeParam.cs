@@ -1,3 +1,4 @@
+using System.Globalization;
 using UnityEngine;
 
 public class SkillBehaviorGeneradeParam : SkillBehaviorParamBase
@@ -20,17 +21,17 @@ public class SkillBehaviorGeneradeParam : SkillBehaviorParamBase
         base.Parse(str);
 
         string[] ary = str.Split(';');
-        WarningTime = float.Parse(ary[0]);
+        WarningTime = float.Parse(ary[0], CultureInfo.InvariantCulture);
         GeneradeRandomPosMin = int.Parse(ary[1]);
         GeneradeRandomPosMax = int.Parse(ary[2]);
-        Speed = float.Parse(ary[3]);
+        Speed = float.Parse(ary[3], CultureInfo.InvariantCulture);
         Count = int.Parse(ary[4]);
 
         BombType = (BossWeaponType)(int.Parse(ary[5]));
 
         if(ary.Length>6)
         {
-            BombDis = float.Parse(ary[6]);
+            BombDis = float.Parse(ary[6], CultureInfo.InvariantCulture);
         }
         else
         {
