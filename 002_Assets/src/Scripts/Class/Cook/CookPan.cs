@@ -129,7 +129,7 @@ public class CookPan : IClassInit<CookPan>
         _PanName = _strList[1];
         if(string.IsNullOrEmpty(_strList[2]) == false)
         {
-            _Timer = float.Parse(_strList[2]);
+            _Timer = float.Parse(_strList[2], System.Globalization.CultureInfo.InvariantCulture);
         }
         if (string.IsNullOrEmpty(_strList[3]) == false)
         {
