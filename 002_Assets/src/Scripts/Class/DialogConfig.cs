@@ -1,5 +1,6 @@
 using UnityEngine;
 using System;
+using System.Globalization;
 
 /// <summary>
 /// 对白气泡配置表
@@ -170,23 +171,23 @@ public class DialogConfig : IClassInit<DialogConfig>
         _spriteName = _strList[2];
         if (string.IsNullOrEmpty(_strList[3]) == false)
         {
-            _rotateY = float.Parse(_strList[3]);
+            _rotateY = float.Parse(_strList[3], CultureInfo.InvariantCulture);
         }
         if (string.IsNullOrEmpty(_strList[4]) == false)
         {
-            _posX = float.Parse(_strList[4]);
+            _posX = float.Parse(_strList[4], CultureInfo.InvariantCulture);
         }
         if (string.IsNullOrEmpty(_strList[5]) == false)
         {
-            _posY = float.Parse(_strList[5]);
+            _posY = float.Parse(_strList[5], CultureInfo.InvariantCulture);
         }
         if (string.IsNullOrEmpty(_strList[6]) == false)
         {
-            _contentPosX = float.Parse(_strList[6]);
+            _contentPosX = float.Parse(_strList[6], CultureInfo.InvariantCulture);
         }
         if (string.IsNullOrEmpty(_strList[7]) == false)
         {
-            _contentPosY = float.Parse(_strList[7]);
+            _contentPosY = float.Parse(_strList[7], CultureInfo.InvariantCulture);
         }
         return this;
     }
