@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Xml;
+using System.Globalization;
 using UnityEngine;
 
 public class BossConfig
@@ -60,7 +61,7 @@ public class BossConfig
                 {
                     periodEle = (XmlElement)periodLst[k];
                     periodValueMap.Add(int.Parse(periodEle.GetAttributeValue("Period", string.Empty)),
-                                        float.Parse(periodEle.GetAttributeValue("VALUE", string.Empty)));
+                                        float.Parse(periodEle.GetAttributeValue("VALUE", string.Empty), CultureInfo.InvariantCulture));
                 }
 
                 propertyInfo.SetPVMap(periodValueMap);
@@ -89,7 +90,7 @@ public class BossConfig
             for (int j = 0; j < arLst.Count; ++j)
             {
                 arEle = (XmlElement)arLst[j];
-                conditionLst.Add(float.Parse(arEle.GetAttributeValue("Hurt", string.Empty)));
+                conditionLst.Add(float.Parse(arEle.GetAttributeValue("Hurt", string.Empty), CultureInfo.InvariantCulture));
             }
 
             exRewardCondition.SetConditionLst(conditionLst);
@@ -138,7 +139,7 @@ public class BossConfig
                     {
                         itemEle = (XmlElement)itemLst[m];
                         countPro.Add(int.Parse(itemEle.GetAttributeValue("Count",string.Empty)),
-                                        float.Parse(itemEle.GetAttributeValue("DetailPro",string.Empty)));
+                                        float.Parse(itemEle.GetAttributeValue("DetailPro",string.Empty), CultureInfo.InvariantCulture));
                     }
 
                     detailRewardInfo.SetCPMap(countPro);
@@ -303,7 +304,7 @@ public class RewardDetailInfoBase
     public RewardDetailInfoBase(string _drTypeName, string _drPro, string _drName, string _drDesc)
     {
         this.DRType = _drTypeName.Convert2EnumType<DetailRewardType>();
-        this.DRPro = float.Parse(_drPro);
+        this.DRPro = float.Parse(_drPro, CultureInfo.InvariantCulture);
         this.DRName = _drName;
         this.DRDesc = _drDesc;
     }
