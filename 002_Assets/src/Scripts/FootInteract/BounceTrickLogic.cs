@@ -89,7 +89,7 @@ public class BounceTrickLogic : MonoBehaviour
         StartBounce(_bounceTrick.ZSpeed, _bounceTrick.YHeight, _bounceTrick.SpeedFactor);
 
         //跳蹦床成就的计数
-        if (this.name != "JumpingCastle")
+        if (_bounceTrick.name.Split('(')[0] != "JumpingCastle")
         {
             Singleton<AchieveCollectManager>.Instance.UpdateItem(AchieveType.Achieve_Trigger_Bounce);
             GameRunningData.m_pIns.CurAchieveStatis.TriggerBounce++;
