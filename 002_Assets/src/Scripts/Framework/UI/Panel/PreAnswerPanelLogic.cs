@@ -177,6 +177,9 @@ public class PreWarAnswerPanelLogic : BaseWin
             positions.Remove(pos);
         }
 
+        for (int index = count; index < optionsObj.Length; index++)
+            optionsObj[index].SetActive(false);
+
         #endregion
 	}
 
