@@ -210,7 +210,7 @@ public class LevelChoicePanelLogic : BaseWin
 			}
 			else if(levelIndex > curLevel)
 			{
-				if(curLevel == (levelIndex - 1) && (Singleton<LevelRunningInfoManager>.Instance.LevelInfoMap.GetValueByKey(levelIndex-1).LevelStar & STAR_TYPE.STAR_1)==STAR_TYPE.STAR_1)
+				if(curLevel == (levelIndex - 1) && Singleton<LevelRunningInfoManager>.Instance.LevelInfoMap.GetValueByKey(levelIndex-1) != null && (Singleton<LevelRunningInfoManager>.Instance.LevelInfoMap.GetValueByKey(levelIndex-1).LevelStar & STAR_TYPE.STAR_1)==STAR_TYPE.STAR_1)
 				{
 					curLevelButton.ShowNextLevel(levelIndex,!OrnamentForceClick);
 				}
