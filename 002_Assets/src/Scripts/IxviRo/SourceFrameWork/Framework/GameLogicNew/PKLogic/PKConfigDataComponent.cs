@@ -3,6 +3,7 @@ using System.Text;
 using System.Xml;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 
 public class PKHistory
@@ -329,8 +330,8 @@ public struct NPCProperty
         NPCLevel = int.Parse(_level);
         NPCHP = int.Parse(_hp);
         NPCAtk = int.Parse(_atk);
-        NPCRunSpeed = float.Parse(_runSpeed);
-        NPCDeltaSpeed = float.Parse(_deltaSpeed);
+        NPCRunSpeed = float.Parse(_runSpeed, CultureInfo.InvariantCulture);
+        NPCDeltaSpeed = float.Parse(_deltaSpeed, CultureInfo.InvariantCulture);
         ItemLevel = int.Parse(_itemLevel);
         AILevel = int.Parse(_aiLevel);
         CoinFactor = getKeyValue(_cf);
