@@ -341,6 +341,11 @@ public class NPCSpeedManager : MonoBehaviour
 		{
 			Renderer tRender = m_ModelRendererArray [i] as Renderer;
 			
+			if (tRender == null) 
+			{
+				continue;
+			}
+			
 			for (int k = 0; k < tRender.materials.Length; ++k) 
 			{			
 				Color tColor = tRender.materials [k].color;
