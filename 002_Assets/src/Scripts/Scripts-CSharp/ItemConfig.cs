@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using System.Xml;
 
 using GameLogicNew.ItemLogic;
@@ -56,8 +57,8 @@ using UnityEngine;
                 {
                     upInfoNode = (XmlElement)upInfoNodeList[j];
                     ItemInfoBase itemInfo = new ItemInfoAdvance(int.Parse(upInfoNode.GetAttributeValue("LV")), upInfoNode.GetAttributeValue("UC").
-                        Conver2CurrencyTypeValuePairArr(), float.Parse(upInfoNode.GetAttributeValue("EV")), float.Parse(upInfoNode.GetAttributeValue("CD","0")),
-                        float.Parse(upInfoNode.GetAttributeValue("CD4Rank", "0")), upInfoNode.GetAttributeValue("PP","GOLD:1000;").Conver2CurrencyTypeValuePairArr());
+                        Conver2CurrencyTypeValuePairArr(), float.Parse(upInfoNode.GetAttributeValue("EV"), CultureInfo.InvariantCulture), float.Parse(upInfoNode.GetAttributeValue("CD","0"), CultureInfo.InvariantCulture),
+                        float.Parse(upInfoNode.GetAttributeValue("CD4Rank", "0"), CultureInfo.InvariantCulture), upInfoNode.GetAttributeValue("PP","GOLD:1000;").Conver2CurrencyTypeValuePairArr());
                     itemUpInfoMap.Add(itemInfo.Level, itemInfo);
 
                 }
