@@ -417,9 +417,8 @@ namespace GameLogicNew.ItemLogic
         public override void BeginItem()
         {
             int tRand = UnityEngine.Random.Range(ItemType.IBDash, ItemType.IBPlane + 1);
-            tRand = ItemType.IBPlane;
             ItemClassManager.m_pIns.GetItem(tRand, UnityEngine.Random.Range(1, 3), true);
-            UnityEngine.Debug.LogError("!!!!!!!!!!!!!!!!!tRand = " + tRand);
+            UnityEngine.Debug.Log("!!!!!!!!!!!!!!!!!tRand = " + tRand);
         }
 
         public override void EndItem()
