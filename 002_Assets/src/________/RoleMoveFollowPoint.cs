@@ -78,14 +78,14 @@ public class RoleMoveFollowPoint : RoleMoveBase
             }
             else
             {
-                characterControl.transform.rotation = Quaternion.Lerp(characterControl.transform.rotation, Quaternion.Euler(CurDirFront), Time.deltaTime * 2f);
+                characterControl.transform.rotation = Quaternion.Lerp(characterControl.transform.rotation, Quaternion.LookRotation(CurDirFront), Time.deltaTime * 2f);
             }
         }
         else if (Singleton<RoadFollowPointManager>.Instance.CurFollowPoint4Role.CurFollowType == FOLLOW_TYPE.CONTROL)
         {
             collisionFlags = characterControl.Move(_moveStep);
             //走控制的话。。。观察角度要改动一下
-            Quaternion _q = Quaternion.Euler(CurDirFront);
+            Quaternion _q = Quaternion.LookRotation(CurDirFront);
             if (rotateTrans != null)
             {
                 calcRotatePos();
@@ -97,7 +97,7 @@ public class RoleMoveFollowPoint : RoleMoveBase
         else if (Singleton<RoadFollowPointManager>.Instance.CurFollowPoint4Role.CurFollowType == FOLLOW_TYPE.JUMP_ONLY)
         {
             collisionFlags = characterControl.Move(_moveStep);
-            Quaternion _q = Quaternion.Euler(CurDirFront);
+            Quaternion _q = Quaternion.LookRotation(CurDirFront);
             if (rotateTrans != null)
             {
                 calcRotatePos();
