@@ -34,6 +34,8 @@ public class RankAwardTip : MonoBehaviour {
     [SerializeField]
     private float rightPosX = 140f;
 
+    private Vector3[] awardPicBaseScale;
+
 
     #endregion
 
@@ -82,14 +84,24 @@ public class RankAwardTip : MonoBehaviour {
             awardPic[i].gameObject.SetActive(false);
         }
 
+        if (awardPicBaseScale == null)
+        {
+            awardPicBaseScale = new Vector3[awardPic.Length];
+            for (int i = 0; i < awardPic.Length; i++)
+            {
+                awardPicBaseScale[i] = awardPic[i].transform.localScale;
+            }
+        }
+
         for (int i = 0; i < _typeNumebr; i++)
         {
             awardPic[i].gameObject.SetActive(true);
-            Vector3 scale = new Vector3(awardPic[i].transform.localScale.x * (0.1f * (6 + _typeNumebr)), awardPic[i].transform.localScale.y * (0.1f * (6 + _typeNumebr)), 1f);
+            Vector3 scale = new Vector3(awardPicBaseScale[i].x * (0.1f * (6 + _typeNumebr)), awardPicBaseScale[i].y * (0.1f * (6 + _typeNumebr)), 1f);
 
             awardPic[i].transform.localScale = scale;
 
-            awardPic[i].transform.localPosition = new Vector3((leftPosX + (rightPosX - leftPosX) / (_typeNumebr - 1) * i), awardPic[i].transform.localPosition.y, 0);
+            float posX = (_typeNumebr == 1) ? (leftPosX + rightPosX) * 0.5f : (leftPosX + (rightPosX - leftPosX) / (_typeNumebr - 1) * i);
+            awardPic[i].transform.localPosition = new Vector3(posX, awardPic[i].transform.localPosition.y, 0);
         }
     }
 
