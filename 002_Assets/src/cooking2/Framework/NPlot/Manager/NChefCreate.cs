@@ -152,7 +152,7 @@ public class NChefCreate
                 chanceArray = new int[] { level.RankC_Perfect, level.RankC_Good, level.RankC_Normal, level.RankC_Faild };
                 break;
             default:
-                break;
+                return null;
         }
 
         if (Effect == CK_ChefEffect.AddPer && (menu.FoodType == Chef.SkillType1 || menu.FoodType == Chef.SkillType2))
