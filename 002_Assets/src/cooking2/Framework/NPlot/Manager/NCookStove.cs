@@ -350,6 +350,7 @@ public class NCookStove
             if(que_AutoDelicious.Count < 2 && foodList.Count > 0)
             {
                 que_AutoDelicious.Enqueue(foodList[0]);
+                SaveAutoFoodList(que_AutoDelicious.ToList());
             }
         }
 
