@@ -70,7 +70,7 @@ public static class Program
 			case "": break;
 			case "quit": return false;
 			case "show": Show(o); break;
-			case "wait": Wait(float.Parse(arg, System.Globalization.CultureInfo.InvariantCulture)); break;
+			case "wait": if (float.TryParse(arg, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out float secs)) Wait(secs); else o.WriteLine(Usage); break;
 			case "tap":
 				if (UICamera.Click(Find(arg))) Frame();
 				else o.WriteLine("no active object " + arg);
