@@ -105,6 +105,7 @@ public class DailyBoxViewStar : DailyBoxView
             -= onStarStateChangeEventHandler;
         Singleton<BoxInfoManager>.Instance.CurPlayerLevelInfo.OnStarCountChangeEvent
             -= onStarCountChangeEventHandler;
+        Singleton<ServerTimeManager>.Instance.OnConnectNetEvent -= onConnectNetHandler;
 
         base.OnDestroy();
     }
