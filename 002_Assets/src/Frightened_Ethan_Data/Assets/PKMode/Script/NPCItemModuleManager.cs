@@ -55,6 +55,7 @@ public class NPCItemModuleManager
         }
         else if (_type == ItemType.ICPShield)
         {
+            bool exsistSameShieldItem = false;
             if (_pk.BeInShield)
             {
                 for (int i = 0; i < this.m_ItemList.Count; i++)
@@ -64,6 +65,7 @@ public class NPCItemModuleManager
                         if (!(this.m_ItemList[i] as NPCICPShield).IsFinish())
                         {
                             (this.m_ItemList[i] as NPCICPShield).AddCondition((itemBase as NPCICPShield).TimeLong);
+                            exsistSameShieldItem = true;
                             break;
                         }
                         else
@@ -72,6 +74,12 @@ public class NPCItemModuleManager
                             i--;
                         }
                     }
+                }
+
+                if (!exsistSameShieldItem)
+                {
+                    itemBase.BeginItem(_pk);
+                    this.m_ItemList.Add(itemBase);
                 }
             }
             else
