@@ -191,6 +191,7 @@ public class ChestMonsterLogic : MonoBehaviour
         giveReward(info.DeadDropReward.Key, info.DeadDropReward.Value);
         SoundController.m_pIns.PlaySoundByName("Coins", false);
 
+        CancelInvoke("playRunAnim");
         SwitchAnimPlay("Die");
         Invoke("afterDie", System.Math.Max(0f, clipLength("Die")));
     }
