@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 
 [Serializable]
 public class ChestMonsterInfo
@@ -51,15 +52,15 @@ public class ChestMonsterInfo
         DeltaDisBetweenCoins = int.Parse(runawayCoins[2]);
 
         string[] rateCosTime = data.RateTime.Split(';');
-        ConstantTime = float.Parse(rateCosTime[0]);
-        SlowDownTime = float.Parse(rateCosTime[1]);
+        ConstantTime = float.Parse(rateCosTime[0], CultureInfo.InvariantCulture);
+        SlowDownTime = float.Parse(rateCosTime[1], CultureInfo.InvariantCulture);
 
         RazzTimeLst = new List<float>();
         string[] razzLst = data.Razz.Split(';');
         for (int i = 0; i < razzLst.Length; i++)
         {
             if (String.IsNullOrEmpty(razzLst[i])) continue;
-            RazzTimeLst.Add(float.Parse(razzLst[i]));
+            RazzTimeLst.Add(float.Parse(razzLst[i], CultureInfo.InvariantCulture));
         }
 
         SlowDownRate = data.RatePro;

@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Globalization;
 
 public class SceneConfig : IClassInit<SceneConfig>
 {
@@ -235,15 +236,15 @@ public class SceneConfig : IClassInit<SceneConfig>
         }
         if (!string.IsNullOrEmpty(strSplit[7]))
         {
-            _matScale = float.Parse(strSplit[7]);
+            _matScale = float.Parse(strSplit[7], CultureInfo.InvariantCulture);
         }
         if (!string.IsNullOrEmpty(strSplit[8]))
         {
-            _upMatScale = float.Parse(strSplit[8]);
+            _upMatScale = float.Parse(strSplit[8], CultureInfo.InvariantCulture);
         }
         if (!string.IsNullOrEmpty(strSplit[9]))
         {
-            _matOffset = float.Parse(strSplit[9]);
+            _matOffset = float.Parse(strSplit[9], CultureInfo.InvariantCulture);
         }
         if (!string.IsNullOrEmpty(strSplit[10]))
         {
@@ -265,11 +266,11 @@ public class SceneConfig : IClassInit<SceneConfig>
         }
         if (!string.IsNullOrEmpty(strSplit[13]))
         {
-            _BloomThreshold = float.Parse(strSplit[13]);
+            _BloomThreshold = float.Parse(strSplit[13], CultureInfo.InvariantCulture);
         }
         if (!string.IsNullOrEmpty(strSplit[14]))
         {
-            _BloomIntensity = float.Parse(strSplit[14]);
+            _BloomIntensity = float.Parse(strSplit[14], CultureInfo.InvariantCulture);
         }
         if (!string.IsNullOrEmpty(strSplit[15]))
         {

@@ -51,7 +51,7 @@ public class StudyItems : IClassInit<StudyItems>
         }
         if (!string.IsNullOrEmpty(strSplit[2]))
         {
-            _BValue = float.Parse(strSplit[2]);
+            _BValue = float.Parse(strSplit[2], System.Globalization.CultureInfo.InvariantCulture);
         }
         return this;
     }

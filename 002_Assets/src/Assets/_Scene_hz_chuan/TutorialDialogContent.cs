@@ -92,7 +92,7 @@ public class TutorialDialogContent : IClassInit<TutorialDialogContent>
         _dialogContent = strSplit[3];
         if (!string.IsNullOrEmpty(strSplit[4]))
         {
-            _dialogPosY = float.Parse(strSplit[4]);
+            _dialogPosY = float.Parse(strSplit[4], System.Globalization.CultureInfo.InvariantCulture);
         }
         _heroSoundName = strSplit[5];
         return this;

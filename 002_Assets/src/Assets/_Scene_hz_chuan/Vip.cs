@@ -1,3 +1,4 @@
+using System.Globalization;
 public class Vip : IClassInit<Vip>
 {
 
@@ -117,11 +118,11 @@ public class Vip : IClassInit<Vip>
         _vipName = strSplit[1];
         if (!string.IsNullOrEmpty(strSplit[2]))
         {
-            _uPCoinRate = float.Parse(strSplit[2]);
+            _uPCoinRate = float.Parse(strSplit[2], CultureInfo.InvariantCulture);
         }
         if (!string.IsNullOrEmpty(strSplit[3]))
         {
-            _uPGemRate = float.Parse(strSplit[3]);
+            _uPGemRate = float.Parse(strSplit[3], CultureInfo.InvariantCulture);
         }
         if (!string.IsNullOrEmpty(strSplit[4]))
         {
@@ -133,7 +134,7 @@ public class Vip : IClassInit<Vip>
         }
         if (!string.IsNullOrEmpty(strSplit[6]))
         {
-            _propExTimeLongRate = float.Parse(strSplit[6]);
+            _propExTimeLongRate = float.Parse(strSplit[6], CultureInfo.InvariantCulture);
         }
         if (!string.IsNullOrEmpty(strSplit[7]))
         {

@@ -124,7 +124,7 @@ public struct BendRoadSection
 		if (_others.Equals("-1") == false)
 		{
 			string[] SetArray = _others.Split(';');
-			CriticalValue = float.Parse(SetArray[0]);
+			CriticalValue = float.Parse(SetArray[0], System.Globalization.CultureInfo.InvariantCulture);
 			CurveType = (CURVE_TYPE)int.Parse(SetArray[1]);
 			ThenRowType = (ROW_TYPE)int.Parse(SetArray[2]);
 			if (SetArray.Length >= 4)
@@ -436,7 +436,7 @@ public class RoadInfo
 			}
 			else
 			{
-				m_GullyInfoMap.Add(nowStep, new KeyValuePair<RoadGullyType, float>((RoadGullyType)type, float.Parse(info[1])));
+				m_GullyInfoMap.Add(nowStep, new KeyValuePair<RoadGullyType, float>((RoadGullyType)type, float.Parse(info[1], System.Globalization.CultureInfo.InvariantCulture)));
 			}
 		}
 		IsInitFinished = false;

@@ -133,7 +133,7 @@ public class RoadInfoManager
 					float others = 0;
 					if (dataStr !=null && dataStr.Length >1)
 					{
-						others = float.Parse(dataStr[0]);
+						others = float.Parse(dataStr[0], System.Globalization.CultureInfo.InvariantCulture);
 					}
 					
 					if (others == 0)
@@ -144,7 +144,7 @@ public class RoadInfoManager
 					float othersheight = 0;
 					if (dataStr !=null && dataStr.Length >1)
 					{
-						othersheight = float.Parse(dataStr[1]);
+						othersheight = float.Parse(dataStr[1], System.Globalization.CultureInfo.InvariantCulture);
 					}
 					if (othersheight == 0)
 					{

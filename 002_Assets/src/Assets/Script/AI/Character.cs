@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 
 public class Character : MonoBehaviour
@@ -542,7 +543,7 @@ public class Character : MonoBehaviour
             {
                 if (!_hasIds.Contains(_levelBossAIDatas[i].Id))
                 {
-                    if (_characterAICtrl.Character.CurHealth <= float.Parse(_levelBossAIDatas[i].TriggerParam))
+                    if (_characterAICtrl.Character.CurHealth <= float.Parse(_levelBossAIDatas[i].TriggerParam, CultureInfo.InvariantCulture))
                     {
                         if (TriggerEvent(_levelBossAIDatas[i]))
                         {
@@ -614,7 +615,7 @@ public class Character : MonoBehaviour
             if (values == null || values.Length < 2)
             {
                 if (values != null)
-                    _nextTriggerTime = _timing + float.Parse(values[0]);
+                    _nextTriggerTime = _timing + float.Parse(values[0], CultureInfo.InvariantCulture);
                 else
                 {
                     _enable = false;
@@ -623,7 +624,7 @@ public class Character : MonoBehaviour
             }
             else
             {
-                Vector2 res = new Vector2(float.Parse(values[0]), float.Parse(values[1]));
+                Vector2 res = new Vector2(float.Parse(values[0], CultureInfo.InvariantCulture), float.Parse(values[1], CultureInfo.InvariantCulture));
                 _nextTriggerTime = _timing + UnityEngine.Random.Range(res.x, res.y);
             }
 
@@ -657,13 +658,13 @@ public class Character : MonoBehaviour
                 if (values == null || values.Length < 2)
                 {
                     if (values != null)
-                         _times.Add(float.Parse(values[0]));
+                         _times.Add(float.Parse(values[0], CultureInfo.InvariantCulture));
                     else
                         break;
                 }
                 else
                 {
-                    Vector2 res = new Vector2(float.Parse(values[0]), float.Parse(values[1]));
+                    Vector2 res = new Vector2(float.Parse(values[0], CultureInfo.InvariantCulture), float.Parse(values[1], CultureInfo.InvariantCulture));
                      _times.Add(UnityEngine.Random.Range(res.x, res.y));
                 }
             }
@@ -728,7 +729,7 @@ public class Character : MonoBehaviour
                 var values = _levelConfig.LevelBossChangeRowDuration.Split(';');
                 if (values != null && values.Length >= 2)
                 {
-                    _levelBossChangeRowDuration = new Vector2(float.Parse(values[0]), float.Parse(values[1]));
+                    _levelBossChangeRowDuration = new Vector2(float.Parse(values[0], CultureInfo.InvariantCulture), float.Parse(values[1], CultureInfo.InvariantCulture));
                     _levelBossChangeRowRate = _levelConfig.LevelBossChangeRowRate;
                 }
             }

@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
+using System.Globalization;
 /// <summary>
 /// 角色头部控制器，主要用来管理血条等信息，使其一直面向镜头
 /// </summary>
@@ -18,7 +19,7 @@ public class CharacterHeadController : MonoBehaviour {
     {
         _character = character;
         string[] healthLengths = _character.LevelBossData.HealthLength.Split(';');
-        Vector2 healthLength = new Vector2(float.Parse(healthLengths[0]), float.Parse(healthLengths[1]));
+        Vector2 healthLength = new Vector2(float.Parse(healthLengths[0], CultureInfo.InvariantCulture), float.Parse(healthLengths[1], CultureInfo.InvariantCulture));
         HealthSlider.transform.localScale = new Vector3(healthLength.x, healthLength.y, 1f);
         Vector3 extraHealthBarOffset = Vector3.zero;
         if (_character.CharacterOperaterCtrl != null
@@ -30,13 +31,13 @@ public class CharacterHeadController : MonoBehaviour {
                 if (lbc.ModelName == operateName)
                 {
                     string[] healthOffs = lbc.HealthBarOffset.Split(';');
-                    extraHealthBarOffset = new Vector3(float.Parse(healthOffs[0]), float.Parse(healthOffs[1]), float.Parse(healthOffs[2]));
+                    extraHealthBarOffset = new Vector3(float.Parse(healthOffs[0], CultureInfo.InvariantCulture), float.Parse(healthOffs[1], CultureInfo.InvariantCulture), float.Parse(healthOffs[2], CultureInfo.InvariantCulture));
                     break;
                 }
             }
         }
         string[] healthBarOffsets = _character.LevelBossData.HealthBarOffset.Split(';');
-        Vector3 healthBarOffset = new Vector3(float.Parse(healthBarOffsets[0]), float.Parse(healthBarOffsets[1]), float.Parse(healthBarOffsets[2]))
+        Vector3 healthBarOffset = new Vector3(float.Parse(healthBarOffsets[0], CultureInfo.InvariantCulture), float.Parse(healthBarOffsets[1], CultureInfo.InvariantCulture), float.Parse(healthBarOffsets[2], CultureInfo.InvariantCulture))
             + extraHealthBarOffset;
         HealthSlider.transform.localPosition = healthBarOffset;
         SetHealthSliderDisplay(false);

@@ -39,7 +39,7 @@ public class MagicBoxConfig
                 highXe = (XmlElement)highNl[j];
 
                 CurrencyNeedAdvance curCurrencyNeed = new CurrencyNeedAdvance(int.Parse(highXe.GetAttributeValue("LV")), highXe.GetAttributeValue("UC").Conver2CurrencyTypeValuePairArr(), highXe.GetAttributeValue("PP", "GOLD:1000;GEM:20;").Conver2CurrencyTypeValuePairArr(),
-                    highXe.GetAttributeValue("SP", "GOLD:1000;GEM:20;").Conver2CurrencyTypeValuePairArr(), float.Parse(highXe.GetAttributeValue("EV")));
+                    highXe.GetAttributeValue("SP", "GOLD:1000;GEM:20;").Conver2CurrencyTypeValuePairArr(), float.Parse(highXe.GetAttributeValue("EV"), System.Globalization.CultureInfo.InvariantCulture));
                 levelMap.Add(curCurrencyNeed.Level, curCurrencyNeed);
             }
 

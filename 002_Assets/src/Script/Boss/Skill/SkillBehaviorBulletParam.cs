@@ -18,8 +18,8 @@ public class SkillBehaviorBulletParam : SkillBehaviorParamBase
         string[] ary = str.Split(';');
         BulletName = ary[0];
         Count = int.Parse(ary[1]);
-        Interval = float.Parse(ary[2]);
-        Speed = float.Parse(ary[3]);
+        Interval = float.Parse(ary[2], System.Globalization.CultureInfo.InvariantCulture);
+        Speed = float.Parse(ary[3], System.Globalization.CultureInfo.InvariantCulture);
         Strength = int.Parse(ary[4]);
     }
 

@@ -13,8 +13,8 @@ public class SkillBehaviorJumpParam : SkillBehaviorParamBase
 
         base.Parse(str);
         string[] ary = str.Split(';');
-        JumpSpeed = float.Parse(ary[0]);
-        JumpAcc = float.Parse(ary[1]);
+        JumpSpeed = float.Parse(ary[0], System.Globalization.CultureInfo.InvariantCulture);
+        JumpAcc = float.Parse(ary[1], System.Globalization.CultureInfo.InvariantCulture);
     }
 
     public override void ProvideParamStr()

@@ -17,7 +17,7 @@ public class SkillBehaviorShapeChangeParam : SkillBehaviorParamBase
 
         string[] ary = str.Split(';');
         ChangeId = int.Parse(ary[0]);
-        ChangeDealy = float.Parse(ary[1]);
+        ChangeDealy = float.Parse(ary[1], System.Globalization.CultureInfo.InvariantCulture);
         ChangeAIId = int.Parse(ary[2]);
     }
 

@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Globalization;
 
 public class SkillBehaviorTurnParam : SkillBehaviorParamBase
 {
@@ -21,7 +22,7 @@ public class SkillBehaviorTurnParam : SkillBehaviorParamBase
 
         if(ary.Length > 1)
         {
-            TurnTime = float.Parse(ary[1]);
+            TurnTime = float.Parse(ary[1], CultureInfo.InvariantCulture);
         }
         else
         {
@@ -30,7 +31,7 @@ public class SkillBehaviorTurnParam : SkillBehaviorParamBase
 
         if (ary.Length > 2)
         {
-            TurnJumpSpeed = float.Parse(ary[2]);
+            TurnJumpSpeed = float.Parse(ary[2], CultureInfo.InvariantCulture);
         }
         else
         {
@@ -39,7 +40,7 @@ public class SkillBehaviorTurnParam : SkillBehaviorParamBase
 
         if (ary.Length > 3)
         {
-            TurnJumpHeight = float.Parse(ary[3]);
+            TurnJumpHeight = float.Parse(ary[3], CultureInfo.InvariantCulture);
         }
         else
         {

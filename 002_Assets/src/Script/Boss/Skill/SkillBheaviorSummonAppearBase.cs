@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
+using System.Globalization;
 
 public class SkillBheaviorSummonAppearBase
 {
@@ -82,11 +83,11 @@ public class SkillBheaviorSummonAppearBase
         {
             if (posAry != null && posAry.Length >= 2)
             {
-                _posX.Add(UnityEngine.Random.Range(float.Parse(posAry[0]),float.Parse(posAry[1])));
+                _posX.Add(UnityEngine.Random.Range(float.Parse(posAry[0], CultureInfo.InvariantCulture),float.Parse(posAry[1], CultureInfo.InvariantCulture)));
             }
             else
             {
-                _posX.Add(float.Parse(_behavior.SummonParam.PosX));
+                _posX.Add(float.Parse(_behavior.SummonParam.PosX, CultureInfo.InvariantCulture));
             }
         }
 

@@ -40,7 +40,7 @@ public class SkillConfig
                 subElem = (XmlElement)childs[j];
                 levelEVMap.Add(
                     int.Parse(subElem.GetAttributeValue("LV", string.Empty)),
-                     float.Parse(subElem.GetAttributeValue("EV", string.Empty)));
+                     float.Parse(subElem.GetAttributeValue("EV", string.Empty), System.Globalization.CultureInfo.InvariantCulture));
             }
             skillUnit.SetLevelEVMap(levelEVMap);
             SkillMap.Add(skillUnit.CurSkillType, skillUnit);

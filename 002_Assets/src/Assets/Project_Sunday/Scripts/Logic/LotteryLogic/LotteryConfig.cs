@@ -59,7 +59,7 @@ public class LotteryConfig
 			                                                     , lid.GetAttributeValue("UC", string.Empty).Conver2CurrencyTypeValuePairArr()
 			                                                     , lid.GetAttributeValue("PP", "GOLD:1000;GEM:20;").Conver2CurrencyTypeValuePairArr()
 			                                                     , lid.GetAttributeValue("SP", "GOLD:1000;GEM:20;").Conver2CurrencyTypeValuePairArr()
-			                                                     , float.Parse(lid.GetAttributeValue("CD", "0")));
+			                                                     , float.Parse(lid.GetAttributeValue("CD", "0"), CultureInfo.InvariantCulture));
 			levelInfoMap.Add(cn4L.Level, cn4L);
 		}
 		MaxLevel = levelInfoMap.Count;
@@ -83,7 +83,7 @@ public class LotteryConfig
 				iu = iuNds[j] as XmlElement;
 
 				itemEvMap.Add(int.Parse(iu.GetAttributeValue("LV", string.Empty))
-				              , float.Parse(iu.GetAttributeValue("EV", string.Empty)));
+				              , float.Parse(iu.GetAttributeValue("EV", string.Empty), CultureInfo.InvariantCulture));
 			}
 			lItem.SetMap(itemEvMap);
 			liConfigMap.Add(lItem.LIType, lItem);

@@ -343,7 +343,7 @@ public struct NPCProperty
     private static KeyValuePair<float, int> getKeyValue(string _src)
     {
         string[] strs = _src.Split(';');
-        return new KeyValuePair<float, int>(float.Parse(strs[0]), int.Parse(strs[1]));
+        return new KeyValuePair<float, int>(float.Parse(strs[0], CultureInfo.InvariantCulture), int.Parse(strs[1]));
     }
 
     public override string ToString()
@@ -378,11 +378,11 @@ public struct NPCAI
     public NPCAI(string _level, string _switchCD, string _switchPro, string _atkCD, string _farDis, string _followCD)
     {
         AILevel = int.Parse(_level);
-        SwitchCD = float.Parse(_switchCD);
+        SwitchCD = float.Parse(_switchCD, CultureInfo.InvariantCulture);
         SwitchPro = int.Parse(_switchPro);
-        AtkCD = float.Parse(_atkCD);
+        AtkCD = float.Parse(_atkCD, CultureInfo.InvariantCulture);
         FarDis = int.Parse(_farDis);
-        FollowCD = float.Parse(_followCD);
+        FollowCD = float.Parse(_followCD, CultureInfo.InvariantCulture);
     }
 
     public override string ToString()
