@@ -88,7 +88,7 @@ public class BeginItemInShop : ItemInShopBase
     /// </summary>
     public virtual void Invoke_BuyBeginItem()
     {
-        if (couldBuyIPItem(CurItemType))
+        if (ItemClassManager.m_pIns.GetItemSurplusNumber(CurItemType) < ItemRunning.MaxItemCount && couldBuyIPItem(CurItemType))
         {
             if (!ItemClassManager.m_pIns.GetItem(CurItemType))
             {

@@ -105,7 +105,7 @@ public class ItemInMainPanelShop : ItemInShopBase
     /// </summary>
     public virtual int Invoke_BuyBeginItem()
     {
-        if (couldBuyIPItem(CurItemType))
+        if (ItemClassManager.m_pIns.GetItemSurplusNumber(CurItemType) < ItemRunning.MaxItemCount && couldBuyIPItem(CurItemType))
         {
             Singleton<AchieveCollectManager>.Instance.MonitorBuyProp(CurItemType, false);
             if (!ItemClassManager.m_pIns.GetItem(CurItemType))
