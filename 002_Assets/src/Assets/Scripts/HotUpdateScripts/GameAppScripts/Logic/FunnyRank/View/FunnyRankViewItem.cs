@@ -58,6 +58,7 @@ public class FunnyRankViewItem : ViewItem<FunnyRankItem>
         {
             unameTxt.SetText(string.Empty);
             uScoreTxt.SetText("0"+ content);
+            detailObj.SetActive(false);
             MailAwardIconTools.m_pIns.SetSprite(ref awardIcon, ChipType.None, ATTACHICON_TYPE.RANK_ALONE);
             awardIconNone.SetText("无");
             awardCount.SetText(string.Empty);
