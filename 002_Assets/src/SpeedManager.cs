@@ -388,6 +388,10 @@ public class SpeedManager : MonoBehaviour
 		for ( int i = 0; i < this.m_ModelRendererArray.Length; i ++ ) 
 		{
 			Renderer tRender = this.m_ModelRendererArray[i];
+			if (null == tRender)
+			{
+				continue;
+			}
 			for ( int j = 0; j < tRender.materials.Length; j ++ )
 			{
 				Color tColor = tRender.materials[j].color;
