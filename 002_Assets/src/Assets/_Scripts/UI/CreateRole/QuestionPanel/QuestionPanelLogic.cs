@@ -276,6 +276,9 @@ public class QuestionPanelLogic : BaseWin
 
 			refresher.Remove(key);
 		}
+
+		for (int j = optionCount; j < OptionsObj.Length; ++j)
+			OptionsObj[j].SetActive(false);
 	}
 
 	private void refreshShow()
