@@ -3,7 +3,7 @@ using GameLogicNew.RoleLogicNew;
 using UnityEngine;
 using Xunit;
 
-// Issue 8: first-commit classes that only now compile.
+// First-commit classes that only now compile.
 public class FirstCommitClassTests
 {
 	[Fact]

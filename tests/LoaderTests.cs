@@ -1,7 +1,7 @@
 using GameLogicNew.ItemLogic;
 using Xunit;
 
-// Issue 9: each loader family brings back the rows of its data file.
+// Each loader family brings back the rows of its data file.
 public class LoaderTests
 {
 	[Fact]
