@@ -43,13 +43,13 @@ public class Weapon : MonoBehaviour
 
         transform.Rigidbody().isKinematic = false;
 
-        float _angle = RoleControl.m_pIns.transform.eulerAngles.y * 0.017453292f;
+        float _angle = RoleControl.m_pIns.transform.eulerAngles.y * Mathf.Deg2Rad;
         if (null != Singleton<RoadFollowPointManager>.Instance.CurFollowPoint4Role)
         {
             RoleMoveFollowPoint _pHelpTar = RoleControl.m_pIns.RoleMove as RoleMoveFollowPoint;
             Vector3 _vecMove = (_pHelpTar.RotatePos - RoleControl.m_pIns.transform.transform.position).SetY(0f);
             Vector3 _vecForward = RoleControl.m_pIns.transform.forward.SetY(0f);
-            _angle = (RoleControl.m_pIns.transform.eulerAngles.y + Mathf.Sign(Vector3.Cross(_vecForward, _vecMove).y) * Vector3.Angle(_vecForward, _vecMove)) * 0.017453292f;
+            _angle = (RoleControl.m_pIns.transform.eulerAngles.y + Mathf.Sign(Vector3.Cross(_vecForward, _vecMove).y) * Vector3.Angle(_vecForward, _vecMove)) * Mathf.Deg2Rad;
         }
 
         float _x = (float)(10 * Math.Sin(_angle));
