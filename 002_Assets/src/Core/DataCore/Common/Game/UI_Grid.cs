@@ -29,15 +29,7 @@ public class UI_Grid : UI_Con
 
     public T AddChild<T>(Transform _parent) where T : UI_Item
     {
-        GameObject obj = NGUITools.AddChild(_parent.gameObject, _prefab);
-        obj.SetActive(true);
-        T item = (T)System.Activator.CreateInstance(typeof(T), new object[] { obj.transform });
-        if (ls_Items == null)
-        {
-            ls_Items = new List<UI_Item>();
-        }
-        ls_Items.Add(item);
-        return item;
+        return (T)AddChild(_parent);
     }
 
     public List<T> AddChild<T>(int _count) where T : UI_Item
