@@ -92,12 +92,10 @@ public class LevelBeginItem : MonoBehaviour {
       
 
    
-        if (!Singleton<LevelIBItemManager>.Instance.GetItem(CurItemType, 1))
-        {
-            return false;
-        }
         GameRunningData.m_pIns.UpdateGem(-_cost);
 
+
+        Singleton<LevelIBItemManager>.Instance.GetItem(CurItemType, 1);
 
         Singleton<CollectManager>.Instance.ItemBuy(CurItemType);
         
