@@ -734,7 +734,6 @@ public class Character : MonoBehaviour
                 }
             }
 
-            _AIEvents = new List<AIEventBase>();
             _levelBossAIDatas = DataManager.GetLevelBossAIList(_AIId);
             if (_levelBossAIDatas == null || _levelBossAIDatas.Count == 0)
             {
@@ -742,6 +741,7 @@ public class Character : MonoBehaviour
                 return;
             }
 
+            _AIEvents = new List<AIEventBase>();
             List<LevelBossAIConfig> tempConfigDatas = new List<LevelBossAIConfig>();
             foreach (var v in _levelBossAIDatas)
             {
