@@ -671,7 +671,7 @@ public class WKitchen : BaseWin
             // 进度条更新
             fTTtimer -= Time.deltaTime;
             float fMetal1 = fTTtimer / totalTime;
-            fMetal1 = fMetal1 > 1 ? 1 : (fMetal1 < 0 ? 0 : fMetal1);
+            fMetal1 = Mathf.Clamp01(fMetal1);
             _icoBar._sp.fillAmount = fMetal1;
 
             cookFinishCost = (int)Math.Ceiling(cookFinishFullCost * fMetal1);
