@@ -213,6 +213,7 @@ public class RunCoreTests
 
 			// the in-run dash button spends one of the two owned
 			ItemClassManager.m_pIns.GetItem(ItemType.IPDash, 2);
+			SpeedManager.m_pIns.speed = 1.8f; // as after a long run
 			P6Play.Tap("UI Root/MainPanel/Invoke_UseIPDash");
 			Assert.True(RoleControl.m_pIns.m_bDash);
 			Assert.Equal(1, ItemClassManager.m_pIns.GetItemSurplusNumber(ItemType.IPDash));
@@ -221,6 +222,11 @@ public class RunCoreTests
 			// magnet: 6 s
 			Engine.Run(2f);
 			Assert.False(RoleRunLogic.m_pIns.BeSorbCoin());
+			// leaving the run mid-dash (pause, back): the next run starts at the lowest speed, not at the dash's start speed
+			Assert.True(RoleControl.m_pIns.m_bDash);
+			UILogic.m_pIns.BringLastPanelIn();
+			P6Play.Tap("UI Root/PausePanel/Invoke_BringLastPanelIn");
+			Assert.Equal(SpeedManager.MIN_SPEED, SpeedManager.m_pIns.speed);
 			P6Play.NoErrors();
 		}
 		finally

@@ -115,8 +115,8 @@ public class SpeedManager : MonoBehaviour
 	{
 		dashDistanceFlag = 0;
 		dashState = 0;
-		speed = SpeedManager.MIN_SPEED;
 		SetEnable( able );
+		speed = SpeedManager.MIN_SPEED;
 		AccelerateTrickLogic.m_pIns.Reset();
 		BounceTrickLogic.m_pIns.Reset();
 	}
