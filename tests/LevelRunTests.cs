@@ -132,6 +132,12 @@ public class LevelRunTests
 			float z = dad.transform.position.z;
 			Engine.Run(0.5f);
 			Assert.True(dad.transform.position.z > z + 5f);
+			// leaving the level while Dad dashes: he is reset to the lowest speed, not to his dash's start speed
+			dad.CurSpeedManager.speed = 1.8f; // as after a long run
+			dad.CurSpeedManager.StartDash(5f);
+			UILogic.m_pIns.BringLastPanelIn();
+			RunTests.Tap("UI Root/LevelPausePanel/Invoke_ExitLevelGame");
+			Assert.Equal(NPCSpeedManager.MIN_SPEED, dad.CurSpeedManager.speed);
 		});
 	}
 

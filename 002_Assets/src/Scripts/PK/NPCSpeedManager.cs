@@ -76,8 +76,8 @@ public class NPCSpeedManager : MonoBehaviour
 	public void Reset()
 	{
 		dashDistanceFlag = 0;
-		speed = MIN_SPEED;
 		SetEnable();
+		speed = MIN_SPEED;
 		if( ThisNPCControl.BeInDash )
 		{
 			renderEndDash();
