@@ -1521,6 +1521,7 @@ public class MainPanelLogic : BaseWin
         BossCoinAnim.gameObject.SetActive(true);
         BossCoinNum.SetText("+" + _buffValue);
         BossCoinAnim.Play();
+        BossLogic.bossDeadth = false;
 
         SoundController.m_pIns.PlaySoundByName("cashenerguo");
         GameObject _tCoinBuffEff = EffectFactory.m_pInstance.CreateEffect(EFFECT_TYPE.EFFECT_CASHENERGUO, true);
