@@ -123,7 +123,8 @@ public class MemoryTools : MonoBehaviour
         using (MemoryStream ms = new MemoryStream())
         {
             IFormatter formatter = new BinaryFormatter();
-            formatter.Serialize(ms, obj);
+            using (DeflateStream compressionStream = new DeflateStream(ms, CompressionMode.Compress, true))
+                formatter.Serialize(compressionStream, obj);
             return ms.GetBuffer();
         }
     }
